@@ -35,4 +35,8 @@ public class AnimationHelper : MonoBehaviour, CustomInspectorHelper
     {
         get { return _WrapMode; }
     }
+
+    // CustomInspectorHelper: the string table's files, as in StringTable.
+    public string relativePath { get { return "Strings"; } }
+    public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
 }

@@ -7,11 +7,11 @@ using UnityEngine;
 public class CareerMode : GameMode
 {
     /// <summary>
-    /// All three arrays are indexed by eRewardType and sized to TYPE_MAX.
+    /// All three arrays are indexed by eRewardType and sized to RewardTypeCount.
     /// </summary>
-    protected int[]     _rewardValues           = new int[(int)eRewardType.TYPE_MAX];
-    protected int[]     _rewardGrade            = new int[(int)eRewardType.TYPE_MAX];
-    protected int[]     _boostedValues          = new int[(int)eRewardType.TYPE_MAX];
+    protected int[]     _rewardValues           = new int[(int)eRewardType.RewardTypeCount];
+    protected int[]     _rewardGrade            = new int[(int)eRewardType.RewardTypeCount];
+    protected int[]     _boostedValues          = new int[(int)eRewardType.RewardTypeCount];
 
     protected int       rewardGold
     {
@@ -107,7 +107,7 @@ public class CareerMode : GameMode
         if (mission != null)
         {
             string missionName = string.Empty;
-            if (StringTable.StringId.NONE != mission.nameID)
+            if (StringTable.StringId.Null != mission.nameID)
                 missionName = StringTable.instance.GetItem(mission.nameID);
             // Falls back to the raw mission name when no string ID is set or the table entry is
             // empty.
@@ -128,11 +128,11 @@ public class CareerMode : GameMode
 
     public override void OnGameWin()
     {
-        // Results are applied only if the service state is Normal; otherwise nothing is saved or
+        // Results are applied only if the service state is Available; otherwise nothing is saved or
         // rewarded.
         HSPHelper.Instance.CheckServiceProperties((service_state) =>
             {
-                if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.Normal)
+                if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available)
                 {
                     enabled = false;
 
@@ -175,7 +175,7 @@ public class CareerMode : GameMode
     {
         HSPHelper.Instance.CheckServiceProperties((service_state) =>
             {
-                if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.Normal)
+                if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available)
                 {
                     enabled = false;
 

@@ -11,4 +11,7 @@ public class CountryUIListItem : UIListItem, CustomInspectorHelper
 	/// </summary>
     public string _countryCode; 
     #endregion
+    // CustomInspectorHelper: the string table's files, as in StringTable.
+    public string relativePath { get { return "Strings"; } }
+    public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
 }

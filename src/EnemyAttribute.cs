@@ -105,7 +105,7 @@ public class MatchRecord
 			for ( int i = 0; i < NUM_ATTACK_TYPE; i++ ) {
 				// Blocked and missed swings count as thrown but not landed. Counters the opponent
 				// scored on this boxer's swings are added from the beaten-by tally.
-				count += _hits[i,(int)NewAttackResult.eResult.INVALID] + _hits[i,(int)NewAttackResult.eResult.MISS];
+				count += _hits[i,(int)NewAttackResult.eResult.GUARD] + _hits[i,(int)NewAttackResult.eResult.MISS];
 			}
 			count += _beatend[(int)NewAttackResult.eResult.COUNTER];
 			// Landed swings (HIT plus DAMAGE2 over jab, uppercut and hook) complete the total, so
@@ -115,7 +115,7 @@ public class MatchRecord
 		}
 	}
 	
-	public int calcTotalSuccessWeavingCount { get { return _beatend[(int)NewAttackResult.eResult.WEAVING]; } }
+	public int calcTotalSuccessWeavingCount { get { return _beatend[(int)NewAttackResult.eResult.MISS]; } }
 	/// <summary>
 	/// Weaving attempts are successful weaves plus the failures reported through OnWeavingFail.
 	/// </summary>

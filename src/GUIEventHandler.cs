@@ -742,10 +742,10 @@ public class GUIEventHandler : MonoBehaviour
 		float start = 0.0f;
 		float offset = 1.0f;
 		Scheduler scheduler = Scheduler.instance;
-		// Walks every stat type from HEALTH up to NUM. Only stats that changed get a floating
+		// Walks every stat type from HEALTH up to TOTAL_COUNT. Only stats that changed get a floating
 		// text, and each is delayed 1 second after the previous one. For example, three changed
 		// stats appear at 0, 1 and 2 seconds.
-		for (StatUpgradeInfo.Type type = StatUpgradeInfo.Type.HEALTH; type < StatUpgradeInfo.Type.NUM; ++type)
+		for (StatUpgradeInfo.Type type = StatUpgradeInfo.Type.HEALTH; type < StatUpgradeInfo.Type.TOTAL_COUNT; ++type)
 		{
 			int prev = before.GetValue(type);
 			int cur = after.GetValue(type);

@@ -591,7 +591,7 @@ public class GameManager : MonoBehaviour
 	public bool isFirstHit
 	{
 		get {
-			if (null != _firstHitter && _firstHitter._type == Athlete.OwnerType.OP_PLAYER)
+			if (null != _firstHitter && _firstHitter._type == Athlete.Type.PLAYER)
 				return true;
 			return false;
 		}
@@ -2058,7 +2058,7 @@ public class GameManager : MonoBehaviour
 					SaveData.SetExp(exp);
 					SaveData.SetLevel(curlevel + 1);
 					
-					SaveData.AddEventCount("BuyLevel");
+					SaveData.AddEventCount("BuyLevel", 1);
 
 					UpdateLevelExp();
 					UpdateExpRatio();
@@ -2284,7 +2284,7 @@ public class GameManager : MonoBehaviour
 
 					skillManager.Buy(id);
 
-					SaveData.AddEventCount("BuySkill");
+					SaveData.AddEventCount("BuySkill", 1);
 					
 					FlurryHelper.OnBuySkill(skill, level+1);
 					GUIEventHandler.instance.OnBuySkillSuccess();
@@ -2426,7 +2426,7 @@ public class GameManager : MonoBehaviour
 					
 					curGameMode.CheckPopupNotice();
 					
-					SaveData.AddEventCount("Training");
+					SaveData.AddEventCount("Training", 1);
 					
 					FlurryHelper.OnTraining(item.referenceName);
 				}
@@ -2460,7 +2460,7 @@ public class GameManager : MonoBehaviour
 			for(int i = 0; i < items.Length; i++)
 			{
 				ShopItemInfo item = ShopData.instance.GetItemInfo(items[i]);
-				if(null != item && item.itemType == ShopItemInfo.ItemType.SHORTS)
+				if(null != item && item.itemType == ShopItemInfo.ItemType.PANTS)
 				{
 					shortsItem = items[i];
 					break;	
@@ -2544,7 +2544,7 @@ public class GameManager : MonoBehaviour
 	{
 		if (CheckGameState(GameStateID.TUTORIAL))
 		{
-			Tutorial.Instance.OnUserCommand(left ? Athlete.NewActionID.DO_WEAVING_L : Athlete.NewActionID.DO_WEAVING_R);
+			Tutorial.Instance.OnUserCommand(left ? Athlete.NewActionID.WEAVING_L : Athlete.NewActionID.WEAVING_R);
 			return;
 		}
 	

@@ -161,7 +161,7 @@ public class InputManager : MonoBehaviour {
 					// Shorter than the slide length is a tap, giving a jab by screen side; longer
 					// is a swipe.
 					if (sqrMagS < _slideLength) {
-						actionID		= touch.position.x < _verticalCenter ? Athlete.NewActionID.PLAYER_JAB_L : Athlete.NewActionID.PLAYER_JAB_R;
+						actionID		= touch.position.x < _verticalCenter ? Athlete.NewActionID.JAB_L : Athlete.NewActionID.JAB_R;
 					}
 					
 					else {
@@ -169,10 +169,10 @@ public class InputManager : MonoBehaviour {
 						// On the unit slide vector, |y| under _uppercutAngle is a mostly sideways
 						// hook; anything steeper is an uppercut.
 						if (Mathf.Abs(_slideDir.y) < _uppercutAngle) {
-							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.PLAYER_HOOK_L : Athlete.NewActionID.PLAYER_HOOK_R;
+							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.HOOK_L : Athlete.NewActionID.HOOK_R;
 						}
 						else {
-							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.PLAYER_UPPERCUT_L : Athlete.NewActionID.PLAYER_UPPERCUT_R;
+							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.UPPER_L : Athlete.NewActionID.UPPER_R;
 						}
 					}
 					
@@ -238,7 +238,7 @@ public class InputManager : MonoBehaviour {
 							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.HOOK_L : Athlete.NewActionID.HOOK_R;
 						}
 						else {
-							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.UPPERCUT_L : Athlete.NewActionID.UPPERCUT_R;
+							actionID	= _slideDir.x > 0.0F ? Athlete.NewActionID.UPPER_L : Athlete.NewActionID.UPPER_R;
 						}
 					}
 					
@@ -301,17 +301,17 @@ public class InputManager : MonoBehaviour {
 		
 		else if (Input.GetButtonUp("PlayerJab")) {
 			bool left						= Input.GetAxis("PlayerJab") < 0.0F;
-			actionID						= left ? Athlete.NewActionID.PLAYER_JAB_L : Athlete.NewActionID.PLAYER_JAB_R;
+			actionID						= left ? Athlete.NewActionID.JAB_L : Athlete.NewActionID.JAB_R;
 			
 		}
 		else if (Input.GetButtonUp("PlayerHook")) {
 			bool left						= Input.GetAxis("PlayerHook") < 0.0F;
-			actionID						= left ? Athlete.NewActionID.PLAYER_HOOK_L : Athlete.NewActionID.PLAYER_HOOK_R;
+			actionID						= left ? Athlete.NewActionID.HOOK_L : Athlete.NewActionID.HOOK_R;
 		}
 		
 		else if (Input.GetButtonUp("PlayerUppercut")) {
 			bool left						= Input.GetAxis("PlayerUppercut") < 0.0F;
-			actionID						= left ? Athlete.NewActionID.PLAYER_UPPERCUT_L : Athlete.NewActionID.PLAYER_UPPERCUT_R;
+			actionID						= left ? Athlete.NewActionID.UPPER_L : Athlete.NewActionID.UPPER_R;
 		}
 		
 		else if (Input.GetButtonUp("PlayerMegaPunch")) {
@@ -371,7 +371,7 @@ public class InputManager : MonoBehaviour {
 			
 			else if (Input.GetButtonUp("PlayerUppercut")) {
 				bool left						= Input.GetAxis("PlayerUppercut") < 0.0F;
-				Athlete.NewActionID actionID	= left ? Athlete.NewActionID.UPPERCUT_L : Athlete.NewActionID.UPPERCUT_R;
+				Athlete.NewActionID actionID	= left ? Athlete.NewActionID.UPPER_L : Athlete.NewActionID.UPPER_R;
 				GameManager.instance.DoAttack(actionID);
 			}
 			
@@ -394,6 +394,7 @@ public class InputManager : MonoBehaviour {
 		if (!_inputEnabled) {
 			return;
 		}
+		AnaylizeKeyboardInputs();
 	}
 	
 	public void ResetAimDir() {

@@ -127,7 +127,7 @@ public class MissionSign : MonoBehaviour
 		OnClearRanking();
 		setMissionBoard(MissionSignState._SHOW_LOADING);
 		_rankData.SetRankScope(HSPRanking.HSPRankingScope._AROUND);
-		_rankData.SetRankPeriod(HSPRanking.HSPRankingPeriod._ALLTIME);
+		_rankData.SetRankPeriod(HSPRanking.HSPRankingPeriod.ALLTIME);
 		_rankData.LoadRankingAroundScore(OnLoadRanking);
 		
 	}

@@ -308,10 +308,10 @@ public class QuickMatchMode : GameMode {
 	}
 
 	public override void OnGameWin() {
-        // All win bookkeeping happens only after the service reports SAFE; otherwise nothing is
+        // All win bookkeeping happens only after the service reports Available; otherwise nothing is
         // saved and the player is sent to the main menu.
         HSPHelper.Instance.CheckServiceProperties((HSPServiceProperties.HSPLaunchingState? service_state) => {
-			if (service_state == HSPServiceProperties.HSPLaunchingState.SAFE) {
+			if (service_state == HSPServiceProperties.HSPLaunchingState.Available) {
 				// NETWORK_SAFE
 		        ReportScore ();
 				
@@ -370,7 +370,7 @@ public class QuickMatchMode : GameMode {
 	protected void OnReportScore(HSPResult result) {
 		if (result.IsSuccess()) {
 			HSPListener.onReportScore -= OnReportScore;
-			_quickMatchRanking.SetRankScope(HSPRanking.HSPRankingScope.FRIEND);
+			_quickMatchRanking.SetRankScope(HSPRanking.HSPRankingScope.SCOPE_FRIENDS);
 			_quickMatchRanking.SetRankPeriod(HSPRanking.HSPRankingPeriod.WEEKLY);
 			_quickMatchRanking.LoadRanking(null);
 		} else {
@@ -407,12 +407,12 @@ public class QuickMatchMode : GameMode {
     }
 	
 	/// <summary>
-	/// Runs the loss bookkeeping only when the service state is SAFE; in every case the mode is
+	/// Runs the loss bookkeeping only when the service state is Available; in every case the mode is
 	/// disabled.
 	/// </summary>
 	public override void OnGameOver() {
         HSPHelper.Instance.CheckServiceProperties((HSPServiceProperties.HSPLaunchingState? service_state) => {
-			if (service_state == HSPServiceProperties.HSPLaunchingState.SAFE) {
+			if (service_state == HSPServiceProperties.HSPLaunchingState.Available) {
 				// NETWORK_SAFE
 				enabled = false;
 				

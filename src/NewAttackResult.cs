@@ -69,6 +69,8 @@ public class NewAttackResult
 		MISS,
 		HIT,
 		COUNTER,
-		GUARD
+		GUARD,
+		DAMAGE2,
+		NUM_RESULT
 	}
 }

@@ -512,12 +512,12 @@ public class PubMode : GameMode
 
     public override void OnGameOver()
     {
-        // Scores are reported and results shown only when the service reports the SUBMITTED launch
+        // Scores are reported and results shown only when the service reports the Available launch
         // state. Otherwise a network error is shown and the player returns to the main menu.
         HSPHelper.Instance.CheckServiceProperties((service_state) => {
 
             if (service_state.HasValue
-                && service_state.Value == HSPServiceProperties.HSPLaunchingState.SUBMITTED)
+                && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available)
             {
                 _panelGraves.Invoke("OnRefreshRank", 0.01f);
 
@@ -563,8 +563,8 @@ public class PubMode : GameMode
             else
             {
                 UIMessageBox.instance.Begin(
-                    (obj) => { GUIEventHandler.instance.GotoMainMenu(obj); },
-                    (obj) => { GUIEventHandler.instance.GotoMainMenu(obj); },
+                    () => { GUIEventHandler.instance.GotoMainMenu(); },
+                    () => { GUIEventHandler.instance.GotoMainMenu(); },
                     string.Empty,
                     StringTable.instance.GetItem(StringTable.StringId.LineMessage_NetworkError_General),
                     UIMessageBox.MessageType.OK);
@@ -592,7 +592,7 @@ public class PubMode : GameMode
         {
             HSPListener.onReportScore -= OnReportScore;
             _pubModeRanking.SetRankScope(HSPRanking.HSPRankingScope.SCOPE_FRIENDS);
-            _pubModeRanking.SetRankPeriod(HSPRanking.HSPRankingPeriod.PERIOD_ALL);
+            _pubModeRanking.SetRankPeriod(HSPRanking.HSPRankingPeriod.ALLTIME);
             _pubModeRanking.LoadRanking(null);
         }
         else

@@ -50,7 +50,7 @@ public class PurchaseGameMoney : PurchaseBase
 	{
 		get
 		{
-			StringTable.StringId sid = (isCoCo == true ) ? StringTable.StringId.Com_Coco : StringTable.StringId.Com_Gold;
+			StringTable.StringId sid = (isCoCo == true ) ? StringTable.StringId.Common_GameCashName : StringTable.StringId.Common_GameMoneyName;
 			return string.Format("{0} {1}", StringTable.instance.GetItem(sid), money.ToString("#,#"));
 		}
 	}

@@ -6,11 +6,11 @@ public class RegistrationFeeTextMesh : TextMeshUpdater
     
     protected override string GetMeshTextString()
     {
-        // 500 is used when Constants is not yet available.
+        // 500 is used when the association is not yet available.
         int fee = 500;
-        if (null != Constants.instance)
+        if (null != GameManager.theAssociation)
         {
-            fee = Constants.instance.registrationFee;
+            fee = GameManager.theAssociation.registrationFee;
         }
         return GameEventHandler.GetRegistrationFeeString(fee);
     }

@@ -437,7 +437,7 @@ public class SaveData
 			return;
 		}
 		SaveData.SetMegaPunchSkill(PlayerPrefsX.GetInt(text));
-		PlayerPrefs.DeleteKey(text);
+		PlayerPrefsX.DeleteKey(text);
 	}
 
 	public static void BackupMegaPunchSkill()

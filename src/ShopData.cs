@@ -787,6 +787,9 @@ public class ShopData : MonoBehaviour, CustomInspectorHelper
     }
 
     #region CustomInspectorHelper interface
+    // The string table's files, as in StringTable.
+    public string relativePath { get { return "Strings"; } }
+    public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
     public void OnStatusChanged()
     {
         UpdatePrice();

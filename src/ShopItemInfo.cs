@@ -184,7 +184,7 @@ public class ShopItemInfo
     // 표현되는 이름
     public string displayName
     {
-        get { return (_displayNameID == StringTable.StringId.None) ? string.Empty : StringTable.instance.GetItem(_displayNameID); }
+        get { return (_displayNameID == StringTable.StringId.Null) ? string.Empty : StringTable.instance.GetItem(_displayNameID); }
     }
 
     public int level
@@ -202,7 +202,7 @@ public class ShopItemInfo
                 str = StringTable.instance.GetItem(StringTable.StringId.Shop_SetOnly);
             else if(purchasable)
                 str = GameEventHandler.GetItemCoinString(this);
-            else if(_priceID != StringTable.StringId.None)
+            else if(_priceID != StringTable.StringId.Null)
                 str = StringTable.instance.GetItem(_priceID);
             return str;
         }
@@ -218,7 +218,7 @@ public class ShopItemInfo
         get 
         {
             string str = string.Empty;
-            if(_descID != StringTable.StringId.None)
+            if(_descID != StringTable.StringId.Null)
                 str = StringTable.instance.GetItem(_descID);
             str += GetItemRequireString();
             str += GetItemEffectString();
@@ -378,12 +378,12 @@ public class SkillAttribute : IComparable
     public string _Name;            // 상점 등록 키값
 
     public string _DisplayName;      // 표현될 이름 (미사용)
-    public StringTable.StringId _DisplayNameID = StringTable.StringId.None;
+    public StringTable.StringId _DisplayNameID = StringTable.StringId.Null;
     protected string _DisplayNameReal = null;
     public string _Desc;             // 설명 (미사용)
-    public StringTable.StringId _DescID = StringTable.StringId.None;
+    public StringTable.StringId _DescID = StringTable.StringId.Null;
     public string _UpgradeDesc;      // UPGRADE 일때 추가 설명 (미사용)
-    public StringTable.StringId _UpgradeDescID = StringTable.StringId.None;
+    public StringTable.StringId _UpgradeDescID = StringTable.StringId.Null;
 
     public eSkillType _Type;        // 스킬 종류
     public int _MaxLevel;           // 최고 레벨
@@ -462,7 +462,7 @@ public class SkillAttribute : IComparable
         get
         {
             if(_DisplayNameReal == null)
-                _DisplayNameReal = (_DisplayNameID == StringTable.StringId.None) ? string.Empty : StringTable.instance.GetItem(_DisplayNameID);
+                _DisplayNameReal = (_DisplayNameID == StringTable.StringId.Null) ? string.Empty : StringTable.instance.GetItem(_DisplayNameID);
             return _DisplayNameReal;
         }
     }
@@ -484,11 +484,11 @@ public class SkillAttribute : IComparable
 
     public string desc
     {
-        get { return (_DescID == StringTable.StringId.None) ? string.Empty : StringTable.instance.GetItem(_DescID); }
+        get { return (_DescID == StringTable.StringId.Null) ? string.Empty : StringTable.instance.GetItem(_DescID); }
     }
     public string upgradeDesc
     {
-        get { return (_UpgradeDescID == StringTable.StringId.None) ? string.Empty : StringTable.instance.GetItem(_UpgradeDescID); }
+        get { return (_UpgradeDescID == StringTable.StringId.Null) ? string.Empty : StringTable.instance.GetItem(_UpgradeDescID); }
     }
 
     // 스킬의 종류

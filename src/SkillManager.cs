@@ -78,45 +78,45 @@ public class SkillManager : MonoBehaviour, CustomInspectorHelper
 
     void InitApplyDelegates()
     {
-        int count = (int) eSkillType.MAX_COUNT; // 4
+        int count = (int) eSkillType.COUNT; // 4
         _applyDelegates = new ApplyDelegate[count];
         _applyDelegates[(int)eSkillType.ACTIVE]     = ApplyActiveSkills;
         _applyDelegates[(int)eSkillType.PASSIVE]    = ApplyPassiveSkills;
-        _applyDelegates[(int)eSkillType.BASIC]      = ApplyBasicSkills;
+        _applyDelegates[(int)eSkillType.BASICS]      = ApplyBasicSkills;
         _applyDelegates[(int)eSkillType.MEGAPUNCH]  = ApplyMegaPunchSkills;
 
-        count = (int) SkillAttribute.eActiveType.MAX_COUNT; // 1
+        count = (int) eActiveSkillType.COUNT; // 1
         _activeDelegates = new ApplyDelegate[count];
-        _activeDelegates[(int)SkillAttribute.eActiveType.EXTRA_ATTACK] = AddExtraAttack;
+        _activeDelegates[(int)eActiveSkillType.EXTRA_ATTACK] = AddExtraAttack;
 
-        count = (int) SkillAttribute.eBasicType.MAX_COUNT; // 2
+        count = (int) eBasicSkillType.COUNT; // 2
         _basicDelegates = new ApplyDelegate[count];
-        _basicDelegates[(int)SkillAttribute.eBasicType.BLOCKING] = EnableFastBlocking;
-        _basicDelegates[(int)SkillAttribute.eBasicType.EVADING]  = EnableFeint;
+        _basicDelegates[(int)eBasicSkillType.FAST_BLOCKING] = EnableFastBlocking;
+        _basicDelegates[(int)eBasicSkillType.FEINTING]  = EnableFeint;
 
-        count = (int) SkillAttribute.ePassiveType.MAX_COUNT; // 5
+        count = (int) ePassiveSkillType.COUNT; // 5
         _passiveDelegates = new ApplyDelegate[count];
-        _passiveDelegates[(int)SkillAttribute.ePassiveType.RAGE]        = ApplyRageTime;
-        _passiveDelegates[(int)SkillAttribute.ePassiveType.REGENERATION]= ApplyRegeneration;
-        _passiveDelegates[(int)SkillAttribute.ePassiveType.JAB_SPEED]   = ApplyAttackSpeedJab;
-        _passiveDelegates[(int)SkillAttribute.ePassiveType.HOOK_SPEED]   = ApplyAttackSpeedHook;
-        _passiveDelegates[(int)SkillAttribute.ePassiveType.UPPERCUT_SPEED]   = ApplyAttackSpeedUppercut;
+        _passiveDelegates[(int)ePassiveSkillType.EARLY_RAGE]        = ApplyRageTime;
+        _passiveDelegates[(int)ePassiveSkillType.REGENERATION]= ApplyRegeneration;
+        _passiveDelegates[(int)ePassiveSkillType.SPEED_JAB]   = ApplyAttackSpeedJab;
+        _passiveDelegates[(int)ePassiveSkillType.SPEED_HOOK]   = ApplyAttackSpeedHook;
+        _passiveDelegates[(int)ePassiveSkillType.SPEED_UPPERCUT]   = ApplyAttackSpeedUppercut;
     }
 
     void InitPreviewDelegates()
     {
-        int count = (int) eSkillType.MAX_COUNT; // 4
+        int count = (int) eSkillType.COUNT; // 4
         _previewDelegates = new ApplyDelegate[count];
         _previewDelegates[(int)eSkillType.ACTIVE]     = PreviewExtraAttack;
         // Passive skills have no preview; Preview skips null entries.
         _previewDelegates[(int)eSkillType.PASSIVE]    = null;
-        _previewDelegates[(int)eSkillType.BASIC]      = PreviewBasicSkills;
+        _previewDelegates[(int)eSkillType.BASICS]      = PreviewBasicSkills;
         _previewDelegates[(int)eSkillType.MEGAPUNCH]  = PreviewMegaPunch;
 
-        count = (int) SkillAttribute.eBasicType.MAX_COUNT; // 2
+        count = (int) eBasicSkillType.COUNT; // 2
         _previewBasic = new ApplyDelegate[count];
-        _previewBasic[(int)SkillAttribute.eBasicType.BLOCKING] = PreviewFastBlocking;
-        _previewBasic[(int)SkillAttribute.eBasicType.EVADING]  = PreviewFeinting;
+        _previewBasic[(int)eBasicSkillType.FAST_BLOCKING] = PreviewFastBlocking;
+        _previewBasic[(int)eBasicSkillType.FEINTING]  = PreviewFeinting;
     }
 
     private static Athlete.NewActionID[] previewFeinting = new Athlete.NewActionID[] {Athlete.NewActionID.WEAVING_L, Athlete.NewActionID.WEAVING_R};
@@ -128,26 +128,26 @@ public class SkillManager : MonoBehaviour, CustomInspectorHelper
 
     public void InitUpgradeEffectStringDelegates()
     {
-        int count = (int)eSkillType.MAX_COUNT; //4
+        int count = (int)eSkillType.COUNT; //4
         _upgradeDelegates = new UpgradeEffectStringDelegate[count];
         _upgradeDelegates[(int)eSkillType.ACTIVE] = GetActiveSkillUpgradeEffectString;
         _upgradeDelegates[(int)eSkillType.PASSIVE] = GetPassiveSkillUpgradeEffectString;
         // Basic skills have no upgrade text; GetUpgradeEffectString returns two empty strings for
         // them.
-        _upgradeDelegates[(int)eSkillType.BASIC] = null;
+        _upgradeDelegates[(int)eSkillType.BASICS] = null;
         _upgradeDelegates[(int)eSkillType.MEGAPUNCH] = GetMegaPunchUpgradeEffectString;
 
-        count = (int)SkillAttribute.eActiveType.MAX_COUNT;
+        count = (int)eActiveSkillType.COUNT;
         _upgradeActive = new UpgradeEffectStringDelegate[count];
-        _upgradeActive[(int)SkillAttribute.eActiveType.EXTRA_ATTACK] = GetIncreaseChanceString;
+        _upgradeActive[(int)eActiveSkillType.EXTRA_ATTACK] = GetIncreaseChanceString;
 
-        count = (int)SkillAttribute.ePassiveType.MAX_COUNT;
+        count = (int)ePassiveSkillType.COUNT;
         _upgradePassive = new UpgradeEffectStringDelegate[count];
-        _upgradePassive[(int)SkillAttribute.ePassiveType.REGENERATION] = GetIncreaseRegenerationPointString;
-        _upgradePassive[(int)SkillAttribute.ePassiveType.JAB_SPEED] = GetIncreaseAttackSpeedString;
-        _upgradePassive[(int)SkillAttribute.ePassiveType.HOOK_SPEED] = GetIncreaseAttackSpeedString;
-        _upgradePassive[(int)SkillAttribute.ePassiveType.UPPERCUT_SPEED] = GetIncreaseAttackSpeedString;
-        _upgradePassive[(int)SkillAttribute.ePassiveType.RAGE] = GetIncreaseRageString;
+        _upgradePassive[(int)ePassiveSkillType.REGENERATION] = GetIncreaseRegenerationPointString;
+        _upgradePassive[(int)ePassiveSkillType.SPEED_JAB] = GetIncreaseAttackSpeedString;
+        _upgradePassive[(int)ePassiveSkillType.SPEED_HOOK] = GetIncreaseAttackSpeedString;
+        _upgradePassive[(int)ePassiveSkillType.SPEED_UPPERCUT] = GetIncreaseAttackSpeedString;
+        _upgradePassive[(int)ePassiveSkillType.EARLY_RAGE] = GetIncreaseRageString;
 
         // Sized from the enum's value count, which matches the index range only while its values
         // run from 0 without gaps.
@@ -735,6 +735,10 @@ public class SkillManager : MonoBehaviour, CustomInspectorHelper
     }
 
 #endregion
+
+    // CustomInspectorHelper: the string table's files, as in StringTable.
+    public string relativePath { get { return "Strings"; } }
+    public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
 }
 
 [System.Serializable]

@@ -9,4 +9,7 @@ public class SpriteTextAlignHelper : MonoBehaviour, CustomInspectorHelper
 	
 	protected object[] lastObjs;
 	protected bool isManualText;
+	// CustomInspectorHelper: the string table's files, as in StringTable.
+	public string relativePath { get { return "Strings"; } }
+	public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
 }

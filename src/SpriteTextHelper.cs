@@ -94,4 +94,8 @@ public class SpriteTextHelper : MonoBehaviour, CustomInspectorHelper
 			sysFontText.Text = str;
 		}
 	}
+
+	// CustomInspectorHelper: the string table's files, as in StringTable.
+	public string relativePath { get { return "Strings"; } }
+	public string fullPath { get { return System.IO.Path.Combine(Application.dataPath, System.IO.Path.Combine("Resources", relativePath)).Replace('\\', '/'); } }
 }

@@ -24,14 +24,14 @@ public class TutorialAttackRage : TutorialStateBase
         AthleteState eState = GameManager.instance.enemy.stateMachine.CurState as AthleteState;
 
         // State 레벨을 체크해서 반드시 Idle인 경우에만 증가하도록 함.
-        if(eState.ID == Athlete.StateID.IDLE)
+        if(eState.ID == (int)Athlete.StateID.IDLE)
         {
             // The flag re-arms only after the enemy returns to IDLE, so one HIT state that lasts
             // many frames adds gauge once, not once per frame.
             dirty = true;
         }
 
-        if(eState.ID == Athlete.StateID.HIT && dirty)
+        if(eState.ID == (int)Athlete.StateID.HIT && dirty)
         {
             GameManager.instance.player.rageGauge += 0.3f;
             dirty = false;

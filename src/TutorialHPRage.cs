@@ -63,7 +63,7 @@ public class TutorialHPRage : TutorialStateBase
 
             }
 
-            if(state.ID == Athlete.StateID.HIT)
+            if(state.ID == (int)Athlete.StateID.HIT)
             {
                 // One below the threshold: with maxHP 1000 and RageActivePercentage 30, targetHP
                 // is 300 and HP becomes 299.

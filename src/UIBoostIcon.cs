@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIBoostIcon : PackedSprite 
 {
-	public eBoosterType _BoostType = eBoosterType.NONE;
+	public eBoosterType _BoostType = eBoosterType.INVALID;
 	public GameObject _BoostBar = null;
 	
 	public eBoosterType boostType

@@ -96,12 +96,12 @@ public class UIBuyItemButton : UIButton
                 // Continues only once the service reports it is in service; any other state,
                 // including null, sends the player back to the main menu.
                 HSPHelper.Instance.CheckServiceProperties(delegate(HSPServiceProperties.HSPLaunchingState? service_state){
-                    if( ( service_state != null ) && ( service_state == HSPServiceProperties.HSPLaunchingState.Service ) )
+                    if( ( service_state != null ) && ( service_state == HSPServiceProperties.HSPLaunchingState.Available ) )
                     {
                         // XP boosters are refused at the maximum level.
                         if (Constants.instance.maxLevel <= SaveData.GetLevel() && _BoostType == eBoosterType.XP)
                         {
-                            UIMessageBox.instance.Begin(StringTable.instance.GetItem(StringTable.StringId.Shop_MaxLevelLimit), UIMessageBox.MessageType.OK);
+                            UIMessageBox.instance.Begin(StringTable.StringId.Shop_MaxLevelLimit);
                         }
                         else
                         {
@@ -161,7 +161,7 @@ public class UIBuyItemButton : UIButton
     /// </summary>
     void OnServiceStateChecked(HSPServiceProperties.HSPLaunchingState? service_state)
     {
-        if( ( service_state != null ) && ( service_state == HSPServiceProperties.HSPLaunchingState.Service ) )
+        if( ( service_state != null ) && ( service_state == HSPServiceProperties.HSPLaunchingState.Available ) )
         {
             if (Constants.instance.maxLevel <= SaveData.GetLevel() && _BoostType == eBoosterType.XP)
             {

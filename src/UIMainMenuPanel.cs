@@ -37,9 +37,9 @@ public class UIMainMenuPanel : UIPanel
 		WeekEventManager.instance.blockAttend = false;
 		HSPHelper.Instance.CheckServiceProperties(delegate(HSPServiceProperties.HSPLaunchingState? service_state)
 		{
-			// Only the Normal launching state allows the refresh; any other state, including no
+			// Only the Available launching state allows the refresh; any other state, including no
 			// value, shows an error box instead.
-			if (service_state.HasValue == true && service_state.Value == HSPServiceProperties.HSPLaunchingState.Normal)
+			if (service_state.HasValue == true && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available)
 			{
 				HSPHelper.Instance.requestRalratiaCPI();
 				if (HSPHelper.Instance != null)
@@ -117,7 +117,7 @@ public class UIMainMenuPanel : UIPanel
 
 	private void NoticeNewCheck()
 	{
-		if(GameManager.instance.curGameMode.modeID == GameModeBase.ModeID.ARCADE)
+		if(GameManager.instance.curGameMode.modeID == GameModeID.MENU)
 		{
 			bool isArcadeNotice = SaveData.GetNoticeNew("ArcadeMode");
 			bool isLeagueNotice = SaveData.GetNoticeNew("LeagueMode");

@@ -84,9 +84,9 @@ public class UIPanelBoxerSkin : UIShopItemPanel
 	void OnRegister()
     {
         HSPHelper.Instance.CheckServiceProperties(delegate(HSPServiceProperties.HSPLaunchingState? service_state) {
-                    // Registration proceeds only once the service reports launched; otherwise a
+                    // Registration proceeds only once the service reports Available; otherwise a
                     // message returns to the main menu.
-                    if(service_state.HasValue == true && service_state.Value == HSPServiceProperties.HSPLaunchingState.Launched )
+                    if(service_state.HasValue == true && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available )
                     {
                         GUIEventHandler.instance.OnRegisterBoxer();
                     }

@@ -94,9 +94,9 @@ public class UIPopupLevelup : UIPanel
 		HSPHelper.Instance.CheckServiceProperties(
 			delegate (HSPServiceProperties.HSPLaunchingState? service_state)
 			{
-				// The confirmation only appears when the service reports RUNNING; a missing or
+				// The confirmation only appears when the service reports Available; a missing or
 				// other state sends the player to the main menu.
-				if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.RUNNING)
+				if (service_state.HasValue && service_state.Value == HSPServiceProperties.HSPLaunchingState.Available)
 				{
 					string message = StringTable.instance.GetItem(StringTable.StringId.UIText_LevelUp_Check_Message);
 					int		curLevel	= SaveData.GetLevel();

@@ -200,7 +200,7 @@ public class UIPopupTutorial : UIPanel
         // Actions are counted only when the player's current state has finished.
         if (state.IsFinished())
         {
-            if (state.ID == (int)AthleteState.eState.MegaPunch)
+            if (state.ID == (int)Athlete.StateID.MEGAPUNCH)
             {
                 onChangeAction(Athlete.NewActionID.MEGAPUNCH);
             }

@@ -1,5 +1,5 @@
 /// <summary>
-/// A button that always calls OnPopupGoldCoins on the GUI event handler.
+/// A button that always calls PopupBuyCoins on the GUI event handler.
 /// </summary>
 public class UIPurchaseCoinButton : UIButton
 {
@@ -9,6 +9,6 @@ public class UIPurchaseCoinButton : UIButton
 		base.Start();
 		// These are set after base.Start, so they replace any values set in the inspector.
 		scriptWithMethodToInvoke = GUIEventHandler.instance;
-		methodToInvoke = "OnPopupGoldCoins";
+		methodToInvoke = "PopupBuyCoins";
 	}
 }

@@ -180,8 +180,8 @@ public class UIResultAnalyticsPlay : MonoBehaviour {
     
     private string isComplete(bool _iscomplete)
     {
-        StringTable.StringId _boolname = _iscomplete ? StringTable.StringId.Result_PlayAnalytics_YES
-                                                                          : StringTable.StringId.Result_PlayAnalytics_NO;
+        StringTable.StringId _boolname = _iscomplete ? StringTable.StringId.Menu_BtnName_Yes
+                                                                          : StringTable.StringId.Menu_BtnName_No;
         return StringTable.instance.GetItem(_boolname);
     }
     

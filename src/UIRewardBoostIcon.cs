@@ -9,7 +9,7 @@ public class UIRewardBoostIcon : PackedSprite
 	/// <summary>
 	/// Used to baost tpye.
 	/// </summary>
-    public eBoosterType _BoostType = eBoosterType.NONE;
+    public eBoosterType _BoostType = eBoosterType.INVALID;
 	
 	/// <summary>
 	/// Gets the type of the boost.

@@ -152,7 +152,7 @@ public class UIShopSkillDescUpdater : UIShopItemDescUpdater
 			{
 				// Builds a list such as "Required : HEALTH3,..." of each stat above zero; with
 				// five stats required it becomes "All" plus the last value.
-				for ( StatUpgradeInfo.Type n = StatUpgradeInfo.Type.HEALTH; n < StatUpgradeInfo.Type.MAX; n++ )
+				for ( StatUpgradeInfo.Type n = StatUpgradeInfo.Type.HEALTH; n < StatUpgradeInfo.Type.TOTAL_COUNT; n++ )
 				{
 					value = statusInfo.GetValue( n );
 					if ( 0 < value )

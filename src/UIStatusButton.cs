@@ -46,14 +46,14 @@ public class UIStatusButton : UIButton
 		
 		int slp = GameEventHandler.GetLeftStatusPoint();		
 		// Hidden by zero scale when no points remain, the status limit is hit, or a stat type
-		// below CommerialValue reached its maximum.
+		// below TOTAL_COUNT reached its maximum.
 		if( 0 == slp || GameManager.instance.isStatusLimit)
 		{
 			scale = Vector3.zero;
 		}
 		else
 		{
-			if( upgradeType < StatUpgradeInfo.Type.CommerialValue )
+			if( upgradeType < StatUpgradeInfo.Type.TOTAL_COUNT )
 			{
 				int value = GameManager.instance.player.upgrades.GetValue(upgradeType);
 				if( value >= Constants.instance._statusPointMax )
@@ -68,8 +68,8 @@ public class UIStatusButton : UIButton
 	
 	public void Upgrade()
 	{
-		// Types from CommerialValue upward are never upgraded here.
-		if( upgradeType >=  StatUpgradeInfo.Type.CommerialValue )
+		// Types from TOTAL_COUNT upward are never upgraded here.
+		if( upgradeType >=  StatUpgradeInfo.Type.TOTAL_COUNT )
 			return;
 		
 		GameManager.instance.UpgradeLevelStatus(upgradeType, 1);

@@ -166,7 +166,7 @@ public class UIStatusUpdater : MonoBehaviour
 		float max = Constants.instance._statusPointMax;
 		
 		// Every bar slot must have been found in Awake; null slots are not skipped here.
-		for (int i = 0, count = (int)StatUpgradeInfo.Type.COUNT; i < count; ++i)
+		for (int i = 0, count = (int)StatUpgradeInfo.Type.TOTAL_COUNT; i < count; ++i)
 		{
 			StatUpgradeInfo.Type type = (StatUpgradeInfo.Type)(i);
 
@@ -191,7 +191,7 @@ public class UIStatusUpdater : MonoBehaviour
 
 		float max = Constants.instance._statusPointMax;
 
-		for (int i=0, count=(int)StatUpgradeInfo.Type.COUNT; i < count; ++i)
+		for (int i=0, count=(int)StatUpgradeInfo.Type.TOTAL_COUNT; i < count; ++i)
 		{
 			StatUpgradeInfo.Type type = (StatUpgradeInfo.Type)(i);
 
@@ -276,7 +276,7 @@ public class UIStatusUpdater : MonoBehaviour
 
 	void Awake()
 	{
-		int count = (int)StatUpgradeInfo.Type.COUNT;
+		int count = (int)StatUpgradeInfo.Type.TOTAL_COUNT;
 		_barBase = new ProgressBarAnimator[count];
 		_barTraining = new ProgressBarAnimator[count];
 		_barItem = new ProgressBarAnimator[count];

@@ -15,21 +15,21 @@ public class ZombieItemSet
 	public int[] _acc = null;
 
 	/// <summary>
-	/// Builds an array indexed by ShopItemInfo.Type; types without a field stay null, and HAIR is
+	/// Builds an array indexed by ShopItemInfo.ItemType; types without a field stay null, and HAIR is
 	/// set twice to the same value.
 	/// </summary>
 	public int[][] ToArray()
 	{
-		int[][] items = new int[(int)ShopItemInfo.Type.MAX][];
-		items[(int)ShopItemInfo.Type.HEAD     ] = _head  ;
-		items[(int)ShopItemInfo.Type.FACE_COVER] = _face  ;
-		items[(int)ShopItemInfo.Type.HAIR     ] = _hair  ;
-		items[(int)ShopItemInfo.Type.SHIRTS   ] = _shirts;
-		items[(int)ShopItemInfo.Type.PANTS    ] = _pants ;
-		items[(int)ShopItemInfo.Type.GLOVE    ] = _gloves;
-		items[(int)ShopItemInfo.Type.BOOTS    ] = _shoes ;
-		items[(int)ShopItemInfo.Type.ACCESSORY] = _acc   ;
-		items[(int)ShopItemInfo.Type.HAIR     ] = _hair  ;
+		int[][] items = new int[(int)ShopItemInfo.ItemType.TOTAL_COUNT][];
+		items[(int)ShopItemInfo.ItemType.HEAD     ] = _head  ;
+		items[(int)ShopItemInfo.ItemType.FACE] = _face  ;
+		items[(int)ShopItemInfo.ItemType.HAIR     ] = _hair  ;
+		items[(int)ShopItemInfo.ItemType.SHIRT   ] = _shirts;
+		items[(int)ShopItemInfo.ItemType.PANTS    ] = _pants ;
+		items[(int)ShopItemInfo.ItemType.GLOVES    ] = _gloves;
+		items[(int)ShopItemInfo.ItemType.SHOES    ] = _shoes ;
+		items[(int)ShopItemInfo.ItemType.ACC] = _acc   ;
+		items[(int)ShopItemInfo.ItemType.HAIR     ] = _hair  ;
 
 		return items;
 	}

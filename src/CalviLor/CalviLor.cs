@@ -534,7 +534,7 @@ public class GameMoneyTextHelper : SpriteTextHelper {
         // Resets lastObjs so that this text is not formatted with earlier arguments.
         lastObjs = null;
 
-        if(stringId == StringTable.StringId.None) {
+        if(stringId == StringTable.StringId.Null) {
             return;
         }
 

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serialized in-game effect prefabs (Constants._EffectInGame).
+/// </summary>
+[System.Serializable]
+public class EffectPrefabs1
+{
+	public GameObject _CountDown;	// the count number shown over a downed boxer
+}

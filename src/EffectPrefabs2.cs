@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serialized effects of one game mode (Constants._EffectByMode), looked up by the mode.
+/// </summary>
+[System.Serializable]
+public class EffectPrefabs2
+{
+	public GameMode mode;
+}

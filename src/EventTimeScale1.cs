@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serialized time scales of fight events (Constants._EventTimeScale).
+/// </summary>
+[System.Serializable]
+public class EventTimeScale1
+{
+	public float _PerfectDodge = 0.3f;	// slow motion for the rest of a punch the player dodged
+}

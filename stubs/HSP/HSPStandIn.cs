@@ -1,0 +1,209 @@
+// Part of the HSP platform stand-in: the platform's side (the one local member, the coin ledger, the ranking
+// scores, the LINE friends) and the settings and calls the start (host) and the tests use:
+//   dataFolder          folder of the saved ledger and scores (HSP.txt); unset: UnityEngine.Engine.dataPath
+//   eventServerAddress  base address of the event service, e.g. http://127.0.0.1:PORT (empty until set)
+//   AddLineFriend       gives the local member a LINE friend (memberNo -1: a friend who does not play)
+//   SetBillingPaid      makes real-money purchases succeed (they answer unpaid otherwise)
+//   Reset               logs out, forgets friends, billing unpaid, reloads the saved data
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class HSPStandIn
+{
+	public const long LocalMemberNo = 1;
+	public static string localNickname = "Player";
+	public static string dataFolder;
+	public static string eventServerAddress = "";
+
+	internal static bool loggedIn;
+	internal static bool billingPaid;
+	internal static readonly List<HSPLine.HSPLineProfile> friends = new List<HSPLine.HSPLineProfile>();
+
+	class ScoreEntry
+	{
+		public int factor;
+		public long memberNo;
+		public long weekTicks;
+		public double score;
+	}
+
+	static readonly Dictionary<string, long[]> _coins = new Dictionary<string, long[]>();
+	static readonly List<ScoreEntry> _scores = new List<ScoreEntry>();
+	static string _loadedFile;
+	static bool _loaded;
+
+	public static void AddLineFriend(string displayName, string mid, long memberNo)
+	{
+		friends.Add(new HSPLine.HSPLineProfile(displayName, mid, HSPProfile.NO_IMAGE_URL, HSPProfile.NO_IMAGE_URL, memberNo));
+	}
+
+	public static void SetBillingPaid(bool paid)
+	{
+		billingPaid = paid;
+	}
+
+	public static void Reset()
+	{
+		loggedIn = false;
+		billingPaid = false;
+		friends.Clear();
+		_loaded = false;
+	}
+
+	internal static HSPLine.HSPLineProfile FindFriendByMemberNo(long memberNo)
+	{
+		if (-1 == memberNo)
+			return null;
+		return friends.Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMemberNo() == memberNo; });
+	}
+
+	internal static HSPLine.HSPLineProfile FindFriendByMid(string mid)
+	{
+		return friends.Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMid() == mid; });
+	}
+
+	/// <summary>The profile of the local member or of a friend who plays; null for anyone else.</summary>
+	internal static HSPProfile FindProfile(long memberNo)
+	{
+		if (LocalMemberNo == memberNo)
+			return new HSPProfile(memberNo, localNickname, HSPProfile.NO_IMAGE_URL, HSPProfile.NO_IMAGE_URL);
+		HSPLine.HSPLineProfile f = FindFriendByMemberNo(memberNo);
+		if (null == f)
+			return null;
+		return new HSPProfile(memberNo, f.GetDisplayName(), f.GetPhotoUrl(false), f.GetPhotoUrl(true));
+	}
+
+	internal static void LogSent(string what)
+	{
+		Debug.Log("HSP: sent " + what);
+	}
+
+	/// <summary>Free and paid coins of a coin type (a copy).</summary>
+	internal static long[] GetCoins(string coinType)
+	{
+		Load();
+		long[] c;
+		if (!_coins.TryGetValue(coinType, out c))
+			return new long[2];
+		return new long[] { c[0], c[1] };
+	}
+
+	internal static void SetCoins(string coinType, long[] freeAndPaid)
+	{
+		Load();
+		_coins[coinType] = new long[] { freeAndPaid[0], freeAndPaid[1] };
+		Save();
+	}
+
+	internal static DateTime WeekStart(DateTime utc)
+	{
+		int sinceMonday = ((int)utc.DayOfWeek + 6) % 7;
+		return DateTime.SpecifyKind(utc.Date.AddDays(-sinceMonday), DateTimeKind.Utc);
+	}
+
+	/// <summary>Keeps a member's best score of the week on a board.</summary>
+	internal static void AddScore(int factor, long memberNo, double score)
+	{
+		Load();
+		long week = WeekStart(DateTime.UtcNow).Ticks;
+		ScoreEntry e = _scores.Find(delegate(ScoreEntry s) { return s.factor == factor && s.memberNo == memberNo && s.weekTicks == week; });
+		if (null == e)
+		{
+			e = new ScoreEntry();
+			e.factor = factor;
+			e.memberNo = memberNo;
+			e.weekTicks = week;
+			e.score = score;
+			_scores.Add(e);
+		}
+		else if (score > e.score)
+		{
+			e.score = score;
+		}
+		Save();
+	}
+
+	/// <summary>A board's rows, best score first, graded from 1: each member's best of the period (this or the last week,
+	/// or all time), only the local member and friends who play when friendsOnly.</summary>
+	internal static List<HSPScore> Board(int factor, bool friendsOnly, bool weekly, bool previous)
+	{
+		Load();
+		long week = WeekStart(DateTime.UtcNow).AddDays(previous ? -7 : 0).Ticks;
+		Dictionary<long, double> best = new Dictionary<long, double>();
+		foreach (ScoreEntry s in _scores)
+		{
+			if (s.factor != factor || (weekly && s.weekTicks != week) || (!weekly && previous))
+				continue;
+			if (friendsOnly && LocalMemberNo != s.memberNo && null == FindFriendByMemberNo(s.memberNo))
+				continue;
+			double b;
+			if (!best.TryGetValue(s.memberNo, out b) || s.score > b)
+				best[s.memberNo] = s.score;
+		}
+		List<KeyValuePair<long, double>> rows = new List<KeyValuePair<long, double>>(best);
+		rows.Sort(delegate(KeyValuePair<long, double> a, KeyValuePair<long, double> b)
+		{
+			int c = b.Value.CompareTo(a.Value);
+			return 0 != c ? c : a.Key.CompareTo(b.Key);
+		});
+		List<HSPScore> board = new List<HSPScore>();
+		for (int i = 0; i < rows.Count; i++)
+			board.Add(new HSPScore(rows[i].Key, rows[i].Value, i + 1));
+		return board;
+	}
+
+	static string DataFile()
+	{
+		string folder = null != dataFolder ? dataFolder : Engine.dataPath;
+		return string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, "HSP.txt");
+	}
+
+	/// <summary>Reads the saved ledger and scores, again whenever the data folder has changed.</summary>
+	static void Load()
+	{
+		string file = DataFile();
+		if (_loaded && file == _loadedFile)
+			return;
+		_loaded = true;
+		_loadedFile = file;
+		_coins.Clear();
+		_scores.Clear();
+		if (null == file || !File.Exists(file))
+			return;
+		foreach (string line in File.ReadAllLines(file))
+		{
+			string[] f = line.Split('\t');
+			if ("coin" == f[0] && 4 == f.Length)
+			{
+				_coins[f[1]] = new long[] { long.Parse(f[2], CultureInfo.InvariantCulture), long.Parse(f[3], CultureInfo.InvariantCulture) };
+			}
+			else if ("score" == f[0] && 5 == f.Length)
+			{
+				ScoreEntry e = new ScoreEntry();
+				e.factor = int.Parse(f[1], CultureInfo.InvariantCulture);
+				e.memberNo = long.Parse(f[2], CultureInfo.InvariantCulture);
+				e.weekTicks = long.Parse(f[3], CultureInfo.InvariantCulture);
+				e.score = double.Parse(f[4], CultureInfo.InvariantCulture);
+				_scores.Add(e);
+			}
+		}
+	}
+
+	internal static void Save()
+	{
+		Load();
+		string file = DataFile();
+		if (null == file)
+			return;
+		List<string> lines = new List<string>();
+		foreach (KeyValuePair<string, long[]> c in _coins)
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "coin\t{0}\t{1}\t{2}", c.Key, c.Value[0], c.Value[1]));
+		foreach (ScoreEntry s in _scores)
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "score\t{0}\t{1}\t{2}\t{3:R}", s.factor, s.memberNo, s.weekTicks, s.score));
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+		File.WriteAllLines(file, lines.ToArray());
+	}
+}

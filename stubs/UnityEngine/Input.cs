@@ -1,0 +1,141 @@
+// Stand-in for the Unity engine (UnityEngine): Input, fed by the start (host) through PressButton/PressKey/Click.
+// A desktop: no touches.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		/// <summary>A press fed by the host: down (held) in frame downFrame, released in the frame after.</summary>
+		class Press
+		{
+			public int downFrame;
+			public float axis;
+		}
+
+		static Dictionary<string, Press> _buttons = new Dictionary<string, Press>();
+		static Dictionary<KeyCode, Press> _keys = new Dictionary<KeyCode, Press>();
+		static Press _mouse;
+		static Vector3 _mousePosition;
+		static readonly Touch[] _noTouches = new Touch[0];
+
+		/// <summary>Host: the button goes down (GetButtonDown, GetButton, GetAxis = axis) during the next frame and up
+		/// (GetButtonUp; GetAxis still axis) during the frame after.</summary>
+		public static void PressButton(string name, float axis)
+		{
+			Press p = new Press();
+			p.downFrame = Time.frameCount;
+			p.axis = axis;
+			_buttons[name] = p;
+		}
+
+		/// <summary>Host: the key goes down during the next frame and up during the frame after.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			Press p = new Press();
+			p.downFrame = Time.frameCount;
+			_keys[key] = p;
+		}
+
+		/// <summary>Host: mouse button 0 goes down at screenPos during the next frame and up the frame after.</summary>
+		public static void Click(Vector3 screenPos)
+		{
+			_mouse = new Press();
+			_mouse.downFrame = Time.frameCount;
+			_mousePosition = screenPos;
+		}
+
+		internal static void Clear()
+		{
+			_buttons.Clear();
+			_keys.Clear();
+			_mouse = null;
+			_mousePosition = Vector3.zero;
+		}
+
+		/// <summary>Drops the presses whose release frame is over.</summary>
+		internal static void EndFrame()
+		{
+			int next = Time.frameCount;
+			foreach (string k in new List<string>(_buttons.Keys))
+				if (_buttons[k].downFrame + 1 < next)
+					_buttons.Remove(k);
+			foreach (KeyCode k in new List<KeyCode>(_keys.Keys))
+				if (_keys[k].downFrame + 1 < next)
+					_keys.Remove(k);
+			if (null != _mouse && _mouse.downFrame + 1 < next)
+				_mouse = null;
+		}
+
+		static bool Down(Press p) { return null != p && p.downFrame == Time.frameCount; }
+		static bool Up(Press p) { return null != p && p.downFrame + 1 == Time.frameCount; }
+
+		static Press Button(string name)
+		{
+			Press p;
+			_buttons.TryGetValue(name, out p);
+			return p;
+		}
+
+		static Press Key(KeyCode key)
+		{
+			Press p;
+			_keys.TryGetValue(key, out p);
+			return p;
+		}
+
+		public static bool GetButtonDown(string buttonName) { return Down(Button(buttonName)); }
+		public static bool GetButton(string buttonName) { return Down(Button(buttonName)); }
+		public static bool GetButtonUp(string buttonName) { return Up(Button(buttonName)); }
+
+		public static float GetAxis(string axisName)
+		{
+			Press p = Button(axisName);
+			return Down(p) || Up(p) ? p.axis : 0f;
+		}
+
+		public static bool GetKeyDown(KeyCode key) { return Down(Key(key)); }
+		public static bool GetKey(KeyCode key) { return Down(Key(key)); }
+		public static bool GetKeyUp(KeyCode key) { return Up(Key(key)); }
+
+		public static bool GetMouseButtonDown(int button) { return 0 == button && Down(_mouse); }
+		public static bool GetMouseButton(int button) { return 0 == button && Down(_mouse); }
+		public static bool GetMouseButtonUp(int button) { return 0 == button && Up(_mouse); }
+		public static Vector3 mousePosition { get { return _mousePosition; } }
+
+		public static int touchCount { get { return 0; } }
+		public static Touch[] touches { get { return _noTouches; } }
+		public static bool multiTouchEnabled { get; set; }
+
+		/// <summary>Forgets every press (buttons, keys, mouse).</summary>
+		public static void ResetInputAxes()
+		{
+			_buttons.Clear();
+			_keys.Clear();
+			_mouse = null;
+		}
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled,
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Escape = 27,
+		Menu = 319,
+	}
+}
