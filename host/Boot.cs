@@ -21,7 +21,10 @@ public static class Boot
 		GameData.RegisterResources();
 		Engine.sceneBuilder = Scenes.Build;
 		Application.LoadLevel(Scenes.First);
-		Engine.Frame();
+		// The boot chain (splash, login) runs until the game scene is up, which then settles.
+		while ((null == GameManager.instance || !GameManager.instance.started) && !Engine.quitRequested && Time.realtimeSinceStartup < 30f)
+			Engine.Frame();
+		Engine.Run(Commands.settle);
 	}
 
 	public static void Stop()

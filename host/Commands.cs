@@ -69,13 +69,14 @@ public static class Commands
 		return !Engine.quitRequested;
 	}
 
-	/// <summary>The active control of that name (the last made, when several are).</summary>
+	/// <summary>The active control of that name, or of that name + "(Clone)" as made from a prefab (the last made,
+	/// when several are).</summary>
 	static T Find<T>(string name) where T : Component
 	{
 		T found = null;
 		foreach (GameObject go in Engine.AllObjects())
 		{
-			if (go.name != name || !go.activeInHierarchy)
+			if ((go.name != name && go.name != name + "(Clone)") || !go.activeInHierarchy)
 				continue;
 			T c = go.GetComponent<T>();
 			if (null != c)
@@ -99,15 +100,35 @@ public static class Commands
 			foreach (Component c in go.GetComponentsInChildren<Component>())
 			{
 				string text = TextOf(c);
-				if (!string.IsNullOrEmpty(text))
+				if (!string.IsNullOrEmpty(text) && !Hidden(c))
 					sb.Append("  ").Append(c.name).Append(": ").Append(text.Replace("\n", " / ")).Append("\n");
 			}
 		}
 		return sb.ToString();
 	}
 
+	/// <summary>Hidden: under a sprite, control or text that is hidden, or scaled to nothing.</summary>
+	static bool Hidden(Component c)
+	{
+		for (Transform t = c.transform; null != t; t = t.parent)
+		{
+			SpriteRoot sprite = t.GetComponent<SpriteRoot>();
+			SpriteText text = t.GetComponent<SpriteText>();
+			if ((null != sprite && sprite.IsHidden()) || (null != text && text.IsHidden()) || (0 == t.localScale.x && 0 == t.localScale.y && 0 == t.localScale.z))
+				return true;
+		}
+		return false;
+	}
+
 	static string TextOf(Component c)
 	{
+		if (c is UIStateToggleBtn)
+		{
+			UIStateToggleBtn toggle = (UIStateToggleBtn)c;
+			return (toggle.Text + " [" + toggle.states[toggle.StateNum] + "]").Trim();
+		}
+		if (c is UIProgressBar)
+			return Mathf.RoundToInt(((UIProgressBar)c).Value * 100) + "%";
 		if (c is SpriteText)
 			return ((SpriteText)c).Text;
 		if (c is AutoSpriteControlBase)

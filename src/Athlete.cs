@@ -202,7 +202,10 @@ public class Athlete : MonoBehaviour
 	//=============================================================================
 	// Identity and scene
 	//=============================================================================
-	public string displayName { get { return _displayName; } set { _displayName = value; } }
+	/// <summary>
+	/// The name shown; a boxer given none (the player) shows its name.
+	/// </summary>
+	public string displayName { get { return string.IsNullOrEmpty(_displayName) ? name : _displayName; } set { _displayName = value; } }
 	public string country { get { return _country; } set { _country = value; } }
 	public GameObject gameObj { get { return gameObject; } }
 	public Transform TM { get { return _TM; } }

@@ -95,11 +95,18 @@ namespace HutongGames.PlayMaker
 			_transitions[eventName] = t;
 		}
 
+		/// <summary>Host hook: the event eventName, sent while fromState is active, moves the FSM to toState
+		/// and then calls onEnter; it goes before a transition added for the event from any state.</summary>
+		public void AddTransition(string fromState, string eventName, string toState, Action onEnter)
+		{
+			AddTransition(fromState + "/" + eventName, toState, onEnter);
+		}
+
 		/// <summary>Sends an event: with a transition for it the FSM changes state; an event it has none for is ignored.</summary>
 		public void Event(string eventName)
 		{
 			Transition t;
-			if (!_transitions.TryGetValue(eventName, out t))
+			if (!_transitions.TryGetValue(_activeState.Name + "/" + eventName, out t) && !_transitions.TryGetValue(eventName, out t))
 				return;
 			_activeState = t.to;
 			if (null != t.onEnter)

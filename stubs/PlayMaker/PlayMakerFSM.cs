@@ -15,4 +15,10 @@ public class PlayMakerFSM : MonoBehaviour
 	{
 		_fsm.AddTransition(eventName, toState, onEnter);
 	}
+
+	/// <summary>Host hook: as above, for the event sent while fromState is active (before one from any state).</summary>
+	public void AddTransition(string fromState, string eventName, string toState, Action onEnter)
+	{
+		_fsm.AddTransition(fromState, eventName, toState, onEnter);
+	}
 }

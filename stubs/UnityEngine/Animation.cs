@@ -9,92 +9,101 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8,
 	}
 
 	/// <summary>A clip; its length in seconds is set by whoever makes it (the host).</summary>
 	public class AnimationClip : Object
 	{
-		public AnimationClip() { }
-
 		public AnimationClip(string name, float length)
 		{
 			this.name = name;
 			this.length = length;
 		}
 
-		public float length { get; set; }
+		internal float length { get; private set; }
+
+		/// <summary>Loop: plays until another clip is played; otherwise it stops at its end.</summary>
 		public WrapMode wrapMode { get; set; }
 	}
 
-	/// <summary>One clip's playback: time runs with (scaled) game time times speed while enabled.</summary>
+	/// <summary>One clip's playback: while playing, its time runs with (scaled) game time times speed; at the
+	/// end of a clip that does not loop it stops and its time goes back to 0.</summary>
 	public class AnimationState
 	{
-		internal Animation _owner;
 		float _time;
 		float _since;
-		bool _enabled;
+		float _speed = 1f;
+		bool _playing;
 
-		internal AnimationState(Animation owner, AnimationClip clip, string name)
+		internal AnimationState(AnimationClip clip, string name)
 		{
-			_owner = owner;
 			this.clip = clip;
 			this.name = name;
-			speed = 1f;
-			wrapMode = clip.wrapMode;
 		}
 
-		public AnimationClip clip { get; private set; }
-		public string name { get; private set; }
-		public float speed { get { return _speed; } set { time = time; _speed = value; } }
-		float _speed;
-		public WrapMode wrapMode { get; set; }
+		internal AnimationClip clip { get; private set; }
+		internal string name { get; private set; }
 		public float length { get { return clip.length; } }
 
-		WrapMode Mode { get { return WrapMode.Default == wrapMode ? _owner.wrapMode : wrapMode; } }
-
-		/// <summary>Playing: a Once/Default clip stops (time back to 0) when it reaches its end.</summary>
-		public bool enabled
+		public float speed
 		{
-			get { Update(); return _enabled; }
-			set { time = time; _enabled = value; }
+			get { return _speed; }
+			set
+			{
+				Update();
+				_speed = value;
+			}
 		}
 
-		/// <summary>Seconds into the clip.</summary>
-		public float time
+		internal bool playing
 		{
-			get { Update(); return _time; }
-			set { Update(); _time = value; _since = Time.time; }
+			get
+			{
+				Update();
+				return _playing;
+			}
+			set
+			{
+				Update();
+				_playing = value;
+			}
 		}
 
+		/// <summary>Time into the clip over its length.</summary>
 		public float normalizedTime
 		{
-			get { return length > 0 ? time / length : 0f; }
-			set { time = value * length; }
+			get
+			{
+				Update();
+				return length > 0 ? _time / length : 0f;
+			}
+			set
+			{
+				Update();
+				_time = value * length;
+			}
 		}
 
 		void Update()
 		{
-			if (!_enabled)
-				return;
-			_time += (Time.time - _since) * _speed;
-			_since = Time.time;
-			WrapMode mode = Mode;
-			if ((WrapMode.Default == mode || WrapMode.Once == mode) && (_speed >= 0 ? _time >= length : _time <= 0))
+			if (_playing)
 			{
-				_enabled = false;
-				_time = 0;
+				_time += (Time.time - _since) * _speed;
+				if (WrapMode.Loop != clip.wrapMode && (_speed >= 0 ? _time >= length : _time <= 0))
+				{
+					_playing = false;
+					_time = 0;
+				}
 			}
+			_since = Time.time;
 		}
 
 		internal void Play()
 		{
-			_enabled = true;
+			Update();
+			_playing = true;
 			_time = _speed >= 0 ? 0 : length;
-			_since = Time.time;
 		}
 	}
 
@@ -106,9 +115,10 @@ namespace UnityEngine
 		[NonSerialized]
 		List<AnimationState> _states;
 
+		/// <summary>The default clip (also reachable by its name).</summary>
 		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
 
+		/// <summary>Host: gives the animation a clip under that name.</summary>
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			int i = _names.IndexOf(newName);
@@ -133,7 +143,7 @@ namespace UnityEngine
 				{
 					_states = new List<AnimationState>();
 					for (int i = 0; i < _clips.Count; i++)
-						_states.Add(new AnimationState(this, _clips[i], _names[i]));
+						_states.Add(new AnimationState(_clips[i], _names[i]));
 				}
 				return _states;
 			}
@@ -156,16 +166,10 @@ namespace UnityEngine
 			get
 			{
 				foreach (AnimationState s in States)
-					if (s.enabled)
+					if (s.playing)
 						return true;
 				return false;
 			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return null != s && s.enabled;
 		}
 
 		/// <summary>Plays the default clip.</summary>
@@ -182,23 +186,13 @@ namespace UnityEngine
 				return false;
 			foreach (AnimationState s in States)
 				if (s != target)
-					s.enabled = false;
+					s.playing = false;
 			target.Play();
 			return true;
 		}
 
 		/// <summary>No blending is kept: as Play.</summary>
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public void Stop()
-		{
-			foreach (AnimationState s in States)
-			{
-				s.enabled = false;
-				s.time = 0;
-			}
-		}
 	}
 
 	public struct Keyframe
@@ -208,14 +202,12 @@ namespace UnityEngine
 		public float inTangent;
 		public float outTangent;
 
-		public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
+		public Keyframe(float time, float value)
 		{
 			this.time = time;
 			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
+			inTangent = 0;
+			outTangent = 0;
 		}
 	}
 
@@ -229,8 +221,9 @@ namespace UnityEngine
 		/// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
-			float t = timeEnd == timeStart ? 0 : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, t), new Keyframe(timeEnd, valueEnd, t, 0));
+			Keyframe a = new Keyframe(timeStart, valueStart), b = new Keyframe(timeEnd, valueEnd);
+			a.outTangent = b.inTangent = timeEnd == timeStart ? 0 : (valueEnd - valueStart) / (timeEnd - timeStart);
+			return new AnimationCurve(a, b);
 		}
 
 		public float Evaluate(float time)

@@ -1,13 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): Application (a desktop player; LoadLevel hands the scene name to the
 // start), AsyncOperation, Screen, SystemInfo and the platform enums.
-using System;
-
 namespace UnityEngine
 {
 	public static class Application
 	{
-		internal static string _loadedLevelName = "";
-
 		/// <summary>Loads the level at the next frame: Engine.sceneBuilder(name) builds it.</summary>
 		public static void LoadLevel(string name) { Scene.RequestLoad(name, null); }
 
@@ -18,8 +14,6 @@ namespace UnityEngine
 			Scene.RequestLoad(levelName, op);
 			return op;
 		}
-
-		public static string loadedLevelName { get { return _loadedLevelName; } }
 
 		/// <summary>Sets Engine.quitRequested and sends OnApplicationQuit to the active behaviours.</summary>
 		public static void Quit()
@@ -54,23 +48,17 @@ namespace UnityEngine
 		internal bool _isDone;
 
 		public bool isDone { get { return _isDone; } }
-		public float progress { get { return _isDone ? 1f : 0f; } }
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
 	}
 
 	public enum ThreadPriority
 	{
-		Low = 0,
-		BelowNormal = 1,
 		Normal = 2,
 		High = 4,
 	}

@@ -10,10 +10,10 @@ namespace UnityEngine
 			this.length = length;
 		}
 
-		public float length { get; private set; }
+		internal float length { get; private set; }
 	}
 
-	/// <summary>Play() plays clip for its length (in unscaled time) or until Stop(); loop keeps it playing.</summary>
+	/// <summary>Play() plays clip for its length (in unscaled game time).</summary>
 	public class AudioSource : Behaviour
 	{
 		float _endTime = -1f;
@@ -22,11 +22,10 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; }
-		public bool loop { get; set; }
 
 		public bool isPlaying
 		{
-			get { return _endTime >= 0 && (loop || Time.realtimeSinceStartup < _endTime); }
+			get { return _endTime >= 0 && Time.realtimeSinceStartup < _endTime; }
 		}
 
 		public void Play()
@@ -35,8 +34,6 @@ namespace UnityEngine
 				return;
 			_endTime = Time.realtimeSinceStartup + clip.length;
 		}
-
-		public void Stop() { _endTime = -1f; }
 
 		public void PlayOneShot(AudioClip clip) { }
 	}

@@ -12,34 +12,26 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject._transform; } }
 		public Renderer renderer { get { return _gameObject.GetComponent<Renderer>(); } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public bool CompareTag(string tag) { return _gameObject.tag == tag; }
 
 		internal override string GetName() { return null == (object)_gameObject ? "" : _gameObject.name; }
 		internal override void SetName(string value) { _gameObject.name = value; }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type t) { return _gameObject.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type t) { return _gameObject.GetComponentsInChildren(t, false); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return _gameObject.GetComponentsInChildren(t, includeInactive); }
+		public Component[] GetComponentsInChildren(Type t) { return _gameObject.GetComponentsInChildren(t); }
 		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { _gameObject.BroadcastMessage(methodName, parameter); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -69,44 +61,33 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		/// <summary>Calls the named method (any access) after time seconds of game time.</summary>
-		public void Invoke(string methodName, float time) { Runner.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Runner.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Runner.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Runner.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Runner.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Runner.IsInvoking(this, methodName); }
-		public bool IsInvoking() { return Runner.IsInvoking(this, null); }
 
 		/// <summary>Runs the routine up to its first yield now, the rest in later frames.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine) { return Runner.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Runner.StartCoroutine(this, routine); }
 
 		/// <summary>Starts the named method (any access, returning IEnumerator) as a coroutine.</summary>
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			object r = Messages.Call(this, methodName, value);
+			object r = Messages.Call(this, methodName, null);
 			IEnumerator routine = r as IEnumerator;
 			if (null == routine)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return Runner.StartCoroutine(this, routine, methodName);
+			return Runner.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(string methodName) { Runner.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine(IEnumerator routine) { Runner.StopCoroutines(this, null, routine); }
-		public void StopCoroutine(Coroutine routine) { if (null != routine) routine._stopped = true; }
-		public void StopAllCoroutines() { Runner.StopCoroutines(this, null, null); }
 	}
 
 	/// <summary>A running coroutine; yielding it waits until it ends.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour _owner;
-		internal string _methodName;
 		internal Stack<IEnumerator> _stack = new Stack<IEnumerator>();
-		internal IEnumerator _root;
 		internal object _waitFor;
 		internal float _waitUntil = -1f;
 		internal int _lastStep = -1;

@@ -30,19 +30,18 @@ namespace UnityEngine
 			Time.Clear();
 			Resources._registered.Clear();
 			PlayerPrefs._prefs = null;
-			Application._loadedLevelName = "";
 			quitRequested = false;
 		}
 
-		/// <summary>One frame in Unity's order: pending scene load, FixedUpdate, Start, Update, invokes and
+		/// <summary>One frame in Unity's order: pending scene load, Start, FixedUpdate, Update, invokes and
 		/// coroutines, LateUpdate, OnGUI, end-of-frame destroys; then Time advances and one-frame input clears.</summary>
 		public static void Frame()
 		{
 			Scene._inFrame = true;
 			WWW.FinishPending();
 			Scene.LoadPending();
-			Scene.FixedUpdates();
 			Scene.Starts();
+			Scene.FixedUpdates();
 			Scene.Broadcast("Update", true);
 			Runner.Step();
 			Scene.Broadcast("LateUpdate", true);
@@ -69,7 +68,7 @@ namespace UnityEngine
 
 		/// <summary>Objects made inside build (as when a scene loads) get Awake/OnEnable only after build returns,
 		/// so their fields can be set first. sceneBuilder runs inside such a scope.</summary>
-		public static void Load(Action build)
+		internal static void Load(Action build)
 		{
 			Scene._loading++;
 			try
@@ -101,7 +100,7 @@ namespace UnityEngine
 	internal static class Scene
 	{
 		static List<GameObject> _objects = new List<GameObject>();
-		static List<KeyValuePair<Object, float>> _destroyQueue = new List<KeyValuePair<Object, float>>();
+		static List<Object> _destroyQueue = new List<Object>();
 		internal static int _loading;
 		internal static bool _inFrame;
 		internal static string _pendingLoad;
@@ -193,7 +192,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (null == (object)mb)
 					continue;
-				Runner.StopCoroutines(mb, null, null);
+				Runner.StopCoroutines(mb);
 				if (mb._onEnableCalled)
 				{
 					mb._onEnableCalled = false;
@@ -253,7 +252,7 @@ namespace UnityEngine
 					again = true;
 					System.Collections.IEnumerator routine = Messages.Call(mb, "Start", null) as System.Collections.IEnumerator;
 					if (null != routine)
-						Runner.StartCoroutine(mb, routine, null);
+						Runner.StartCoroutine(mb, routine);
 				}
 			}
 		}
@@ -286,22 +285,20 @@ namespace UnityEngine
 
 		// destroying
 
-		internal static void ScheduleDestroy(Object obj, float when)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			_destroyQueue.Add(new KeyValuePair<Object, float>(obj, when));
+			_destroyQueue.Add(obj);
 		}
 
+		/// <summary>The objects Destroy was called on this frame (and those that their OnDestroy destroys).</summary>
 		internal static void EndOfFrameDestroys()
 		{
-			List<KeyValuePair<Object, float>> due = new List<KeyValuePair<Object, float>>();
-			foreach (KeyValuePair<Object, float> p in _destroyQueue)
-				if (p.Value <= Time.time + 1e-4f)
-					due.Add(p);
-			foreach (KeyValuePair<Object, float> p in due)
+			while (_destroyQueue.Count > 0)
 			{
-				_destroyQueue.Remove(p);
-				if (!p.Key._destroyed)
-					DestroyNow(p.Key);
+				Object obj = _destroyQueue[0];
+				_destroyQueue.RemoveAt(0);
+				if (!obj._destroyed)
+					DestroyNow(obj);
 			}
 		}
 
@@ -392,7 +389,6 @@ namespace UnityEngine
 			foreach (GameObject go in Live())
 				if (!go._destroyed && null == (object)go._transform._parent && !go._dontDestroyOnLoad)
 					DestroyNow(go);
-			Application._loadedLevelName = name;
 			if (null != Engine.sceneBuilder)
 				Engine.Load(delegate { Engine.sceneBuilder(name); });
 			else
@@ -401,20 +397,7 @@ namespace UnityEngine
 				op._isDone = true;
 		}
 
-		// type lookups
-
-		internal static bool IsNamed(Type t, string name) { return t.Name == name || t.FullName == name; }
-
-		internal static Type TypeByName(string name)
-		{
-			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name, false);
-				if (null != t)
-					return t;
-			}
-			return null;
-		}
+		// arrays of a requested element type
 
 		internal static Array ToArray(List<Component> list, Type elementType)
 		{
@@ -464,7 +447,6 @@ namespace UnityEngine
 		/// <summary>Unscaled game seconds since the start (frames times the step; not wall-clock).</summary>
 		public static float realtimeSinceStartup { get { return _unscaled; } }
 
-		public static int frameCount { get { return _frameCount; } }
 		public static int renderedFrameCount { get { return _frameCount; } }
 	}
 

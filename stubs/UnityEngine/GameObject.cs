@@ -33,7 +33,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public string tag { get { return _tag; } set { _tag = value; } }
-		public bool CompareTag(string tag) { return _tag == tag; }
 		public int layer { get { return _layer; } set { _layer = value; } }
 
 		/// <summary>Unity 3 meaning: this object's own active flag.</summary>
@@ -42,8 +41,6 @@ namespace UnityEngine
 			get { return _active; }
 			set { SetActive(value); }
 		}
-
-		public bool activeSelf { get { return _active; } }
 
 		/// <summary>Active and every parent active.</summary>
 		public bool activeInHierarchy
@@ -91,11 +88,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component AddComponent(string className)
-		{
-			return AddComponent(Scene.TypeByName(className));
-		}
-
 		internal Component FindComponent(Type type)
 		{
 			foreach (Component c in _components)
@@ -113,14 +105,6 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) { return FindComponent(type); }
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in _components)
-				if (!c._destroyed && Scene.IsNamed(c.GetType(), type))
-					return c;
-			return null;
-		}
 
 		public T[] GetComponents<T>()
 		{
@@ -188,12 +172,7 @@ namespace UnityEngine
 
 		public Component[] GetComponentsInChildren(Type t)
 		{
-			return GetComponentsInChildren(t, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive)
-		{
-			return (Component[])Scene.ToArray(Collect(t, includeInactive, false), t);
+			return (Component[])Scene.ToArray(Collect(t, false, false), t);
 		}
 
 		public T GetComponentInParent<T>()
@@ -213,33 +192,24 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+			Send(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, object value)
 		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+			Send(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			SendMessage(methodName, null, options);
+			Send(methodName, null, options);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		/// <summary>Calls the method on every behaviour of this object that has it.</summary>
+		void Send(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
@@ -262,15 +232,6 @@ namespace UnityEngine
 			foreach (Transform child in _transform._children.ToArray())
 				received |= child._gameObject.Broadcast(methodName, parameter);
 			return received;
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform p = _transform; null != (object)p; p = p._parent)
-				received |= Messages.Send(p._gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 		}
 
 		// finds
@@ -299,17 +260,6 @@ namespace UnityEngine
 					return t._gameObject;
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
 		}
 
 		/// <summary>Every active object with that tag.</summary>

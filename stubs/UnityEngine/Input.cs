@@ -16,7 +16,6 @@ namespace UnityEngine
 		static Dictionary<string, Press> _buttons = new Dictionary<string, Press>();
 		static Dictionary<KeyCode, Press> _keys = new Dictionary<KeyCode, Press>();
 		static Press _mouse;
-		static Vector3 _mousePosition;
 		static readonly Touch[] _noTouches = new Touch[0];
 
 		/// <summary>Host: the button goes down (GetButtonDown, GetButton, GetAxis = axis) during the next frame and up
@@ -24,7 +23,7 @@ namespace UnityEngine
 		public static void PressButton(string name, float axis)
 		{
 			Press p = new Press();
-			p.downFrame = Time.frameCount;
+			p.downFrame = Time._frameCount;
 			p.axis = axis;
 			_buttons[name] = p;
 		}
@@ -33,16 +32,16 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			Press p = new Press();
-			p.downFrame = Time.frameCount;
+			p.downFrame = Time._frameCount;
 			_keys[key] = p;
 		}
 
-		/// <summary>Host: mouse button 0 goes down at screenPos during the next frame and up the frame after.</summary>
+		/// <summary>Host: mouse button 0 goes down (at screenPos: no caller reads the position) during the next
+		/// frame and up the frame after.</summary>
 		public static void Click(Vector3 screenPos)
 		{
 			_mouse = new Press();
-			_mouse.downFrame = Time.frameCount;
-			_mousePosition = screenPos;
+			_mouse.downFrame = Time._frameCount;
 		}
 
 		internal static void Clear()
@@ -50,13 +49,12 @@ namespace UnityEngine
 			_buttons.Clear();
 			_keys.Clear();
 			_mouse = null;
-			_mousePosition = Vector3.zero;
 		}
 
 		/// <summary>Drops the presses whose release frame is over.</summary>
 		internal static void EndFrame()
 		{
-			int next = Time.frameCount;
+			int next = Time._frameCount;
 			foreach (string k in new List<string>(_buttons.Keys))
 				if (_buttons[k].downFrame + 1 < next)
 					_buttons.Remove(k);
@@ -67,8 +65,8 @@ namespace UnityEngine
 				_mouse = null;
 		}
 
-		static bool Down(Press p) { return null != p && p.downFrame == Time.frameCount; }
-		static bool Up(Press p) { return null != p && p.downFrame + 1 == Time.frameCount; }
+		static bool Down(Press p) { return null != p && p.downFrame == Time._frameCount; }
+		static bool Up(Press p) { return null != p && p.downFrame + 1 == Time._frameCount; }
 
 		static Press Button(string name)
 		{
@@ -85,7 +83,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetButtonDown(string buttonName) { return Down(Button(buttonName)); }
-		public static bool GetButton(string buttonName) { return Down(Button(buttonName)); }
 		public static bool GetButtonUp(string buttonName) { return Up(Button(buttonName)); }
 
 		public static float GetAxis(string axisName)
@@ -95,13 +92,8 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return Down(Key(key)); }
-		public static bool GetKey(KeyCode key) { return Down(Key(key)); }
-		public static bool GetKeyUp(KeyCode key) { return Up(Key(key)); }
 
 		public static bool GetMouseButtonDown(int button) { return 0 == button && Down(_mouse); }
-		public static bool GetMouseButton(int button) { return 0 == button && Down(_mouse); }
-		public static bool GetMouseButtonUp(int button) { return 0 == button && Up(_mouse); }
-		public static Vector3 mousePosition { get { return _mousePosition; } }
 
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return _noTouches; } }
@@ -118,23 +110,19 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
+		public int fingerId { get; private set; }
+		public Vector2 position { get; private set; }
+		public TouchPhase phase { get; private set; }
 	}
 
 	public enum TouchPhase
 	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled,
+		Began = 0,
+		Ended = 3,
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		Menu = 319,
 	}

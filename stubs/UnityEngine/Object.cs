@@ -39,37 +39,19 @@ namespace UnityEngine
 		/// <summary>Clones a GameObject (or the GameObject of a Component) with its whole hierarchy; see Cloner.</summary>
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Clone(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, position, rotation);
+			return Cloner.Clone(original);
 		}
 
 		/// <summary>Destroys the object at the end of the frame (a GameObject with its children).</summary>
 		public static void Destroy(Object obj)
 		{
-			Destroy(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			if (IsDead(obj))
-				return;
-			Scene.ScheduleDestroy(obj, Time.time + t);
+			if (!IsDead(obj))
+				Scene.ScheduleDestroy(obj);
 		}
 
 		public static void DestroyObject(Object obj)
 		{
-			Destroy(obj, 0f);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsDead(obj))
-				return;
-			Scene.DestroyNow(obj);
+			Destroy(obj);
 		}
 
 		/// <summary>The object (a GameObject or the GameObject of a Component) survives scene loads.</summary>

@@ -99,7 +99,7 @@ namespace UnityEngine
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			GameObject go = original as GameObject;
 			Component comp = original as Component;
@@ -115,10 +115,6 @@ namespace UnityEngine
 			{
 				copy = CopyTree(go, null, map);
 				copy.name = go.name + "(Clone)";
-				if (position.HasValue)
-					copy._transform.position = position.Value;
-				if (rotation.HasValue)
-					copy._transform.rotation = rotation.Value;
 				foreach (KeyValuePair<Object, Object> p in map)
 					if (p.Key is Component && !(p.Key is Transform))
 						CopyFields(p.Key, p.Value, map);

@@ -22,7 +22,11 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return _sharedMaterial; }
-			set { _sharedMaterial = value; _ownMaterial = false; }
+			set
+			{
+				_sharedMaterial = value;
+				_ownMaterial = false;
+			}
 		}
 
 		/// <summary>This renderer's own material: the shared one is copied on first use.</summary>
@@ -64,14 +68,7 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
-
-		public Color GetColor(string propertyName)
-		{
-			Color c;
-			return _colors.TryGetValue(propertyName, out c) ? c : Color.white;
-		}
 	}
 
 	public class Texture : Object
@@ -85,9 +82,8 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		ARGB32 = 5,
 		RGB24 = 3,
-		RGBA32 = 4,
+		ARGB32 = 5,
 	}
 
 	/// <summary>Pixels kept in memory. LoadImage keeps the PNG/JPG bytes and reads the size from the header
@@ -291,8 +287,6 @@ namespace UnityEngine
 	public enum FogMode
 	{
 		Linear = 1,
-		Exponential = 2,
-		ExponentialSquared = 3,
 	}
 
 	public static class RenderSettings

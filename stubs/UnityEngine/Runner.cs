@@ -12,7 +12,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public float due;
-			public float repeat;
 		}
 
 		static List<Invocation> _invokes = new List<Invocation>();
@@ -25,13 +24,12 @@ namespace UnityEngine
 			_coroutines.Clear();
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			Invocation inv = new Invocation();
 			inv.owner = owner;
 			inv.method = method;
 			inv.due = Time.time + time;
-			inv.repeat = repeat;
 			_invokes.Add(inv);
 		}
 
@@ -40,12 +38,7 @@ namespace UnityEngine
 			_invokes.RemoveAll(delegate(Invocation i) { return i.owner == (object)owner && (null == method || i.method == method); });
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return _invokes.Exists(delegate(Invocation i) { return i.owner == (object)owner && (null == method || i.method == method); });
-		}
-
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner._gameObject._active)
 			{
@@ -54,18 +47,17 @@ namespace UnityEngine
 			}
 			Coroutine co = new Coroutine();
 			co._owner = owner;
-			co._methodName = method;
-			co._root = routine;
 			co._stack.Push(routine);
 			_coroutines.Add(co);
 			Resume(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method, IEnumerator routine)
+		/// <summary>Stops the behaviour's coroutines (its object was deactivated or destroyed).</summary>
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in _coroutines)
-				if (co._owner == (object)owner && (null == method || co._methodName == method) && (null == routine || co._root == routine))
+				if (co._owner == (object)owner)
 					co._stopped = true;
 			_coroutines.RemoveAll(delegate(Coroutine c) { return c._stopped; });
 		}
@@ -74,7 +66,7 @@ namespace UnityEngine
 		internal static void Forget(MonoBehaviour owner)
 		{
 			CancelInvoke(owner, null);
-			StopCoroutines(owner, null, null);
+			StopCoroutines(owner);
 		}
 
 		/// <summary>Due invokes, then coroutines whose wait is over (each at most once a frame).</summary>
@@ -89,16 +81,13 @@ namespace UnityEngine
 					_invokes.Remove(inv);
 					continue;
 				}
-				if (inv.repeat >= 0)
-					inv.due += inv.repeat > 0 ? inv.repeat : Time.Step;
-				else
-					_invokes.Remove(inv);
+				_invokes.Remove(inv);
 				if (!Messages.Invoke(inv.owner, inv.method))
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
 			}
 			foreach (Coroutine co in _coroutines.ToArray())
 			{
-				if (co._stopped || co._done || co._lastStep == Time.frameCount)
+				if (co._stopped || co._done || co._lastStep == Time._frameCount)
 					continue;
 				if (co._waitUntil >= 0 && co._waitUntil > Time.time + Eps)
 					continue;
@@ -129,7 +118,7 @@ namespace UnityEngine
 		static void Resume(Coroutine co)
 		{
 			// started between frames (by the host), a coroutine resumes in the coming frame
-			co._lastStep = Scene._inFrame ? Time.frameCount : Time.frameCount - 1;
+			co._lastStep = Scene._inFrame ? Time._frameCount : Time._frameCount - 1;
 			co._waitFor = null;
 			co._waitUntil = -1f;
 			while (!co._stopped)

@@ -35,21 +35,11 @@ namespace UnityEngine
 			set { _localRotation = null == (object)_parent ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		/// <summary>World scale, ignoring skew from rotated parents.</summary>
 		public Vector3 lossyScale
 		{
 			get { return null == (object)_parent ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
 		}
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>
 		public Transform parent
@@ -76,21 +66,7 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return 0 == b ? a : a / b; }
 
-		public void SetParent(Transform parent, bool worldPositionStays)
-		{
-			if (worldPositionStays)
-			{
-				this.parent = parent;
-				return;
-			}
-			if (null != (object)_parent)
-				_parent._children.Remove(this);
-			_parent = parent;
-			if (null != (object)parent)
-				parent._children.Add(this);
-		}
-
-		public Transform root
+		internal Transform root
 		{
 			get
 			{
@@ -105,14 +81,6 @@ namespace UnityEngine
 		public int GetChildCount() { return _children.Count; }
 		public Transform GetChild(int index) { return _children[index]; }
 		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; null != (object)t; t = t._parent)
-				if (t == (object)parent)
-					return true;
-			return false;
-		}
 
 		/// <summary>A child by name, or a descendant by path "a/b/c" (inactive ones too).</summary>
 		public Transform Find(string name)
@@ -154,7 +122,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		/// <summary>Rotates by Euler angles (degrees) about the local axes.</summary>
 		public void Rotate(float xAngle, float yAngle, float zAngle)
@@ -162,19 +129,12 @@ namespace UnityEngine
 			_localRotation = _localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 		}
 
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
-
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
-
-		/// <summary>Turns so that forward points at the target (world up).</summary>
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		/// <summary>Turns so that the local z axis points at worldPosition (y up).</summary>
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 dir = worldPosition - position;
 			if (dir.sqrMagnitude > 1e-10f)
-				rotation = Quaternion.LookRotation(dir, worldUp);
+				rotation = Quaternion.LookRotation(dir, Vector3.up);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): WWW does a real HTTP request, but only to this machine (localhost,
 // 127.0.0.0/8, ::1); a request to any other host sends nothing and fails with an error text.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
@@ -12,26 +11,21 @@ namespace UnityEngine
 	/// <summary>The request runs in the background and is done from the next frame on (Engine.Frame waits for it).</summary>
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		// no proxy: a request never leaves this machine
+		static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 		static List<WWW> _pending = new List<WWW>();
 
-		string _url;
 		Task _task;
 		bool _done;
 		byte[] _bytes = new byte[0];
 		string _error;
 		Texture2D _texture;
 
-		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url) : this(url, null) { }
 
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
-		/// <summary>GET without postData, POST with it.</summary>
-		public WWW(string url, byte[] postData, Hashtable headers)
+		/// <summary>GET without postData, POST (as a form) with it.</summary>
+		public WWW(string url, byte[] postData)
 		{
-			_url = url;
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || (uri.Scheme != "http" && uri.Scheme != "https"))
 				_error = "Unsupported URL";
@@ -41,20 +35,9 @@ namespace UnityEngine
 			{
 				HttpRequestMessage request = new HttpRequestMessage(null == postData ? HttpMethod.Get : HttpMethod.Post, uri);
 				if (null != postData)
-					request.Content = new ByteArrayContent(postData);
-				if (null != headers)
 				{
-					foreach (DictionaryEntry h in headers)
-					{
-						string name = h.Key.ToString(), value = Convert.ToString(h.Value);
-						if (null != request.Content && name.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
-						{
-							request.Content.Headers.Remove(name);
-							request.Content.Headers.TryAddWithoutValidation(name, value);
-						}
-						else
-							request.Headers.TryAddWithoutValidation(name, value);
-					}
+					request.Content = new ByteArrayContent(postData);
+					request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
 				}
 				_task = Task.Run(delegate { Fetch(request); });
 			}
@@ -92,13 +75,11 @@ namespace UnityEngine
 			_pending.Clear();
 		}
 
-		public string url { get { return _url; } }
 		public bool isDone { get { return _done; } }
-		public float progress { get { return _done ? 1f : 0f; } }
 
 		/// <summary>Null on success, else the error text.</summary>
 		public string error { get { return _done ? _error : null; } }
-		public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
+		byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		/// <summary>The downloaded image (an 8x8 placeholder when the bytes are not an image).</summary>
@@ -115,33 +96,7 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Nothing is held open.</summary>
 		public void Dispose() { }
-	}
-
-	/// <summary>Form fields sent as application/x-www-form-urlencoded.</summary>
-	public class WWWForm
-	{
-		StringBuilder _body = new StringBuilder();
-
-		public void AddField(string fieldName, string value)
-		{
-			if (_body.Length > 0)
-				_body.Append('&');
-			_body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-		}
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-		public byte[] data { get { return Encoding.UTF8.GetBytes(_body.ToString()); } }
-
-		public Hashtable headers
-		{
-			get
-			{
-				Hashtable h = new Hashtable();
-				h["Content-Type"] = "application/x-www-form-urlencoded";
-				return h;
-			}
-		}
 	}
 }

@@ -1,0 +1,229 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Quick match, the fight, the tutorial and the result (J4-J7), played as the start plays them, and the
+/// fight's rules they rest on.
+/// </summary>
+public class MatchTests
+{
+	//=============================================================================
+	// Jobs
+	//=============================================================================
+	[Fact]
+	public void FirstQuickMatchRunsEveryTutorialStepThenTheRound_ALaterOneHasNone()
+	{
+		string data;
+		using (Session s = Registered())
+		{
+			data = s.dataPath;
+			Assert.True(SaveData.IsShowTutorial());
+			StartQuickMatch(s);
+			Until(s, "Punch with the jab");
+			s.Do("tap Btn_TutorialNext");
+			Lesson(s, "Left jab!", "button PlayerJab -1");
+			Lesson(s, "Right jab!", "button PlayerJab 1");
+			Lesson(s, "Left hook!", "button PlayerHook -1");
+			Lesson(s, "Right hook!", "button PlayerHook 1");
+			Lesson(s, "Left uppercut!", "button PlayerUppercut -1");
+			Lesson(s, "Right uppercut!", "button PlayerUppercut 1");
+			Until(s, "Now defend");
+			s.Do("tap Btn_TutorialNext");
+			Lesson(s, "Guard!", "button Guard");
+			Lesson(s, "Weave left!", "button WeevingRight");
+			Lesson(s, "Weave right!", "button WeevingLeft");
+			Until(s, "Rage!");
+			Lesson(s, "Mega punch!", "button PlayerMegaPunch");
+
+			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			Assert.DoesNotContain("[PopupTutorial]", s.Show());
+			Assert.Contains("Round: Round 1/3", s.Show());
+			Assert.False(SaveData.IsShowTutorial());
+		}
+
+		using (Session s = new Session(data))
+		{
+			s.Do("wait 3");
+			StartQuickMatch(s);
+			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			Assert.DoesNotContain("[PopupTutorial]", s.Show());
+		}
+	}
+
+	[Fact]
+	public void QuickMatchFoughtToAResultSavesTheRecordAndPays_ThenNextMatch()
+	{
+		using (Session s = Registered())
+		{
+			SaveData.SetShowTutorial(false);
+			int gold = SaveData.GetMoney(false);
+			StartQuickMatch(s);
+			Assert.Contains("Name2P: Tiger", s.Show());
+			for (int i = 0; i < 400 && !s.Show().Contains("[Panel_Result]"); ++i)
+				s.Do("button PlayerJab -1", "button PlayerHook 1", "button PlayerUppercut -1");
+
+			string shown = s.Show();
+			bool won = shown.Contains("Text: WIN");
+			Assert.True(won || shown.Contains("Text: LOSE"), shown);
+			int win, lose;
+			SaveData.GetMatchRecord("Tiger", out win, out lose);
+			Assert.Equal(won ? 1 : 0, win);
+			Assert.Equal(won ? 0 : 1, lose);
+			Assert.Equal(won, SaveData.GetBoxerUnlocked("Pierre"));
+			Assert.True(SaveData.GetMoney(false) > gold);
+			Assert.True(SaveData.GetExp() > 0);
+
+			// The popups (a boxer unlocked), then the NEXT button; next brings back the quick match panel.
+			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
+			s.Do("tap Btn_ResultNext", "wait 1");
+			Assert.Contains("[Panel_Main_Play_Exhibition]", s.Show());
+			Assert.DoesNotContain("Text: WIN", s.Show());
+		}
+	}
+
+	[Fact]
+	public void ALevelUpAtTheResultShowsItsPopupsBeforeNext()
+	{
+		// One point short of level 2 when the match starts.
+		using (Session s = Fight(99))
+		{
+			GameManager.instance.enemy.curDP = 1.0f;
+			GameManager.instance.enemy.curHP = 1.0f;
+			s.Do("button PlayerUppercut -1");
+			Until(s, "Level up! Spend", 20);
+			s.Do("tap Btn_OK");
+			Until(s, "[PopupStatusUpgrade]");
+			s.Do("tap Btn_UpJab", "tap Btn_OK");
+			Assert.Equal(1, SaveData.GetLevelStatus().jab);
+			Assert.Equal(2, SaveData.GetLevel());
+			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
+		}
+	}
+
+	//=============================================================================
+	// The fight's rules
+	//=============================================================================
+	[Fact]
+	public void APunchIsGuardedForAFifthOfItsDPAndNoHP_DodgedForNothing_AnUppercutBreaksTheGuard()
+	{
+		using (Session s = Fight())
+		{
+			Athlete enemy = GameManager.instance.enemy;
+			enemy.Guard();
+			float dp = enemy.curDP;
+			s.Do("button PlayerJab -1", "wait 1");
+			Assert.Equal(dp - 4.0f * 0.2f, enemy.curDP, 3);
+			Assert.Equal(enemy.maxHP, enemy.curHP);
+
+			dp = enemy.curDP;
+			s.Do("button PlayerUppercut -1", "wait 1");
+			Assert.Equal(dp - 8.0f, enemy.curDP, 3);
+			Assert.Equal(enemy.maxHP - 8.0f * 0.5f, enemy.curHP, 3);
+
+			dp = enemy.curDP;
+			enemy.Weaving(true);
+			s.Do("button PlayerJab -1");
+			Assert.Equal(dp, enemy.curDP);
+			Assert.Equal(1, enemy.record.calcTotalSuccessWeavingCount);
+		}
+	}
+
+	[Fact]
+	public void AKnockDownIsCounted_TheBoxerGetsUpWithTheHPLeft_OrWithNoneLeftIsKnockedOut()
+	{
+		using (Session s = Fight())
+		{
+			Athlete enemy = GameManager.instance.enemy;
+			enemy.curDP = 1.0f;
+			s.Do("button PlayerJab -1");
+			Assert.True(enemy.down);
+			float hp = enemy.curHP;
+			Until(s, () => State(GameManager.GameStateID.WAITING), 5);
+			// Nearly full HP: he is sure to get up, after about 3 s, with the HP the count left (about 70%).
+			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			Assert.Equal(1, enemy.downCount);
+			Assert.InRange(enemy.curHP, 0.65f * hp, 0.7f * hp);
+			Assert.InRange(enemy.curDP, enemy.curHP, enemy.curHP + 1.0f);
+
+			enemy.curHP = 1.0f;
+			enemy.curDP = 1.0f;
+			s.Do("button PlayerUppercut -1");
+			Until(s, "Text: WIN", 10);
+			Assert.Equal(1, SaveData.GetMatchResults("QUICK_MATCH")[0]);
+		}
+	}
+
+	[Fact]
+	public void WithNoKnockOutTheDecisionAfterTheLastRoundGoesToTheBoxerWithMoreDPLeft()
+	{
+		using (Session s = Fight())
+		{
+			s.Do("button PlayerJab -1");
+			Until(s, "[Panel_InGame_Corner]", 40);
+			Until(s, "Round: Round 2/3", 15);
+			Until(s, "Text: WIN", 120);
+			Assert.Equal(3, GameManager.instance.curRound);
+			int[] results = SaveData.GetMatchResults("QUICK_MATCH");
+			Assert.Equal(0, results[0]);
+			Assert.Equal(1, results[2]);
+		}
+	}
+
+	//=============================================================================
+	// Helpers
+	//=============================================================================
+	/// <summary>A new start, registered, at the main menu.</summary>
+	static Session Registered()
+	{
+		Session s = new Session();
+		s.Do("wait 3", "tap Btn_OK", "type Input_Name boxer", "tap Btn_Next", "tap France(Clone)", "tap Btn_Next", "tap Btn_OK");
+		Assert.Contains("[Panel_Main_Village]", s.Show());
+		return s;
+	}
+
+	/// <summary>A quick match against the first boxer (the enemy's AI off), in its first round's fight.</summary>
+	static Session Fight(int exp = 0)
+	{
+		Session s = Registered();
+		SaveData.SetShowTutorial(false);
+		SaveData.SetExp(exp);
+		Constants.instance._enableAI = false;
+		StartQuickMatch(s);
+		Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+		return s;
+	}
+
+	/// <summary>From the main menu: the quick match panel (past its first-time notes), then the fight.</summary>
+	static void StartQuickMatch(Session s)
+	{
+		s.Do("tap Btn_QuickMatch");
+		Until(s, () => { if (s.Show().Contains("[Popup_MessageBox]")) s.Do("tap Btn_OK"); return s.Show().Contains("[Panel_Main_Play_Exhibition]") && !s.Show().Contains("[Popup_MessageBox]"); }, 10);
+		s.Do("tap Btn_MatchStart");
+	}
+
+	/// <summary>A lesson: its notice comes up and the command typed for it.</summary>
+	static void Lesson(Session s, string notice, string command)
+	{
+		Until(s, notice);
+		s.Do(command);
+	}
+
+	static bool State(GameManager.GameStateID id)
+	{
+		return GameManager.instance.CheckGameState(id);
+	}
+
+	static void Until(Session s, string shown, float seconds = 10)
+	{
+		Until(s, () => s.Show().Contains(shown), seconds);
+		Assert.Contains(shown, s.Show());
+	}
+
+	static void Until(Session s, Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += 0.25f)
+			s.Do("wait 0.25");
+		Assert.True(done(), s.Show());
+	}
+}
