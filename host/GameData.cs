@@ -76,8 +76,8 @@ public static class GameData
 		server.eventMessage = "Come to the gym every day this week:\na reward waits for each day.";
 		server.startTime = DateTime.UtcNow.Date.AddDays(-1);
 		server.endTime = server.startTime.AddDays(14);
-		// Day 1 first: gold, cash, a coin boost, an xp boost, a shop item, a skill for a day, gold.
-		server.rewards = new string[] { "G500", "C5", "B3", "X3", "I1", "S1", "G2000" };
+		// Day 1 first: gold, cash, a coin boost, an xp boost, a shop item (the red pants), a skill for a day, gold.
+		server.rewards = new string[] { "G500", "C5", "B3", "X3", "I" + GameScene.EventRewardItem, "S" + GameScene.EventRewardSkill, "G2000" };
 		return server;
 	}
 }

@@ -19,8 +19,8 @@ public partial class GameScene
 	partial void BuildMatch()
 	{
 		MatchTables();
-		MatchBoxer(gameManager._playerPrefab, Athlete.Type.PLAYER);
-		MatchBoxer(gameManager._enemyPrefab, Athlete.Type.ENEMY);
+		MatchBoxerClips(gameManager._playerPrefab);
+		MatchBoxerClips(gameManager._enemyPrefab);
 		MatchRoster();
 		MatchMode();
 		MatchPlayPanels();
@@ -112,18 +112,10 @@ public partial class GameScene
 	//=============================================================================
 	// Boxers
 	//=============================================================================
-	/// <summary>The fight parts of a boxer prefab: its side and its clips with their lengths.</summary>
-	void MatchBoxer(GameObject prefab, Athlete.Type type)
+	/// <summary>The clips a boxer plays, with their lengths (the Athlete times its actions by them).</summary>
+	static void MatchBoxerClips(GameObject prefab)
 	{
-		Athlete athlete = prefab.GetComponent<Athlete>();
-		if (null == athlete)
-			athlete = prefab.AddComponent<Athlete>();
-		athlete._type = type;
-		athlete._RageTime = 10.0f;
-
 		Animation animation = prefab.GetComponentInChildren<Animation>();
-		if (null == animation)
-			animation = prefab.AddComponent<Animation>();
 		string[] names = { "Idle", "Guard", "GuardHit", "WeavingL", "WeavingR", "Hit", "Groggy", "Down", "StandUp",
 			"Ceremony", "Provoke", "Waiting", "JabL", "JabR", "HookL", "HookR", "UppercutL", "UppercutR" };
 		float[] lengths = { 1.0f, 1.0f, 0.3f, 0.6f, 0.6f, 0.4f, 1.0f, 1.5f, 1.0f,
@@ -482,7 +474,13 @@ public partial class GameScene
 		{
 			if (null != _text && eRewardType.INVALID != _reward)
 				_text.Text = string.Format(_text.Text, GameManager.instance.curGameMode.GetRewardValue(_reward, true));
-			GUIEventHandler.instance.Invoke(_method, _time);
+			// Timed on the screen itself: a screen taken away before its end (retry) goes on to nothing.
+			Invoke("End", _time);
+		}
+
+		void End()
+		{
+			GUIEventHandler.instance.Invoke(_method, 0.0f);
 		}
 	}
 
@@ -492,21 +490,21 @@ public partial class GameScene
 	void MatchPopups()
 	{
 		// Level-up: the level status points to spend.
-		GameObject status = MatchPopup("PopupStatusUpgrade");
+		GameObject status = Make.Obj("PopupStatusUpgrade", null);
 		UIPopupStatus popupStatus = status.AddComponent<UIPopupStatus>();
 		Transform tm = status.transform;
 		MatchLabel(tm, "Title", StringTable.StringId.Menu_LevelUp_StatusPointDesc);
-		Make.Comp<UITextUpdater>("LeftStatusPoint", tm)._type = UITextUpdater.eTextType.LeftStatusPoint;
-		tm.Find("LeftStatusPoint").gameObject.AddComponent<SpriteText>();
+		Make.Text(tm, "StatusPoints", "").gameObject.AddComponent<UITextUpdater>()._type = UITextUpdater.eTextType.LeftStatusPoint;
+		// UIStatusUpdater finds each stat's row and parts by their names.
 		Transform rows = Make.Comp<UIStatusUpdater>("Status", tm).transform;
 		string[] stats = { "Health", "Mental", "Jab", "Hook", "Uppercut" };
 		for (int i = 0; i < stats.Length; ++i)
 		{
-			Transform row = Make.Obj("Stat_" + stats[i], rows).transform;
-			Make.Text(row, "Data", "0");
-			MatchBar(row, "LV");
-			MatchBar(row, "Training");
-			MatchBar(row, "Item");
+			Transform row = Make.Obj(stats[i], rows).transform;
+			Make.Text(row, stats[i] + "_Data", "0");
+			MatchBar(row, stats[i] + "_LV");
+			MatchBar(row, stats[i] + "_Training");
+			MatchBar(row, stats[i] + "_Item");
 			UIStatusButton up = Make.Button<UIStatusButton>(tm, "Btn_Up" + stats[i], null, "Upgrade");
 			up.scriptWithMethodToInvoke = up;
 			up._UpgradeType = (StatUpgradeInfo.Type)i;
@@ -515,7 +513,7 @@ public partial class GameScene
 		Make.Button(tm, "Btn_OK", popupStatus, "Close").Text = "OK";
 		Tagged("PopupStatusUpgrade", status);
 
-		GameObject achievement = MatchPopup("PopupAchievementComplete");
+		GameObject achievement = Make.Obj("PopupAchievementComplete", null);
 		UIPopupAchievementComplete complete = achievement.AddComponent<UIPopupAchievementComplete>();
 		complete._name = Make.Text(achievement.transform, "Name", "");
 		complete._rewardName = Make.Text(achievement.transform, "Reward", "");
@@ -523,7 +521,7 @@ public partial class GameScene
 		Make.Button(achievement.transform, "Btn_OK", complete, "OnOK").Text = "OK";
 		Tagged("PopupAchievementComplete", achievement);
 
-		GameObject skills = MatchPopup("PopupUnlockedSkills");
+		GameObject skills = Make.Obj("PopupUnlockedSkills", null);
 		UIPopupSkillUnlocked skill = skills.AddComponent<UIPopupSkillUnlocked>();
 		MatchLabel(skills.transform, "Title", StringTable.StringId.Skill_Unlock_Title);
 		skill._name = Make.Text(skills.transform, "Name", "");
@@ -533,24 +531,22 @@ public partial class GameScene
 		Make.Button(skills.transform, "Btn_OK", skill, "Close").Text = "OK";
 		Tagged("PopupUnlockedSkills", skills);
 
-		GameObject items = MatchPopup("PopupUnlockedItems");
+		GameObject items = Make.Obj("PopupUnlockedItems", null);
 		UIPopupUnlockedItems unlocked = items.AddComponent<UIPopupUnlockedItems>();
 		MatchLabel(items.transform, "Title", StringTable.StringId.Menu_POP_UnlockedItems_Title);
 		Make.Comp<UIAreaList>("Items", items.transform);
 		Make.Button(items.transform, "Btn_OK", unlocked, "Close").Text = "OK";
 		Make.Button(items.transform, "Btn_ItemsStore", unlocked, "GotoStore").Text = "Store";
 		Tagged("PopupUnlockedItems", items);
-
-	}
-
-	static GameObject MatchPopup(string name)
-	{
-		return Make.Obj(name, null);
 	}
 
 	//=============================================================================
 	// Tutorial
 	//=============================================================================
+	/// <summary>
+	/// The tutorial popup and its lessons. The mega punch lesson (TutorialMegapunch) equips the skill of id 10
+	/// (SkillManager.GetSkillAttribute(10)), so the skills must have a MEGAPUNCH skill at index 10.
+	/// </summary>
 	void MatchTutorial()
 	{
 		GameObject go = Make.Obj("PopupTutorial", null);
@@ -563,7 +559,8 @@ public partial class GameScene
 		popup.nextBtn = next.gameObject;
 
 		UIPopupTutorial.ScenarioAttribute intro = new UIPopupTutorial.ScenarioAttribute();
-		intro.scriptId = "Welcome to the ring! Tap Next.";
+		// The lessons follow at once, with their own texts.
+		intro.scriptId = "";
 		intro.action = Athlete.NewActionID.NUM;
 		intro.ExtraFunc = "";
 		intro.descPrefab = MatchNotice("Tuto_Intro", StringTable.StringId.Tutorial_Title);
@@ -646,10 +643,13 @@ public partial class GameScene
 		gameManager.StartCoroutine(MatchWait(++matchFsmStep, "Corner", constants._GameStateTimeTable.cornerTime, "continue"));
 	}
 
+	/// <summary>The corner's end: the next round, its gauges showing the DP the corner gave back.</summary>
 	void MatchOnCornerEnd()
 	{
 		gameManager.OnCornerEnd();
 		gui.BringInVsPanel();
+		gui.UpdateHealthGauge(gameManager.player);
+		gui.UpdateHealthGauge(gameManager.enemy);
 		MatchOnRound();
 	}
 

@@ -3,7 +3,6 @@
 // the training, the boosts, the level-up, the stats, the achievements, the boxer registration and the
 // career (league select, new league, ranking, next match, hospital, award).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public partial class GameScene
@@ -86,11 +85,11 @@ public partial class GameScene
 		icons._gift = icons._stateIcons[(int)UIShopItem.IconState.GIFT];
 		icons._grayed = MetaIconMark("Learnable", "Learnable");
 		icons._new = MetaIconMark("New", "New");
-		icons._level = MetaIconMark("Level", "");
+		icons._level = MetaLevelBadge();
 		constants._ShopItemIcon = icons;
 	}
 
-	ShopItemInfo MetaItem(string name, ShopItemInfo.ItemType type, int coin, int level, StringTable.StringId displayName, params ItemEffect[] effects)
+	static ShopItemInfo MetaItem(string name, ShopItemInfo.ItemType type, int coin, int level, StringTable.StringId displayName, params ItemEffect[] effects)
 	{
 		ShopItemInfo item = new ShopItemInfo();
 		MetaItemFields(item, name, type, coin, level, displayName, effects);
@@ -98,7 +97,7 @@ public partial class GameScene
 	}
 
 	/// <summary>An item in gold at its price, with its icon (a list item showing its name) in Resources.</summary>
-	void MetaItemFields(ShopItemInfo item, string name, ShopItemInfo.ItemType type, int coin, int level, StringTable.StringId displayName, ItemEffect[] effects)
+	static void MetaItemFields(ShopItemInfo item, string name, ShopItemInfo.ItemType type, int coin, int level, StringTable.StringId displayName, ItemEffect[] effects)
 	{
 		item._name = name;
 		item._displayName = "";
@@ -115,7 +114,7 @@ public partial class GameScene
 		item._iconFileName = "Icons/Item_" + name;
 
 		UIShopItem icon = Make.Comp<UIShopItem>("Item_" + name, null);
-		CoreText(icon.gameObject, displayName);
+		icon.gameObject.AddComponent<MetaIconLabel>().id = displayName;
 		Make.Prefab(item._iconFileName, icon.gameObject);
 	}
 
@@ -147,7 +146,26 @@ public partial class GameScene
 	/// <summary>An overlay an icon puts over itself (its text stands for the image).</summary>
 	static GameObject MetaIconMark(string name, string text)
 	{
-		return Make.Prefab("Icons/Mark_" + name, Make.Text(null, "Mark_" + name, text).gameObject);
+		TextMesh mark = Make.Comp<TextMesh>("Mark_" + name, null);
+		mark.text = text;
+		return Make.Prefab("Icons/Mark_" + name, mark.gameObject);
+	}
+
+	/// <summary>The level badge of a skill's icon: the code writes the level into its texts.</summary>
+	static GameObject MetaLevelBadge()
+	{
+		return Make.Prefab("Icons/Mark_Level", Make.Text(null, "Mark_Level", "").gameObject);
+	}
+
+	/// <summary>An icon's printed name (the image's caption): the string table's text of its item or skill.</summary>
+	public class MetaIconLabel : MonoBehaviour
+	{
+		public StringTable.StringId id;
+
+		void Start()
+		{
+			GetComponent<AutoSpriteControlBase>().Text = StringTable.instance.GetItem(id);
+		}
 	}
 
 	//=============================================================================
@@ -155,40 +173,73 @@ public partial class GameScene
 	//=============================================================================
 	void MetaSkillData()
 	{
-		SkillAttribute regeneration = MetaSkill("Regeneration", eSkillType.PASSIVE, 3, 150,
-			StringTable.StringId.Item_Skill_Regeneration_Name, StringTable.StringId.Item_Skill_Regeneration_Des);
+		StatUpgradeInfo none = StatUpgradeInfo.zero;
+		SkillAttribute regeneration = MetaSkill("Regeneration", eSkillType.PASSIVE, 3, 150, true);
 		regeneration._PassiveType = ePassiveSkillType.REGENERATION;
-		regeneration._UpgradeDescID = StringTable.StringId.Item_Skill_Regeneration_UpDes;
 		// Levels 1 and 2 are open to anyone; level 3 takes a trained health.
-		regeneration._Requires = new StatUpgradeInfo[] { StatUpgradeInfo.zero, StatUpgradeInfo.zero, new StatUpgradeInfo(10, 0, 0, 0, 0) };
+		regeneration._Requires = new StatUpgradeInfo[] { none, none, new StatUpgradeInfo(10, 0, 0, 0, 0) };
 
-		SkillAttribute uppercut = MetaSkill("DragonUppercut", eSkillType.MEGAPUNCH, 3, 250,
-			StringTable.StringId.Item_Skill_DragonUppercut_Name, StringTable.StringId.Item_Skill_DragonUppercut_Des);
-		uppercut._UpgradeDescID = StringTable.StringId.Item_Skill_DragonUppercut_UpDes;
+		SkillAttribute feinting = MetaSkill("Feinting", eSkillType.BASICS, 1, 200, false);
+		feinting._BasicType = eBasicSkillType.FEINTING;
+		feinting._Requires = new StatUpgradeInfo[] { new StatUpgradeInfo(0, 0, 6, 0, 0) };
+		SkillAttribute blocking = MetaSkill("FastBlocking", eSkillType.BASICS, 1, 200, false);
+		blocking._BasicType = eBasicSkillType.FAST_BLOCKING;
+		blocking._Requires = new StatUpgradeInfo[] { new StatUpgradeInfo(6, 0, 0, 0, 0) };
+
+		SkillAttribute speedJab = MetaSkill("SpeedJab", eSkillType.PASSIVE, 3, 150, true);
+		speedJab._PassiveType = ePassiveSkillType.SPEED_JAB;
+		speedJab._Requires = new StatUpgradeInfo[] { none, new StatUpgradeInfo(0, 0, 10, 0, 0), new StatUpgradeInfo(0, 0, 20, 0, 0) };
+		SkillAttribute speedHook = MetaSkill("SpeedHook", eSkillType.PASSIVE, 3, 150, true);
+		speedHook._PassiveType = ePassiveSkillType.SPEED_HOOK;
+		speedHook._Requires = new StatUpgradeInfo[] { none, new StatUpgradeInfo(0, 0, 0, 10, 0), new StatUpgradeInfo(0, 0, 0, 20, 0) };
+		SkillAttribute speedUppercut = MetaSkill("SpeedUppercut", eSkillType.PASSIVE, 3, 150, true);
+		speedUppercut._PassiveType = ePassiveSkillType.SPEED_UPPERCUT;
+		speedUppercut._Requires = new StatUpgradeInfo[] { none, new StatUpgradeInfo(0, 0, 0, 0, 10), new StatUpgradeInfo(0, 0, 0, 0, 20) };
+		SkillAttribute rage = MetaSkill("Rage", eSkillType.PASSIVE, 3, 200, true);
+		rage._PassiveType = ePassiveSkillType.EARLY_RAGE;
+		rage._Requires = new StatUpgradeInfo[] { none, new StatUpgradeInfo(0, 10, 0, 0, 0), new StatUpgradeInfo(0, 20, 0, 0, 0) };
+
+		// Active skills: a chance of an extra punch after one.
+		SkillAttribute flickerJab = MetaExtraAttack("FlickerJab", Athlete.NewActionID.JAB_L, new StatUpgradeInfo(0, 0, 10, 0, 0));
+		SkillAttribute elbow = MetaExtraAttack("Elbow", Athlete.NewActionID.HOOK_R, new StatUpgradeInfo(0, 0, 0, 10, 0));
+		SkillAttribute beatDown = MetaExtraAttack("BeatDown", Athlete.NewActionID.UPPER_L, new StatUpgradeInfo(0, 0, 0, 0, 10));
+
+		// The mega punch (the tutorial's mega punch lesson equips skill 10).
+		SkillAttribute uppercut = MetaSkill("DragonUppercut", eSkillType.MEGAPUNCH, 3, 250, true);
 		uppercut._MegaPunchID = 0;
 		uppercut._Preview = true;
-		uppercut.priority = 1;
-		uppercut._Requires = new StatUpgradeInfo[] { StatUpgradeInfo.zero, StatUpgradeInfo.zero, new StatUpgradeInfo(0, 0, 0, 0, 10) };
+		uppercut._Requires = new StatUpgradeInfo[] { none, none, new StatUpgradeInfo(0, 0, 0, 0, 10) };
 
-		SkillAttribute feinting = MetaSkill("Feinting", eSkillType.BASICS, 1, 200,
-			StringTable.StringId.Item_Skill_Feinting_Name, StringTable.StringId.Item_Skill_Feinting_Des);
-		feinting._BasicType = eBasicSkillType.FEINTING;
-		feinting.priority = 2;
-		// Learned only with a trained jab.
-		feinting._Requires = new StatUpgradeInfo[] { new StatUpgradeInfo(0, 0, 6, 0, 0) };
-
-		skillManager._skills = new SkillAttribute[] { regeneration, uppercut, feinting };
+		skillManager._skills = new SkillAttribute[] { regeneration, feinting, blocking, speedJab, speedHook, speedUppercut, rage,
+			flickerJab, elbow, beatDown, uppercut };
+		// The shop lists them in this order.
+		for (int i = 0; i < skillManager._skills.Length; ++i)
+			skillManager._skills[i].priority = i;
 	}
 
-	static SkillAttribute MetaSkill(string name, eSkillType type, int maxLevel, int cost, StringTable.StringId displayName, StringTable.StringId desc)
+	static SkillAttribute MetaExtraAttack(string name, Athlete.NewActionID attack, StatUpgradeInfo requires)
 	{
+		SkillAttribute skill = MetaSkill(name, eSkillType.ACTIVE, 3, 250, true);
+		skill._ActiveType = eActiveSkillType.EXTRA_ATTACK;
+		skill.extraAttacks = new Athlete.NewActionID[] { attack };
+		skill.extraChance = 20;
+		skill._Requires = new StatUpgradeInfo[] { requires };
+		return skill;
+	}
+
+	/// <summary>A skill whose name, description and (with levels) upgrade texts are Item_Skill_[name]_*.</summary>
+	static SkillAttribute MetaSkill(string name, eSkillType type, int maxLevel, int cost, bool upgradeDesc)
+	{
+		StringTable.StringId displayName = MetaStringId("Item_Skill_" + name + "_Name");
 		SkillAttribute skill = new SkillAttribute();
 		skill._Name = name;
 		skill._DisplayName = "";
 		skill._DisplayNameID = displayName;
 		skill._Desc = "";
-		skill._DescID = desc;
+		skill._DescID = MetaStringId("Item_Skill_" + name + "_Des");
 		skill._UpgradeDesc = "";
+		if (upgradeDesc)
+			skill._UpgradeDescID = MetaStringId("Item_Skill_" + name + "_UpDes");
 		skill._Type = type;
 		skill._MaxLevel = maxLevel;
 		skill.cost = cost;
@@ -196,9 +247,14 @@ public partial class GameScene
 		skill._IconName = "Icons/Skill_" + name;
 
 		UIShopSkillIcon icon = Make.Comp<UIShopSkillIcon>("Skill_" + name, null);
-		CoreText(icon.gameObject, displayName);
+		icon.gameObject.AddComponent<MetaIconLabel>().id = displayName;
 		Make.Prefab(skill._IconName, icon.gameObject);
 		return skill;
+	}
+
+	static StringTable.StringId MetaStringId(string name)
+	{
+		return (StringTable.StringId)Enum.Parse(typeof(StringTable.StringId), name);
 	}
 
 	//=============================================================================
@@ -206,7 +262,8 @@ public partial class GameScene
 	//=============================================================================
 	void MetaLeagueData()
 	{
-		// The silver league opens on beating the first boxer of the roster, the gold league the last.
+		// The silver league opens on beating the first boxer of the roster (who is open from the start),
+		// the gold league on beating the last.
 		string first = constants._enemyAttributeTable[0]._Name;
 		string last = constants._enemyAttributeTable[constants._enemyAttributeTable.Length - 1]._Name;
 		LeagueInfo silver = MetaLeague("SilverLeague", StringTable.StringId.WorldSeries_LeagueName_01, first, 3,
@@ -334,7 +391,7 @@ public partial class GameScene
 		Tagged("Panel_Main_Item_Sub", sub.gameObject);
 	}
 
-	void MetaCategory(Transform parent, string name, ShopItemInfo.ItemType type, StringTable.StringId label)
+	static void MetaCategory(Transform parent, string name, ShopItemInfo.ItemType type, StringTable.StringId label)
 	{
 		UIShowShopPanelButton button = Make.Button<UIShowShopPanelButton>(parent, name, null, null);
 		button._ItemType = type;
@@ -709,6 +766,10 @@ public partial class GameScene
 		CoreButton(t, "Btn_Abandon", gui, "PopupLeagueAbandon", StringTable.StringId.Menu_Main_ABANDON);
 		CoreButton(t, "Btn_LeagueBack", gui, "OnWorldSeriesMenuBack", StringTable.StringId.Menu_Button_Back);
 
+		// Shown at load, so that it has started when it is first brought in, then hidden.
+		Make.Comp<MetaStartHidden>("StartHidden", t);
+		ranking.gameObject.SetActive(true);
+
 		RankingUI ui = new RankingUI();
 		ui._Panel = ranking;
 		ui._MaxLengthName = 10;
@@ -716,6 +777,18 @@ public partial class GameScene
 		if (null == gui._FightResultNext)
 			gui._FightResultNext = new FightResultNextUI();
 		gui._FightResultNext._WorldSeries = ranking;
+	}
+
+	/// <summary>
+	/// Hides the scene panel it is the last child of once the panel and its children have started (at the
+	/// first frame), as the scene's panels were hidden after they started.
+	/// </summary>
+	public class MetaStartHidden : MonoBehaviour
+	{
+		void Start()
+		{
+			transform.parent.gameObject.SetActiveRecursively(false);
+		}
 	}
 
 	/// <summary>The next league match: the two boxers, the match's mission, and the fight.</summary>

@@ -68,7 +68,7 @@ public partial class GameScene
 	{
 		UIPopupTabMenu popup = Make.Comp<UIPopupTabMenu>(name, null);
 		Transform root = popup.transform;
-		SocialLabel(root, "Title", title);
+		CoreLabel(root, "Title", title);
 
 		UITabPanel buy = Make.Comp<UITabPanel>("Page_Buy", root);
 		string prefix = coco ? "coco" : "coin";
@@ -106,29 +106,24 @@ public partial class GameScene
 		return tab.gameObject;
 	}
 
-	/// <summary>A SpriteText whose text is the string table's stringId.</summary>
-	SpriteTextHelper SocialLabel(Transform parent, string name, StringTable.StringId id)
-	{
-		SpriteTextHelper helper = Make.Text(parent, name, "").gameObject.AddComponent<SpriteTextHelper>();
-		helper.stringId = id;
-		return helper;
-	}
-
 	/// <summary>The four states a list popup shows (loading, a message, the list, log in first).</summary>
 	PopupStatus SocialStatus(Transform parent)
 	{
 		PopupStatus status = new PopupStatus();
-		status._loadingStatus = SocialLabel(parent, "Status_Loading", StringTable.StringId.UIText_Loading_Ranking).gameObject;
+		status._loadingStatus = CoreLabel(parent, "Status_Loading", StringTable.StringId.UIText_Loading_Ranking).gameObject;
 		status._messageStatus = Make.Obj("Status_Message", parent);
 		status._statusMessage = Make.Text(status._messageStatus.transform, "Txt_Message", "");
 		status._showListStatus = Make.Obj("Status_List", parent);
-		status._needLoginStatus = SocialLabel(parent, "Status_Login", StringTable.StringId.LineMessage_CertInfo_Message).gameObject;
+		status._needLoginStatus = CoreLabel(parent, "Status_Login", StringTable.StringId.LineMessage_CertInfo_Message).gameObject;
 		return status;
 	}
 
+	/// <summary>A friend's face: a renderer whose material shows the picture.</summary>
 	static MeshRenderer SocialFace(Transform parent, string name)
 	{
-		return Make.Comp<MeshRenderer>(name, parent);
+		MeshRenderer face = Make.Comp<MeshRenderer>(name, parent);
+		face.sharedMaterial = new Material("Face");
+		return face;
 	}
 
 	// ------------------------------------------------------------------ LINE messages and friends (J21)
@@ -136,9 +131,11 @@ public partial class GameScene
 	/// <summary>The LINE message popup the LineMessage* classes drive; a scene panel (its Awake makes it Instance).</summary>
 	void SocialLineMessage()
 	{
-		UILineMessage line = Make.Panel<UILineMessage>(panels, "Panel_Popup_LineMessage");
+		// Shown at load so that its Awake makes it Instance, and hidden before anything starts.
+		UILineMessage line = Make.Comp<UILineMessage>("Panel_Popup_LineMessage", panels);
+		hiddenAtStart.Add(line.gameObject);
 		Transform root = line.transform;
-		line._popupTitle = SocialLabel(root, "Title", StringTable.StringId.Null);
+		line._popupTitle = CoreLabel(root, "Title", StringTable.StringId.Null);
 		line._descText = Make.Text(root, "Desc", "");
 		line._statusIcon = SocialFace(root, "Face");
 		line._progress = Make.Comp<UIProgressBar>("Progress", root);
@@ -146,9 +143,6 @@ public partial class GameScene
 		line._btnOK.Text = "OK";
 		line._btnClose = Make.Button(root, "Btn_LineClose", line, "Close");
 		line._btnClose.Text = "Close";
-		// Shown at load so that its Awake makes it Instance, and hidden before anything starts.
-		line.gameObject.SetActive(true);
-		hiddenAtStart.Add(line.gameObject);
 		// A friend with no picture shows the placeholder face.
 		if (null == constants._dummyFriendFace)
 			constants._dummyFriendFace = new Texture2D(51, 51);
@@ -158,7 +152,7 @@ public partial class GameScene
 	void SocialFriendList()
 	{
 		UIInviteListItem item = Make.Comp<UIInviteListItem>("FriendItem", null);
-		item._name = SocialLabel(item.transform, "Name", StringTable.StringId.Null);
+		item._name = CoreLabel(item.transform, "Name", StringTable.StringId.Null);
 		item._face = SocialFace(item.transform, "Face");
 		item.scriptWithMethodToInvoke = item;
 		item.methodToInvoke = "OnButtonDown";
@@ -169,7 +163,7 @@ public partial class GameScene
 
 		UIFriendPopup popup = Make.Comp<UIFriendPopup>("Popup_FriendList", null);
 		Transform root = popup.transform;
-		popup._title = SocialLabel(root, "Title", StringTable.StringId.LineMessage_InviteFriend_Title);
+		popup._title = CoreLabel(root, "Title", StringTable.StringId.LineMessage_InviteFriend_Title);
 		popup._status = SocialStatus(root);
 		popup._listView = Make.Comp<UIScrollList>("FriendList", popup._status._showListStatus.transform);
 		popup._listView.slider = Make.Comp<UISlider>("Scroll", root);
@@ -192,7 +186,7 @@ public partial class GameScene
 		Make.Prefab("Social/ReceivePowerButton", recvBtn.gameObject);
 
 		FriendPowerListItem item = Make.Comp<FriendPowerListItem>("FriendPowerItem", null);
-		item._name = SocialLabel(item.transform, "Name", StringTable.StringId.Null);
+		item._name = CoreLabel(item.transform, "Name", StringTable.StringId.Null);
 		item._icon = SocialFace(item.transform, "Face");
 		item._sendBtnPrefab = sendBtn.gameObject;
 		item._recvBtnPrefab = recvBtn.gameObject;
@@ -200,26 +194,26 @@ public partial class GameScene
 
 		UIPopupTabMenu popup = Make.Comp<UIPopupTabMenu>("Panel_Popup_GetFriendPower", null);
 		Transform root = popup.transform;
-		SocialLabel(root, "Title", StringTable.StringId.UIText_FriendPower_Title);
+		CoreLabel(root, "Title", StringTable.StringId.UIText_FriendPower_Title);
 
 		UITabPanel use = Make.Comp<UITabPanel>("Page_Use", root);
-		SocialLabel(use.transform, "Tip", StringTable.StringId.UIText_FriendPower_Text);
+		CoreLabel(use.transform, "Tip", StringTable.StringId.UIText_FriendPower_Text);
 		UITextUpdater power = Make.Text(use.transform, "Txt_FriendPower", "").gameObject.AddComponent<UITextUpdater>();
 		power._type = UITextUpdater.eTextType.FriendPower_NOW_AND_MAX;
 		Make.Button(use.transform, "Btn_UsePower", gui, "OnUseFriendPower").Text = "Use";
 
 		UIPanelSendList send = Make.Comp<UIPanelSendList>("Page_Send", root);
-		SocialLabel(send.transform, "Tip", StringTable.StringId.UIText_FriendPower_Send_TIP);
+		CoreLabel(send.transform, "Tip", StringTable.StringId.UIText_FriendPower_Send_TIP);
 		send._status = SocialStatus(send.transform);
 		send._listView = Make.Comp<UIScrollList>("SendList", send._status._showListStatus.transform);
 		send._listItemPrefab = item.gameObject;
 
 		UIPanelReceivedList received = Make.Comp<UIPanelReceivedList>("Page_Receive", root);
-		SocialLabel(received.transform, "Tip", StringTable.StringId.UIText_FriendPower_Recv_TIP);
+		CoreLabel(received.transform, "Tip", StringTable.StringId.UIText_FriendPower_Recv_TIP);
 		received._status = SocialStatus(received.transform);
 		received._listView = Make.Comp<UIScrollList>("ReceiveList", received._status._showListStatus.transform);
 		received._listItemPrefab = item.gameObject;
-		SocialLabel(Make.Button(received.transform, "Btn_ReceiveAll", received, "OnReceiveAll").transform, "Label", StringTable.StringId.UIText_FriendPower_Receive_All);
+		CoreButton(received.transform, "Btn_ReceiveAll", received, "OnReceiveAll", StringTable.StringId.UIText_FriendPower_Receive_All);
 
 		popup._tabPages = new UIPopupTabMenu.TabMenu[]
 		{
@@ -231,7 +225,7 @@ public partial class GameScene
 		Tagged("Panel_Popup_GetFriendPower", popup.gameObject);
 
 		UIPopupFriendPower usePopup = Make.Comp<UIPopupFriendPower>("Panel_Popup_FriendPower", null);
-		usePopup._popupTitle = SocialLabel(usePopup.transform, "Title", StringTable.StringId.UIText_FriendPower_Use_Title);
+		usePopup._popupTitle = CoreLabel(usePopup.transform, "Title", StringTable.StringId.UIText_FriendPower_Use_Title);
 		usePopup._descText = Make.Text(usePopup.transform, "Desc", "");
 		usePopup._useBtn = Make.Button(usePopup.transform, "Btn_UseAgain", usePopup, "OnUsePower").gameObject;
 		Make.Button(usePopup.transform, "Btn_CloseUse", usePopup, "Close").Text = "Close";
@@ -251,7 +245,7 @@ public partial class GameScene
 		UIRankingTab tab = Make.Comp<UIRankingTab>("TotalRanking", exhibition.totalRank.transform.parent);
 		tab.gameObject.AddComponent<GameObjAnimator1>();
 		tab._rankBoard = rankData;
-		SocialLabel(tab.transform, "Title", StringTable.StringId.UIText_TotalRanking_Title);
+		CoreLabel(tab.transform, "Title", StringTable.StringId.UIText_TotalRanking_Title);
 		UIRankListPanel weekly = SocialRankList(tab.transform, "Page_Weekly", HSPRanking.HSPRankingPeriod.WEEKLY, friendRow, myRow);
 		UIRankListPanel total = SocialRankList(tab.transform, "Page_AllTime", HSPRanking.HSPRankingPeriod.ALLTIME, friendRow, myRow);
 		tab._tabPages = new UIPopupTabMenu.TabMenu[]
@@ -263,15 +257,14 @@ public partial class GameScene
 		exhibition.totalRank = tab;
 
 		UIPopupRankup rankup = Make.Comp<UIPopupRankup>("Panel_Popup_Rankup", null);
-		SocialLabel(rankup.transform, "Title", StringTable.StringId.LineMessage_RankUp_Title);
+		CoreLabel(rankup.transform, "Title", StringTable.StringId.LineMessage_RankUp_Title);
 		rankup._lowerRank = SocialRankRow(rankup.transform, "Row_Me", false);
 		rankup._upperRank = SocialRankRow(rankup.transform, "Row_Friend", false);
-		rankup._btnClose = Make.Button(rankup.transform, "Btn_RankupSend", rankup, "Close");
-		SocialLabel(rankup._btnClose.transform, "Label", StringTable.StringId.LineMessage_RankUp_Button);
+		rankup._btnClose = CoreButton(rankup.transform, "Btn_RankupSend", rankup, "Close", StringTable.StringId.LineMessage_RankUp_Button);
 		Tagged("Panel_Popup_Rankup", rankup.gameObject);
 
 		UIPopupFriendDetail detail = Make.Comp<UIPopupFriendDetail>("Panel_PopUp_FriendDetail", null);
-		SocialLabel(detail.transform, "Title", StringTable.StringId.UIText_Friend_DetailView_Title);
+		CoreLabel(detail.transform, "Title", StringTable.StringId.UIText_Friend_DetailView_Title);
 		Make.Obj("Status", detail.transform).AddComponent<UIStatusUpdater>();
 		detail.playerPos = Make.Obj("PlayerPos", detail.transform).transform;
 		Make.Button(detail.transform, "Btn_CloseDetail", detail, "EndPopup").Text = "Close";
@@ -289,9 +282,9 @@ public partial class GameScene
 	RankListItem SocialRankRow(Transform parent, string name, bool sendButton)
 	{
 		RankListItem row = Make.Comp<RankListItem>(name, parent);
-		row._rank = SocialLabel(row.transform, "Rank", StringTable.StringId.Null);
-		row._name = SocialLabel(row.transform, "Name", StringTable.StringId.Null);
-		row._score = SocialLabel(row.transform, "Score", StringTable.StringId.Null);
+		row._rank = CoreLabel(row.transform, "Rank", StringTable.StringId.Null);
+		row._name = CoreLabel(row.transform, "Name", StringTable.StringId.Null);
+		row._score = CoreLabel(row.transform, "Score", StringTable.StringId.Null);
 		row._icon = SocialFace(row.transform, "Face");
 		if (sendButton)
 			row._BtnSend = Make.Button(row.transform, "Btn_RankSendPower", row, "SendFriendPower").gameObject;
@@ -315,18 +308,25 @@ public partial class GameScene
 	/// <summary>AttendanceUIGroup's calendar panel and icons, and the reward popup.</summary>
 	void SocialAttendance()
 	{
+		// The event's message box writes in the system font (WeekEventManager.WeekAtten_EventPopUP).
+		if (0 == messageBox._txtMessage.Length)
+		{
+			messageBox._txtTitle = new SysFontText[] { Make.Comp<SysFontText>("SysTitle", messageBox.transform) };
+			messageBox._txtMessage = new SysFontText[] { Make.Comp<SysFontText>("SysMessage", messageBox.transform) };
+		}
+
 		UIPanel panel = Make.Panel<UIPanel>(panels, "Panel_Popup_DailyEvent");
 		Transform root = panel.transform;
 		AttendanceUIGroup ui = attendanceUI;
 		ui._panel = panel;
 		ui._gui_MsgText = new SpriteTextHelper[]
 		{
-			SocialLabel(root, "Txt_Term", StringTable.StringId.EventService_Term_Message),
+			CoreLabel(root, "Txt_Term", StringTable.StringId.EventService_Term_Message),
 			null,
-			SocialLabel(root, "Txt_EventTitle", StringTable.StringId.Menu_PopUp_DailyEvent_Title),
+			CoreLabel(root, "Txt_EventTitle", StringTable.StringId.Menu_PopUp_DailyEvent_Title),
 		};
 		ui._gui_NextTimeObject = Make.Obj("NextTime", root);
-		ui._gui_MsgText[1] = SocialLabel(ui._gui_NextTimeObject.transform, "Txt_NextTime", StringTable.StringId.EventService_NextTime_Message);
+		ui._gui_MsgText[1] = CoreLabel(ui._gui_NextTimeObject.transform, "Txt_NextTime", StringTable.StringId.EventService_NextTime_Message);
 
 		ui._itemButtons = new UIDailyItemInfoButton[7];
 		ui._gui_DayReward_Position = new Transform[7];
@@ -345,12 +345,14 @@ public partial class GameScene
 			ui._itemButtons[i] = Make.Button<UIDailyItemInfoButton>(day, "Btn_Day" + (i + 1), null, null);
 			ui._itemButtons[i].Text = "Info";
 		}
-		ui._attendOKButton = Make.Button(root, "Btn_Attend", null, null);
-		SocialLabel(ui._attendOKButton.transform, "Label", StringTable.StringId.Menu_PopUp_DailyEvent_Entry);
+		ui._attendOKButton = CoreButton(root, "Btn_Attend", null, null, StringTable.StringId.Menu_PopUp_DailyEvent_Entry);
 		ui._attendCloseButton = Make.Button(root, "Btn_CloseEvent", null, null);
 		ui._attendCloseButton.Text = "Close";
 		panel.gameObject.SetActiveRecursively(false);
 
+		// The calendar and the reward popup show the picture ("IconImage") of a rewarded item's or skill's icon.
+		SocialIconImage(shopData._items[EventRewardItem]._iconFileName);
+		SocialIconImage(skillManager._skills[EventRewardSkill]._IconName);
 		ui._GoldIconPrefab = Make.Prefab("Social/Icon_Gold", Make.Obj("Icon_Gold", null));
 		ui._CashIconPrefab = Make.Prefab("Social/Icon_Cash", Make.Obj("Icon_Cash", null));
 		ui._GoldBoostIconPrefab = Make.Prefab("Social/Icon_CoinBoost", Make.Obj("Icon_CoinBoost", null));
@@ -358,14 +360,27 @@ public partial class GameScene
 
 		UIPopupDailyEventReward reward = Make.Comp<UIPopupDailyEventReward>("Panel_Popup_DailyEvent_Reward", null);
 		Transform r = reward.transform;
-		SocialLabel(Make.Obj("SP2_BG_Title", r).transform, "STH_Credit", StringTable.StringId.Null);
-		SocialLabel(r, "Reward_Text", StringTable.StringId.Null);
+		CoreLabel(Make.Obj("SP2_BG_Title", r).transform, "STH_Credit", StringTable.StringId.Null);
+		CoreLabel(r, "Reward_Text", StringTable.StringId.Null);
 		Transform info = Make.Obj("ItemInformation", r).transform;
 		Make.Obj("Icon_New", info);
-		SocialLabel(info, "info_text", StringTable.StringId.Null);
+		CoreLabel(info, "info_text", StringTable.StringId.Null);
 		reward.iconParent = Make.Obj("Icon", r).transform;
 		Make.Button(r, "Btn_RewardOK", reward, "Close").Text = "OK";
 		Tagged("Panel_Popup_DailyEvent_Reward", reward.gameObject);
+	}
+
+	/// <summary>The shop item and the skill the event rewards (GameData.MakeEventServer's "I" and "S" days).</summary>
+	public const int EventRewardItem = 1, EventRewardSkill = 0;
+
+	/// <summary>Gives the icon prefab at path its picture child, if it has none.</summary>
+	static void SocialIconImage(string path)
+	{
+		GameObject icon = (GameObject)Resources.Load(path, typeof(GameObject));
+		if (null != icon.transform.FindChild("IconImage"))
+			return;
+		Make.Obj("IconImage", icon.transform);
+		Make.Prefab(path, icon);
 	}
 
 	// ------------------------------------------------------------------ the main menu's buttons (J20-J24, J27)
@@ -373,14 +388,15 @@ public partial class GameScene
 	void SocialMenuButtons()
 	{
 		Transform menu = mainMenu.transform;
-		SocialLabel(Make.Button(menu, "Btn_GetCoins", gui, "PopupBuyCoins").transform, "Label", StringTable.StringId.Menu_Title_BuyCoins);
-		SocialLabel(Make.Button(menu, "Btn_GetCash", gui, "PopupBuyCash").transform, "Label", StringTable.StringId.Menu_Title_BuyCashCoins);
-		SocialLabel(Make.Button(menu, "Btn_Friends", gui, "PopupFriendList").transform, "Label", StringTable.StringId.Menu_LINE_Invite_Friend);
-		SocialLabel(Make.Button(menu, "Btn_FriendPower", gui, "PopupFriendPower").transform, "Label", StringTable.StringId.UIText_FriendPower_Title);
-		attendanceUI._attendButton = Make.Button(menu, "Btn_DailyEvent", null, null);
+		CoreButton(menu, "Btn_GetCoins", gui, "PopupBuyCoins", StringTable.StringId.Menu_Title_BuyCoins);
+		CoreButton(menu, "Btn_GetCash", gui, "PopupBuyCash", StringTable.StringId.Menu_Title_BuyCashCoins);
+		CoreButton(menu, "Btn_Friends", gui, "PopupFriendList", StringTable.StringId.Menu_LINE_Invite_Friend);
+		CoreButton(menu, "Btn_FriendPower", gui, "PopupFriendPower", StringTable.StringId.UIText_FriendPower_Title);
+		attendanceUI._attendButton = CoreButton(menu, "Btn_DailyEvent", null, null, StringTable.StringId.Menu_BtnName_DailyEvent);
 		mainMenu._dailyEventButton = attendanceUI._attendButton;
-		SocialLabel(attendanceUI._attendButton.transform, "Label", StringTable.StringId.Menu_BtnName_DailyEvent);
 		Make.Button(menu, "Btn_Notice", gui, "OnPopupNotice").Text = "Notice";
-		SocialLabel(Make.Button(menu, "Btn_Help", gui, "OnMenuHelp").transform, "Label", StringTable.StringId.Menu_BtnName_Help);
+		CoreButton(menu, "Btn_Help", gui, "OnMenuHelp", StringTable.StringId.Menu_BtnName_Help);
+		// Game Center opens the graveyard's button (asks first, as when it is not signed in).
+		Make.Button(menu, "Btn_GameCenter", gui, "OnGameCenterNeedAuthenticating").Text = "Game Center";
 	}
 }

@@ -21,6 +21,7 @@ public partial class GameScene
 		BuildMatch();
 		BuildMeta();
 		BuildSocial();
+		BuildGraves();
 		resourceManager._resources = tagged.ToArray();
 	}
 
@@ -38,4 +39,5 @@ public partial class GameScene
 	partial void BuildMatch();
 	partial void BuildMeta();
 	partial void BuildSocial();
+	partial void BuildGraves();
 }

@@ -130,6 +130,31 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void AMegaPunchInRageThrowsItsPunchesAndFinishesWithItsDamage()
+	{
+		using (Session s = Fight())
+		{
+			Athlete player = GameManager.instance.player;
+			Athlete enemy = GameManager.instance.enemy;
+			SkillAttribute skill = Array.Find(GameManager.instance.skillManager._skills, k => eSkillType.MEGAPUNCH == k.type);
+			player.SetMegaPunch(skill, 1);
+			player.rageGauge = 1.0f;
+			Assert.True(player.isMegaPunchActive);
+			Assert.Contains("Btn_MegaPunch: Mega Punch", s.Show());
+
+			float dp = enemy.curDP, hp = enemy.curHP;
+			s.Do("button PlayerMegaPunch");
+			Assert.True(State(GameManager.GameStateID.MEGA_PUNCH));
+			Until(s, () => State(GameManager.GameStateID.FIGHTING), 5);
+			// 30 DP at level 1 (+10%), half of it from HP too.
+			Assert.Equal(dp - 33.0f, enemy.curDP, 2);
+			Assert.Equal(hp - 16.5f, enemy.curHP, 2);
+			Assert.False(player.isRage);
+			Assert.False(player.isMegaPunchActive);
+		}
+	}
+
+	[Fact]
 	public void AKnockDownIsCounted_TheBoxerGetsUpWithTheHPLeft_OrWithNoneLeftIsKnockedOut()
 	{
 		using (Session s = Fight())
