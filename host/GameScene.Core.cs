@@ -477,7 +477,7 @@ public class CoreSceneLoad : MonoBehaviour
 	void Start()
 	{
 		foreach (GameObject go in scene.hiddenAtStart)
-			go.SetActive(false);
+			go.SetActiveRecursively(false);
 	}
 
 	void LateUpdate()
@@ -486,7 +486,7 @@ public class CoreSceneLoad : MonoBehaviour
 		{
 			foreach (GameObject go in scene.dismissedAfterStart)
 				if (go.GetComponent<UIPanelBase>() != scene.panelManager.CurrentPanel)
-					go.SetActive(false);
+					go.SetActiveRecursively(false);
 			return;
 		}
 		enabled = false;

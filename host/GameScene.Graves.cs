@@ -41,13 +41,14 @@ public partial class GameScene
 		mode._weavingScore = 10;
 		mode._downBonusScore = 100;
 		mode._bonusTimeScore = 500;
-		// The window (seconds) by the downs so far: 20 s for the first opponent, down to 5 s from the 15th.
+		// The window (seconds) by the downs so far: 20 s for the first opponent, shrinking to 5 s from the 15th down on.
 		mode._bonusTimeCurve = AnimationCurve.Linear(0.0f, 20.0f, 15.0f, 5.0f);
 
 		// Every other knock-down on average arms a random box, which the next one opens.
 		mode._RewardChance = 50;
 		mode._RewardGoldPerSec = 5;
 		mode._RewardGoldMax = 300;
+		mode._RewardTextAnimSpeed = 100.0f;
 		mode._RewardItems = new RandomRewardItem[]
 		{
 			GravesReward("Gold", PubMode.eRewardType.Gold, 50, "", "Reward_Gold"),
@@ -134,17 +135,16 @@ public partial class GameScene
 		mode._bonusTimeBar = Make.Comp<UIProgressBar>("Graves_TimeBonusBar", hud);
 		mode._bonusTimeBar.width = 200.0f;
 
-		// The random box's reward: its icon and, for gold, the amount; its graph plays the gold or other effect.
+		// The random box's reward: its icon and, for gold, the amount; its graph plays the gold effect, after which
+		// the gold text counts up to the run's total (PubMode.PlayRewardTextAnim), or the other one.
 		mode._RewardSprite = Make.Comp<PackedSprite>("Graves_Reward", hud);
 		mode._RewardEffect = mode._RewardSprite.gameObject.AddComponent<PlayMakerFSM>();
-		mode._RewardEffect.AddTransition("gold", "Gold", null);
+		mode._RewardEffect.AddTransition("gold", "Gold", mode.PlayRewardTextAnim);
 		mode._RewardEffect.AddTransition("others", "Others", null);
 		mode._RewardEffectText = new SpriteText[] { Make.Text(mode._RewardSprite.transform, "Graves_RewardGold", "") };
 
-		foreach (GameMode other in gameManager._gameModes)
+		foreach (GameMode other in new GameMode[] { quickMatchMode, careerMode })
 		{
-			if (other == mode || other == menuMode || other == shopMode || other == registerMode || other == awardMode)
-				continue;
 			GameObject[] hides = null == other._Hides ? new GameObject[0] : other._Hides;
 			other._Hides = new GameObject[hides.Length + 1];
 			hides.CopyTo(other._Hides, 0);

@@ -23,6 +23,10 @@ public partial class GameScene
 		BuildSocial();
 		BuildGraves();
 		resourceManager._resources = tagged.ToArray();
+		// A panel left hidden is hidden with all it holds, until the panel manager brings it in.
+		foreach (Transform panel in panelManager.transform)
+			if (!panel.gameObject.active)
+				panel.gameObject.SetActiveRecursively(false);
 	}
 
 	/// <summary>Serves prefab (made an asset) to ResourceManager.FindResourceWithTag(tag).</summary>

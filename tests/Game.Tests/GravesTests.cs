@@ -55,7 +55,7 @@ public class GravesTests
 
 	/// <summary>
 	/// A punch scores by its kind; a knock-down adds the down bonus times the downs so far, and the time bonus when
-	/// it comes inside the window the opponent began with (20 s for the first, a second less for each down); each
+	/// it comes inside the window the opponent began with (20 s for the first, 19 s for the next); each
 	/// next zombie has more health.
 	/// </summary>
 	[Fact]
@@ -117,8 +117,6 @@ public class GravesTests
 	/// <summary>From the main menu: the graves panel (past its first-time notes), then its fight.</summary>
 	static void StartGraves(Session s)
 	{
-		// SaveData keeps the best score in a static, which a new run of the game starts without.
-		SaveData.SetGravesBestScore(SaveData.GetRecord("Graves", "BestScore"));
 		s.Do("tap Btn_Graveyard");
 		ClosePopups(s);
 		Assert.Contains("[Panel_Main_Play_Zombie]", s.Show());
