@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The inbox of friend-power messages received from LINE friends and not yet collected. It is
-/// read from the saved preferences on first use and written back by Save.
+/// read from the saved preferences on first use, takes in what friends have sent since, and is
+/// written back by Save.
 /// </summary>
 public class FriendPowerManager
 {
@@ -43,6 +44,16 @@ public class FriendPowerManager
 			msg._isSenderAdmin = PlayerPrefsX.GetBool(key + "SenderAdmin");
 			_friendPowers.Add(msg);
 		}
+		HSPHelper.Instance.ReceiveMessages(OnReceiveMessages);
+	}
+
+	protected void OnReceiveMessages(List<HSPMessage> messages, HSPResult result)
+	{
+		if (!HSPHelper.isAvailableResult(result) || 0 == messages.Count)
+			return;
+		foreach (HSPMessage message in messages)
+			_friendPowers.Add(new SerialzableHSPMessage(message));
+		Save();
 	}
 
 	public void RemoveFromManager(long messageNo)

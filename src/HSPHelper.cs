@@ -212,6 +212,14 @@ public class HSPHelper : HelperBase
 		HSPMessage.Send(memberNo, msg, HSPListener.Instance.OnSendMessage);
 	}
 
+	/// <summary>
+	/// The messages friends have sent the player since the last call.
+	/// </summary>
+	public void ReceiveMessages(HSPMessage.ReceiveCB cb)
+	{
+		HSPMessage.Receive(cb);
+	}
+
 	public void SendAppLinkMessage(long memberNo, string msg)
 	{
 		HSPLine.SendAppLinkMessage(memberNo, msg, HSPListener.Instance.OnSendApplinkMessage);

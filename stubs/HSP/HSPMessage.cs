@@ -1,10 +1,12 @@
 // Stand-in for the HSP SDK's HSPMessage: a message between members (the game sends friendship power with it).
 // Only a LINE friend who plays the game can be sent one.
 using System;
+using System.Collections.Generic;
 
 public class HSPMessage
 {
 	public delegate void SendCB(HSPMessage message, HSPResult result);
+	public delegate void ReceiveCB(List<HSPMessage> messages, HSPResult result);
 
 	static long _lastMessageNo;
 
@@ -14,7 +16,7 @@ public class HSPMessage
 	readonly string _content;
 	readonly DateTime _sendedDate;
 
-	HSPMessage(long senderMemberNo, long receiverMemberNo, string content)
+	internal HSPMessage(long senderMemberNo, long receiverMemberNo, string content)
 	{
 		_messageNo = ++_lastMessageNo;
 		_senderMemberNo = senderMemberNo;
@@ -46,5 +48,13 @@ public class HSPMessage
 			HSPStandIn.LogSent("message to " + f.GetDisplayName() + ": " + content);
 			cb(m, new HSPResult(HSPResult.SUCCESS));
 		});
+	}
+
+	/// <summary>Hands over, at once, the messages waiting for the local member; they are then no longer kept.</summary>
+	public static void Receive(ReceiveCB cb)
+	{
+		List<HSPMessage> messages = new List<HSPMessage>(HSPStandIn.mailbox);
+		HSPStandIn.mailbox.Clear();
+		cb(messages, new HSPResult(HSPResult.SUCCESS));
 	}
 }

@@ -4,6 +4,7 @@
 //   eventServerAddress  base address of the event service, e.g. http://127.0.0.1:PORT (empty until set)
 //   AddLineFriend       gives the local member a LINE friend (memberNo -1: a friend who does not play)
 //   SetBillingPaid      makes real-money purchases succeed (they answer unpaid otherwise)
+//   SendFromFriend      a friend who plays sends the local member a message (kept until the game receives it)
 //   Reset               logs out, forgets friends, billing unpaid, reloads the saved data
 using System;
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ public static class HSPStandIn
 	internal static bool loggedIn;
 	internal static bool billingPaid;
 	internal static readonly List<HSPLine.HSPLineProfile> friends = new List<HSPLine.HSPLineProfile>();
+	internal static readonly List<HSPMessage> mailbox = new List<HSPMessage>();
 
 	class ScoreEntry
 	{
@@ -45,11 +47,17 @@ public static class HSPStandIn
 		billingPaid = paid;
 	}
 
+	public static void SendFromFriend(long senderMemberNo, string content)
+	{
+		mailbox.Add(new HSPMessage(senderMemberNo, LocalMemberNo, content));
+	}
+
 	public static void Reset()
 	{
 		loggedIn = false;
 		billingPaid = false;
 		friends.Clear();
+		mailbox.Clear();
 		_loaded = false;
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -128,14 +127,11 @@ public class SocialTests
 		Session s = Registered();
 		try
 		{
-			// A message from Bob waits in the saved inbox; 19 power is already collected.
-			PlayerPrefsX.SetInt("FriendPowerManager/Count", 1);
-			PlayerPrefsX.SetLong("FriendPowerManager/0/MessageNo", 7);
-			PlayerPrefsX.SetLong("FriendPowerManager/0/SenderMemberNo", 2);
-			PlayerPrefsX.SetLong("FriendPowerManager/0/ReceiverMemberNo", 1);
+			// 19 power is already collected; Bob, a friend who plays, sends one more.
 			PlayerPrefsX.SetInt("FriendPower/CurrentFriendPower", 19);
-			s = NewProcess(s);
+			s = s.Restart();
 			HSPStandIn.AddLineFriend("Bob", "mid-bob", 2);
+			HSPStandIn.SendFromFriend(2, "friend power");
 
 			s.Do("wait 1", "tap Btn_FriendPower", "tap Tab_Receive", "wait 0.5");
 			Assert.Contains("Name: Bob", s.Show());
@@ -329,13 +325,6 @@ public class SocialTests
 		if (s.Show().Contains("Message: Your LINE friends see your nickname."))
 			s.Do("tap Btn_OK", "wait 0.5");
 		Until(s, "[Popup_FriendList]");
-	}
-
-	/// <summary>A restart as a new process: the friend power inbox is read again from the saved data.</summary>
-	static Session NewProcess(Session s)
-	{
-		typeof(FriendPowerManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		return s.Restart();
 	}
 
 	/// <summary>A menu button, past its first-time notes, to the panel it opens.</summary>
