@@ -71,16 +71,6 @@ public class AutoSpriteControlBase : AutoSpriteBase
 		set { text = value; }
 	}
 
-	public void SetInputDelegate(EZInputDelegate del)
-	{
-		inputDelegate = del;
-	}
-
-	public void AddInputDelegate(EZInputDelegate del)
-	{
-		inputDelegate += del;
-	}
-
 	/// <summary>Shows the look of the state with this index.</summary>
 	public virtual void SetState(int index)
 	{
@@ -155,11 +145,6 @@ public class UIButton : AutoSpriteControlBase
 	}
 
 	protected CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
-
-	public CONTROL_STATE controlState
-	{
-		get { return m_ctrlState; }
-	}
 
 	/// <summary>A disabled button takes no input and shows DISABLED; enabling it shows NORMAL.</summary>
 	public override bool controlIsEnabled

@@ -106,18 +106,6 @@ public class UIPanelManager : MonoBehaviour
 		panel.StartTransition(SHOW_MODE.BringInForward);
 	}
 
-	/// <summary>The same as BringIn: transitions take no time here.</summary>
-	public void BringInImmediate(string panelName)
-	{
-		BringIn(panelName);
-	}
-
-	/// <summary>The same as BringIn: transitions take no time here.</summary>
-	public void BringInImmediate(UIPanelBase panel)
-	{
-		BringIn(panel);
-	}
-
 	/// <summary>Dismisses the current panel; no panel is current afterwards.</summary>
 	public void Dismiss()
 	{

@@ -36,8 +36,6 @@ public class HSPRanking
 		_factor = factor;
 	}
 
-	public int GetFactor() { return _factor; }
-
 	/// <summary>When the period's board is next cleared (UTC); the all-time board never is.</summary>
 	public DateTime GetResetDate(HSPRankingPeriod period)
 	{

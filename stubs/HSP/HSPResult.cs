@@ -26,7 +26,6 @@ public class HSPResult
 
 	public bool IsSuccess() { return SUCCESS == _code; }
 	public int GetCode() { return _code; }
-	public string GetDetail() { return _detail; }
 
 	public override string ToString()
 	{
