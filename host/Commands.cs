@@ -104,6 +104,12 @@ public static class Commands
 					sb.Append("  ").Append(c.name).Append(": ").Append(text.Replace("\n", " / ")).Append("\n");
 			}
 		}
+		foreach (GameObject go in Engine.AllObjects())
+		{
+			Multiparts look = go.GetComponent<Multiparts>();
+			if (go.activeInHierarchy && null != look && null != go.GetComponent<Athlete>())
+				sb.Append("(boxer ").Append(go.name).Append(": ").Append(look.ToString()).Append(")\n");
+		}
 		return sb.ToString();
 	}
 

@@ -190,6 +190,7 @@ public partial class GameScene
 		GameObject go = Make.Obj(name, null);
 		Athlete athlete = go.AddComponent<Athlete>();
 		athlete._type = type;
+		go.AddComponent<Multiparts>();
 		Transform head = Make.Obj("Head", go.transform).transform;
 		head.localPosition = new Vector3(0, 1.6f, 0);
 		athlete._dummyHead = head;

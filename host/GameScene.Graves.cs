@@ -91,10 +91,6 @@ public partial class GameScene
 		mode._RandomItems._gloves = none;
 		mode._RandomItems._shoes = none;
 		mode._RandomItems._acc = none;
-
-		// The boxers wear their parts (the mode dresses the opponents and keeps their parts apart).
-		if (null == enemyPrefab.GetComponent<Multiparts>())
-			enemyPrefab.AddComponent<Multiparts>();
 	}
 
 	static RandomRewardItem GravesReward(string name, PubMode.eRewardType type, int chance, string param, string icon)

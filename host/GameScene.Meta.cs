@@ -111,6 +111,13 @@ public partial class GameScene
 		item._priceID = StringTable.StringId.Null;
 		item._effects = effects;
 		item._parts = new PartsInfo();
+		// A worn piece covers its slot with its texture (the skin also tints the others).
+		if ((int)type < ShopItemInfo.EquipPosCount)
+		{
+			item._parts._part = type.ToString();
+			item._parts._textureFileName = type + "/" + name;
+			item._parts._skin = ShopItemInfo.ItemType.SKIN == type;
+		}
 		item._iconFileName = "Icons/Item_" + name;
 
 		UIShopItem icon = Make.Comp<UIShopItem>("Item_" + name, null);

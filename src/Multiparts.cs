@@ -17,11 +17,6 @@ public class Multiparts : MonoBehaviour
 		set { _combine = value; }
 	}
 
-	public MultipartsElement[] parts
-	{
-		get { return _parts; }
-	}
-
 	/// <summary>
 	/// Replaces the look with basePart (when given) and parts; every part is tinted with the skin
 	/// colour of the skin part among them.
@@ -55,6 +50,9 @@ public class Multiparts : MonoBehaviour
 		_parts = list.ToArray();
 	}
 
+	/// <summary>
+	/// The parts worn, as the start prints the boxer.
+	/// </summary>
 	public override string ToString()
 	{
 		return string.Join(", ", System.Array.ConvertAll(_parts, p => p.ToString()));

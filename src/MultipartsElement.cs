@@ -18,9 +18,6 @@ public class MultipartsElement
 		_colorMask = colorMask;
 	}
 
-	public string part { get { return _part; } }
-	public string textureFileName { get { return _textureFileName; } }
-	public string colorMask { get { return _colorMask; } }
 	public Color skinColor { get { return _skinColor; } }
 
 	public void SetTextureFileName(string fileName)

@@ -26,6 +26,7 @@ public class MetaTests
 			Assert.Contains("Mark_Owned(Clone): Owned", s.Show());
 			Assert.Equal(gold - 200, SaveData.GetMoney(false));
 			Assert.True(SaveData.IsWearedItem(2));
+			Assert.Contains("GLOVES=GLOVES/RedGlove", s.Show());
 
 			s = s.Restart();
 			Assert.True(SaveData.IsItemPurchased(2));
