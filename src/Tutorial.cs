@@ -151,7 +151,8 @@ public class Tutorial : MonoBehaviour
 		_mainUIShown = show;
 		if (show)
 		{
-			GUIEventHandler.instance.BringInVsPanel();
+			// Through the mode, which also hides what it does not use of the panel.
+			GameManager.instance.ShowHideUI();
 		}
 		else
 		{

@@ -243,6 +243,73 @@ public class MetaTests
 		}
 	}
 
+	/// <summary>
+	/// A quick match left from its pause goes back to the menu uncounted; a league match left warns first,
+	/// then counts as a leave and a loss (J5).
+	/// </summary>
+	[Fact]
+	public void LeavingAQuickMatchCountsNothing_LeavingALeagueMatchCountsALeaveAndALoss()
+	{
+		using (Session s = InLeague())
+		{
+			s.Do("tap Btn_LeagueBack", "wait 1");
+			Enter(s, "Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+			s.Do("tap Btn_MatchStart");
+			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			s.Do("tap Btn_Pause");
+			Assert.Contains("Leave the match and go back to the main menu?", s.Show());
+			Assert.True(GameManager.instance.paused);
+			s.Do("tap Btn_Yes", "wait 1");
+			Assert.Contains("[Panel_Main_Village]", s.Show());
+			Assert.False(GameManager.instance.isPlaying);
+			Assert.Equal(0, SaveData.GetMatchCount("QUICK_MATCH"));
+			Assert.Equal(0, SaveData.GetMatchLeaveCount());
+
+			s.Do("tap Btn_League", "wait 1", "tap Btn_NextMatch", "tap Btn_Fight");
+			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			// Half the HP lost: the condition drops by 15 (30 for all of it).
+			Constants.instance._enableAI = false;
+			GameManager.instance.player.curHP = GameManager.instance.player.maxHP / 2;
+			s.Do("key Escape");
+			Assert.Contains("Leaving counts as a loss (you have left 0 times; 3 is the limit). Leave?", s.Show());
+			s.Do("tap Btn_Yes", "wait 1");
+			Assert.Contains("[Panel_Main_Village]", s.Show());
+			Assert.Equal(1, SaveData.GetMatchLeaveCount());
+			Assert.Equal(1, SaveData.GetLeagueLosingStreaks());
+			Assert.Equal(1, GameManager.leagueManager.player.lose);
+			Assert.Equal(2, GameManager.leagueManager.curRound);
+			Assert.Equal(85, SaveData.GetCondition());
+		}
+	}
+
+	/// <summary>
+	/// The mega punch choice: an untrained one leads to the skill shop; once learned there, choosing it
+	/// equips it (J16). The data has a single mega punch, so both cases are played on it.
+	/// </summary>
+	[Fact]
+	public void UntrainedMegaPunchLeadsToTheShop_ALearnedOneIsEquipped()
+	{
+		using (Session s = Registered())
+		{
+			Enter(s, "Btn_Stats", "[Panel_Main_Stats]");
+			s.Do("tap Btn_MegaPunch", "tap Skill_DragonUppercut");
+			Assert.Contains("You have not learned this one. Go to the skill shop?", s.Show());
+			s.Do("tap Btn_Yes", "wait 1");
+			Assert.Contains("[Panel_Main_Shop_Skill]", s.Show());
+			Assert.Equal(-1, SaveData.GetMegaPunchSkill());
+
+			s.Do("tap Skill_DragonUppercut", "tap Btn_BuySkill");
+			Until(s, "Purchase complete.");
+			Assert.Null(GameManager.instance.player.megaPunchData);
+			s.Do("tap Btn_OK", "tap Btn_SkillsBack", "wait 1", "tap Btn_Stats", "wait 1", "tap Btn_MegaPunch");
+			// A learned but unequipped mega punch is noticed first.
+			Assert.Contains("You have learned a mega punch", s.Show());
+			s.Do("tap Btn_OK", "tap Skill_DragonUppercut");
+			Assert.Equal(10, SaveData.GetMegaPunchSkill());
+			Assert.Same(Constants.instance.GetMegaPunchData(0), GameManager.instance.player.megaPunchData);
+		}
+	}
+
 	//=============================================================================
 	// Rules
 	//=============================================================================
