@@ -137,6 +137,8 @@ public static class Commands
 			return Mathf.RoundToInt(((UIProgressBar)c).Value * 100) + "%";
 		if (c is SpriteText)
 			return ((SpriteText)c).Text;
+		if (c is UIButton && string.IsNullOrEmpty(((UIButton)c).Text))
+			return "(button)";
 		if (c is AutoSpriteControlBase)
 			return ((AutoSpriteControlBase)c).Text;
 		if (c is TextMesh)

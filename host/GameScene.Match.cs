@@ -395,6 +395,7 @@ public partial class GameScene
 		Make.Comp<UIScrollList>("List_Analytics", next.transform);
 		UIButton retry = Make.Button(next.transform, "Btn_ResultRetry", gui, "OnResultRetry");
 		retry.Text = "Retry";
+		next.gameObject.AddComponent<MatchRetryShown>()._retry = retry;
 		UIButton nextButton = Make.Button(next.transform, "Btn_ResultNext", gui, "OnResultNext");
 		nextButton.Text = "Next";
 
@@ -481,6 +482,18 @@ public partial class GameScene
 		void End()
 		{
 			GUIEventHandler.instance.Invoke(_method, 0.0f);
+		}
+	}
+
+	/// <summary>The result panel's graph: as it comes in, the mode shows or hides the retry (a league match or the
+	/// award has none).</summary>
+	public class MatchRetryShown : MonoBehaviour
+	{
+		public UIButton _retry;
+
+		void OnEnable()
+		{
+			GameManager.instance.curGameMode.ShowHideRetryButton(_retry, false);
 		}
 	}
 
@@ -643,11 +656,12 @@ public partial class GameScene
 		gameManager.StartCoroutine(MatchWait(++matchFsmStep, "Corner", constants._GameStateTimeTable.cornerTime, "continue"));
 	}
 
-	/// <summary>The corner's end: the next round, its gauges showing the DP the corner gave back.</summary>
+	/// <summary>The corner's end: the next round, in the mode's in-game panel (which hides what the mode does not
+	/// use), its gauges showing the DP the corner gave back.</summary>
 	void MatchOnCornerEnd()
 	{
 		gameManager.OnCornerEnd();
-		gui.BringInVsPanel();
+		gameManager.ShowHideUI();
 		gui.UpdateHealthGauge(gameManager.player);
 		gui.UpdateHealthGauge(gameManager.enemy);
 		MatchOnRound();

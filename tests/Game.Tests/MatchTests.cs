@@ -187,6 +187,8 @@ public class MatchTests
 			s.Do("button PlayerJab -1");
 			Until(s, "[Panel_InGame_Corner]", 40);
 			Until(s, "Round: Round 2/3", 15);
+			// Back from the corner, the quick match's panel shows without the graves texts.
+			Assert.DoesNotContain("Graves_Score", s.Show());
 			Until(s, "Text: WIN", 120);
 			Assert.Equal(3, GameManager.instance.curRound);
 			int[] results = SaveData.GetMatchResults("QUICK_MATCH");
