@@ -89,7 +89,7 @@ public class MatchTests
 		using (Session s = Fight(99))
 		{
 			GameManager.instance.enemy.curDP = 1.0f;
-			GameManager.instance.enemy.curHP = 1.0f;
+			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
 			Until(s, "Level up! Spend", 20);
 			s.Do("tap Btn_OK");

@@ -469,7 +469,7 @@ public class MetaTests
 			if (GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING))
 			{
 				GameManager.instance.enemy.curDP = 1.0f;
-				GameManager.instance.enemy.curHP = 1.0f;
+				GameManager.instance.enemy.curHP = 0.0f;
 				s.Do("button PlayerUppercut -1");
 			}
 			return s.Show().Contains("Text: WIN");

@@ -68,7 +68,7 @@ public class SocialTests
 			s.Do("tap Btn_MatchStart");
 			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
 			GameManager.instance.enemy.curDP = 1.0f;
-			GameManager.instance.enemy.curHP = 1.0f;
+			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
 			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
 			s.Do("tap Btn_ResultNext", "wait 1");
