@@ -126,6 +126,15 @@ public static class Commands
 		return false;
 	}
 
+	/// <summary>A label of the control's own name shows it already.</summary>
+	static bool Labelled(Component control)
+	{
+		foreach (SpriteText label in control.GetComponentsInChildren<SpriteText>())
+			if (label.name == control.name)
+				return true;
+		return false;
+	}
+
 	static string TextOf(Component c)
 	{
 		if (c is UIStateToggleBtn)
@@ -138,7 +147,7 @@ public static class Commands
 		if (c is SpriteText)
 			return ((SpriteText)c).Text;
 		if (c is UIButton && string.IsNullOrEmpty(((UIButton)c).Text))
-			return "(button)";
+			return Labelled(c) ? null : "(button)";
 		if (c is AutoSpriteControlBase)
 			return ((AutoSpriteControlBase)c).Text;
 		if (c is TextMesh)
