@@ -226,9 +226,11 @@ public class EventServer
 		return reply;
 	}
 
-	Dictionary<string, object> EventHistory(string body, System.Collections.Specialized.NameValueCollection query)
+	/// <summary>The attended days of the registered member the request names; null, with the refusal returned
+	/// instead, for a bad member number, no running event, another event code or a member never registered.</summary>
+	Dictionary<string, object> RegisteredDays(string body, System.Collections.Specialized.NameValueCollection query, DateTime now, out List<DateTime> days)
 	{
-		DateTime now = DateTime.UtcNow;
+		days = null;
 		string member = Member(body);
 		if (null == member)
 			return Result("resultCode", ERROR_INPUT);
@@ -237,9 +239,19 @@ public class EventServer
 			return Result("resultCode", state);
 		if (eventCode != query["eventCode"])
 			return Result("resultCode", NOT_EVENT);
-		List<DateTime> days = Days(member);
+		days = Days(member);
 		if (null == days)
 			return Result("resultCode", ERROR_REGISTER);
+		return null;
+	}
+
+	Dictionary<string, object> EventHistory(string body, System.Collections.Specialized.NameValueCollection query)
+	{
+		DateTime now = DateTime.UtcNow;
+		List<DateTime> days;
+		Dictionary<string, object> refused = RegisteredDays(body, query, now, out days);
+		if (null != refused)
+			return refused;
 		List<Dictionary<string, object>> items = new List<Dictionary<string, object>>();
 		for (int i = 0; i < rewards.Length; i++)
 		{
@@ -268,17 +280,10 @@ public class EventServer
 	Dictionary<string, object> UserAttend(string body, System.Collections.Specialized.NameValueCollection query)
 	{
 		DateTime now = DateTime.UtcNow;
-		string member = Member(body);
-		if (null == member)
-			return Result("resultCode", ERROR_INPUT);
-		int state = EventState(query, now);
-		if (OK != state)
-			return Result("resultCode", state);
-		if (eventCode != query["eventCode"])
-			return Result("resultCode", NOT_EVENT);
-		List<DateTime> days = Days(member);
-		if (null == days)
-			return Result("resultCode", ERROR_REGISTER);
+		List<DateTime> days;
+		Dictionary<string, object> refused = RegisteredDays(body, query, now, out days);
+		if (null != refused)
+			return refused;
 		int code = OK;
 		if (days.Count >= rewards.Length)
 			code = FULL;
