@@ -26,7 +26,7 @@ public class GravesTests
 			Athlete first = GameManager.instance.enemy;
 			first.curDP = 1.0f;
 			s.Do("button PlayerUppercut -1");
-			Until(s, () => State(GameManager.GameStateID.FIGHTING) && s.Show().Contains("Graves_Downs: 1"), 10);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING) && s.Show().Contains("Graves_Downs: 1"), 10);
 			Athlete second = GameManager.instance.enemy;
 			Assert.NotSame(first, second);
 			Assert.Equal(second.maxHP, second.curHP);
@@ -36,7 +36,7 @@ public class GravesTests
 			GameManager.instance.player.curDP = 1.0f;
 			Constants.instance._enableAI = true;
 			second.EnableAI(true);
-			Until(s, () => s.Show().Contains("Btn_GravesNext: Next"), 30);
+			s.Until(() => s.Show().Contains("Btn_GravesNext: Next"), 30);
 			string result = s.Show();
 			int score = int.Parse(Regex.Match(result, "Result_Score: (\\d+)").Groups[1].Value);
 			Assert.True(score > 0, result);
@@ -90,7 +90,7 @@ public class GravesTests
 
 			Constants.instance._enableAI = false;
 			s.Do("tap Btn_GravesStart");
-			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 			Assert.True(EndRun(s) < best);
 			string result = s.Show();
 			Assert.Contains("Result_Downs: 0", result);
@@ -122,7 +122,7 @@ public class GravesTests
 		Assert.Contains("[Panel_Main_Play_Zombie]", s.Show());
 		Constants.instance._enableAI = false;
 		s.Do("tap Btn_GravesStart");
-		Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+		s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 	}
 
 	/// <summary>An uppercut knocks the zombie down; the next one comes in.</summary>
@@ -130,7 +130,7 @@ public class GravesTests
 	{
 		GameManager.instance.enemy.curDP = 1.0f;
 		s.Do("button PlayerUppercut -1");
-		Until(s, () => State(GameManager.GameStateID.FIGHTING) && s.Show().Contains("Graves_Downs: " + downs), 10);
+		s.Until(() => State(GameManager.GameStateID.FIGHTING) && s.Show().Contains("Graves_Downs: " + downs), 10);
 	}
 
 	/// <summary>The zombie knocks the player down; returns the result's score once it has counted up.</summary>
@@ -139,13 +139,13 @@ public class GravesTests
 		GameManager.instance.player.curDP = 1.0f;
 		Constants.instance._enableAI = true;
 		GameManager.instance.enemy.EnableAI(true);
-		Until(s, () => s.Show().Contains("Btn_GravesNext: Next"), 30);
+		s.Until(() => s.Show().Contains("Btn_GravesNext: Next"), 30);
 		return int.Parse(Regex.Match(s.Show(), "Result_Score: (\\d+)").Groups[1].Value);
 	}
 
 	static void ClosePopups(Session s)
 	{
-		Until(s, () =>
+		s.Until(() =>
 		{
 			if (s.Show().Contains("[Popup_MessageBox]"))
 				s.Do("tap Btn_OK");
@@ -156,12 +156,5 @@ public class GravesTests
 	static bool State(GameManager.GameStateID id)
 	{
 		return GameManager.instance.CheckGameState(id);
-	}
-
-	static void Until(Session s, Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			s.Do("wait 0.25");
-		Assert.True(done(), s.Show());
 	}
 }

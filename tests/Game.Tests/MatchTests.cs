@@ -20,7 +20,7 @@ public class MatchTests
 			data = s.dataPath;
 			Assert.True(SaveData.IsShowTutorial());
 			StartQuickMatch(s);
-			Until(s, "Punch with the jab");
+			s.Until("Punch with the jab");
 			s.Do("tap Btn_TutorialNext");
 			Lesson(s, "Left jab!", "button PlayerJab -1");
 			Lesson(s, "Right jab!", "button PlayerJab 1");
@@ -28,15 +28,15 @@ public class MatchTests
 			Lesson(s, "Right hook!", "button PlayerHook 1");
 			Lesson(s, "Left uppercut!", "button PlayerUppercut -1");
 			Lesson(s, "Right uppercut!", "button PlayerUppercut 1");
-			Until(s, "Now defend");
+			s.Until("Now defend");
 			s.Do("tap Btn_TutorialNext");
 			Lesson(s, "Guard!", "button Guard");
 			Lesson(s, "Weave left!", "button WeevingRight");
 			Lesson(s, "Weave right!", "button WeevingLeft");
-			Until(s, "Rage!");
+			s.Until("Rage!");
 			Lesson(s, "Mega punch!", "button PlayerMegaPunch");
 
-			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 			Assert.DoesNotContain("[PopupTutorial]", s.Show());
 			Assert.Contains("Round: Round 1/3", s.Show());
 			Assert.False(SaveData.IsShowTutorial());
@@ -46,7 +46,7 @@ public class MatchTests
 		{
 			s.Do("wait 3");
 			StartQuickMatch(s);
-			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 			Assert.DoesNotContain("[PopupTutorial]", s.Show());
 		}
 	}
@@ -75,7 +75,7 @@ public class MatchTests
 			Assert.True(SaveData.GetExp() > 0);
 
 			// The popups (a boxer unlocked), then the NEXT button; next brings back the quick match panel.
-			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
+			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
 			s.Do("tap Btn_ResultNext", "wait 1");
 			Assert.Contains("[Panel_Main_Play_Exhibition]", s.Show());
 			Assert.DoesNotContain("Text: WIN", s.Show());
@@ -91,13 +91,13 @@ public class MatchTests
 			GameManager.instance.enemy.curDP = 1.0f;
 			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
-			Until(s, "Level up! Spend", 20);
+			s.Until("Level up! Spend", 20);
 			s.Do("tap Btn_OK");
-			Until(s, "[PopupStatusUpgrade]");
+			s.Until("[PopupStatusUpgrade]");
 			s.Do("tap Btn_UpJab", "tap Btn_OK");
 			Assert.Equal(1, SaveData.GetLevelStatus().jab);
 			Assert.Equal(2, SaveData.GetLevel());
-			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
+			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 20);
 		}
 	}
 
@@ -145,7 +145,7 @@ public class MatchTests
 			float dp = enemy.curDP, hp = enemy.curHP;
 			s.Do("button PlayerMegaPunch");
 			Assert.True(State(GameManager.GameStateID.MEGA_PUNCH));
-			Until(s, () => State(GameManager.GameStateID.FIGHTING), 5);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 5);
 			// 30 DP at level 1 (+10%), half of it from HP too.
 			Assert.Equal(dp - 33.0f, enemy.curDP, 2);
 			Assert.Equal(hp - 16.5f, enemy.curHP, 2);
@@ -164,9 +164,9 @@ public class MatchTests
 			s.Do("button PlayerJab -1");
 			Assert.True(enemy.down);
 			float hp = enemy.curHP;
-			Until(s, () => State(GameManager.GameStateID.WAITING), 5);
+			s.Until(() => State(GameManager.GameStateID.WAITING), 5);
 			// Nearly full HP: he is sure to get up, after about 3 s, with the HP the count left (about 70%).
-			Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 			Assert.Equal(1, enemy.downCount);
 			Assert.InRange(enemy.curHP, 0.65f * hp, 0.7f * hp);
 			Assert.InRange(enemy.curDP, enemy.curHP, enemy.curHP + 1.0f);
@@ -174,7 +174,7 @@ public class MatchTests
 			enemy.curHP = 1.0f;
 			enemy.curDP = 1.0f;
 			s.Do("button PlayerUppercut -1");
-			Until(s, "Text: WIN", 10);
+			s.Until("Text: WIN", 10);
 			Assert.Equal(1, SaveData.GetMatchResults("QUICK_MATCH")[0]);
 		}
 	}
@@ -185,11 +185,11 @@ public class MatchTests
 		using (Session s = Fight())
 		{
 			s.Do("button PlayerJab -1");
-			Until(s, "[Panel_InGame_Corner]", 40);
-			Until(s, "Round: Round 2/3", 15);
+			s.Until("[Panel_InGame_Corner]", 40);
+			s.Until("Round: Round 2/3", 15);
 			// Back from the corner, the quick match's panel shows without the graves texts.
 			Assert.DoesNotContain("Graves_Score", s.Show());
-			Until(s, "Text: WIN", 120);
+			s.Until("Text: WIN", 120);
 			Assert.Equal(3, GameManager.instance.curRound);
 			int[] results = SaveData.GetMatchResults("QUICK_MATCH");
 			Assert.Equal(0, results[0]);
@@ -217,40 +217,26 @@ public class MatchTests
 		SaveData.SetExp(exp);
 		Constants.instance._enableAI = false;
 		StartQuickMatch(s);
-		Until(s, () => State(GameManager.GameStateID.FIGHTING), 10);
+		s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 		return s;
 	}
 
 	/// <summary>From the main menu: the quick match panel (past its first-time notes), then the fight.</summary>
 	static void StartQuickMatch(Session s)
 	{
-		s.Do("tap Btn_QuickMatch");
-		Until(s, () => { if (s.Show().Contains("[Popup_MessageBox]")) s.Do("tap Btn_OK"); return s.Show().Contains("[Panel_Main_Play_Exhibition]") && !s.Show().Contains("[Popup_MessageBox]"); }, 10);
+		s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 		s.Do("tap Btn_MatchStart");
 	}
 
 	/// <summary>A lesson: its notice comes up and the command typed for it.</summary>
 	static void Lesson(Session s, string notice, string command)
 	{
-		Until(s, notice);
+		s.Until(notice);
 		s.Do(command);
 	}
 
 	static bool State(GameManager.GameStateID id)
 	{
 		return GameManager.instance.CheckGameState(id);
-	}
-
-	static void Until(Session s, string shown, float seconds = 10)
-	{
-		Until(s, () => s.Show().Contains(shown), seconds);
-		Assert.Contains(shown, s.Show());
-	}
-
-	static void Until(Session s, Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			s.Do("wait 0.25");
-		Assert.True(done(), s.Show());
 	}
 }

@@ -19,9 +19,9 @@ public class MetaTests
 		try
 		{
 			int gold = SaveData.GetMoney(false);
-			Enter(s, "Btn_Items", "[Panel_Main_Item]");
+			s.Enter("Btn_Items", "[Panel_Main_Item]");
 			s.Do("tap Btn_Gloves", "tap Item_RedGlove(Clone)", "tap Btn_Buy");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			s.Do("tap Btn_OK");
 			Assert.Contains("Mark_Owned(Clone): Owned", s.Show());
 			Assert.Equal(gold - 200, SaveData.GetMoney(false));
@@ -45,13 +45,13 @@ public class MetaTests
 		using (Session s = Registered())
 		{
 			int cash = SaveData.GetMoney(true);
-			Enter(s, "Btn_Items", "[Panel_Main_Item]");
+			s.Enter("Btn_Items", "[Panel_Main_Item]");
 			s.Do("tap Btn_CoinBoost");
 			Assert.Contains("Text_BoostName: 3 gold boosts", s.Show());
 			s.Do("tap Btn_BuyCoinBoost");
-			Until(s, "Buy Gold boost for 3 matches?");
+			s.Until("Buy Gold boost for 3 matches?");
 			s.Do("tap Btn_Yes");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			Assert.Equal(3, SaveData.GetBoostCount(eBoosterType.COIN));
 			Assert.Equal(cash - 2, SaveData.GetMoney(true));
 		}
@@ -63,16 +63,16 @@ public class MetaTests
 		using (Session s = Registered())
 		{
 			int gold = SaveData.GetMoney(false);
-			Enter(s, "Btn_Skills", "[Panel_Main_Shop_Skill]");
+			s.Enter("Btn_Skills", "[Panel_Main_Shop_Skill]");
 			Assert.Contains("Text_Name: Regeneration", s.Show());
 			s.Do("tap Btn_BuySkill");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			s.Do("tap Btn_OK");
 			Assert.Contains("Btn_BuySkill: Upgrade", s.Show());
 			s.Do("tap Btn_BuySkill");
-			Until(s, "Text_NextEffect: Recovers 2 a turn");
+			s.Until("Text_NextEffect: Recovers 2 a turn");
 			s.Do("tap Btn_UpgradeBuy");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			Assert.Equal(2, SaveData.GetSkillLevel(0));
 			Assert.Equal(gold - 150 - 225, SaveData.GetMoney(false));
 		}
@@ -84,7 +84,7 @@ public class MetaTests
 		using (Session s = Registered())
 		{
 			int gold = SaveData.GetMoney(false);
-			Enter(s, "Btn_Training", "[Panel_Main_Play_Career_Training]");
+			s.Enter("Btn_Training", "[Panel_Main_Play_Career_Training]");
 			s.Do("tap Item_TrainingJab(Clone)", "tap Btn_BuyTraining", "wait 1");
 			Assert.Equal(2, SaveData.GetUpgrade().jab);
 			Assert.Equal(gold - 100, SaveData.GetMoney(false));
@@ -98,12 +98,12 @@ public class MetaTests
 		using (Session s = Registered())
 		{
 			int cash = SaveData.GetMoney(true);
-			Enter(s, "Btn_Stats", "[Panel_Main_Stats]");
+			s.Enter("Btn_Stats", "[Panel_Main_Stats]");
 			Assert.Contains("Text_Level: 1", s.Show());
 			s.Do("tap Btn_LevelUp", "tap Btn_GetLevel");
-			Until(s, "Go up from level 1 for 5 cash?");
+			s.Until("Go up from level 1 for 5 cash?");
 			s.Do("tap Btn_Yes");
-			Until(s, "Text_Fee: Next level: 10 cash");
+			s.Until("Text_Fee: Next level: 10 cash");
 			Assert.Equal(2, SaveData.GetLevel());
 			Assert.Equal(cash - 5, SaveData.GetMoney(true));
 
@@ -117,7 +117,7 @@ public class MetaTests
 	{
 		using (Session s = Registered())
 		{
-			Enter(s, "Btn_Achievements", "[Panel_Main_Achievement]");
+			s.Enter("Btn_Achievements", "[Panel_Main_Achievement]");
 			Assert.Contains("Btn_Achv_Samurai: Samurai", s.Show());
 			s.Do("tap Btn_Achv_Samurai", "wait 0.5");
 			string shown = s.Show();
@@ -134,18 +134,18 @@ public class MetaTests
 		try
 		{
 			int cash = SaveData.GetMoney(true);
-			Enter(s, "Btn_Challenger", "[Panel_Main_Play_Boxer_Registration]");
+			s.Enter("Btn_Challenger", "[Panel_Main_Play_Boxer_Registration]");
 			s.Do("tap Btn_TakePhoto");
 			Assert.True(System.IO.File.Exists(TextureUtil.tempCacheFilePath));
 			s.Do("type Input_BoxerName rocky", "tap Btn_BoxerNameNext");
 			Assert.Contains("Text_Price: 3", s.Show());
 			s.Do("tap Btn_Register");
-			Until(s, "Register this challenger for 3 cash?");
+			s.Until("Register this challenger for 3 cash?");
 			s.Do("tap Btn_Yes");
 			// Its achievement pays 2 cash, then the offer to fight the new boxer.
-			Until(s, "Achievement: Talent Scout");
+			s.Until("Achievement: Talent Scout");
 			s.Do("tap Btn_OK");
-			Until(s, "Your challenger is registered. Fight them now?");
+			s.Until("Your challenger is registered. Fight them now?");
 			Assert.Equal(cash - 3 + 2, SaveData.GetMoney(true));
 
 			s = s.Restart();
@@ -170,13 +170,13 @@ public class MetaTests
 		try
 		{
 			int gold = SaveData.GetMoney(false);
-			Enter(s, "Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 			s.Do("tap Btn_MatchStart");
 			WinByKO(s);
 			s.Do("tap Btn_QuickMatchBack", "wait 1");
 			Assert.True(SaveData.GetLeagueUnlocked("SilverLeague"));
 
-			Enter(s, "Btn_League", "[Panel_Popup_LeagueSelect]");
+			s.Enter("Btn_League", "[Panel_Popup_LeagueSelect]");
 			s.Do("tap Btn_SilverLeague");
 			Assert.Contains("Rookie: the winner takes 1000 gold and Silver Belt.", s.Show());
 			s.Do("tap Btn_LeagueStart", "wait 1");
@@ -196,7 +196,7 @@ public class MetaTests
 			LeagueMatch(s);
 
 			// The champion's ceremony, the prize popup, then back to the menu with the prize paid.
-			Until(s, "Btn_AwardOK: OK");
+			s.Until("Btn_AwardOK: OK");
 			Assert.Contains("Text_Ranking: Champion!", s.Show());
 			s.Do("tap Btn_AwardOK", "wait 2");
 			Assert.Contains("[Panel_Main_Village]", s.Show());
@@ -225,7 +225,7 @@ public class MetaTests
 			s.Do("tap Btn_Yes");
 			Assert.Contains("Text_Fee: Fee: 100 gold", s.Show());
 			s.Do("tap Btn_Cure");
-			Until(s, "Achievement: Patched Up");
+			s.Until("Achievement: Patched Up");
 			Assert.Equal(70, SaveData.GetCondition());
 			Assert.Equal(1, SaveData.GetCureCount());
 			// The fee, then the achievement's reward.
@@ -233,7 +233,7 @@ public class MetaTests
 
 			s = s.Restart();
 			Assert.Equal(1, GameManager.instance.achievementManager.numTotalCompletes);
-			Enter(s, "Btn_Achievements", "[Panel_Main_Achievement]");
+			s.Enter("Btn_Achievements", "[Panel_Main_Achievement]");
 			s.Do("tap Btn_Achv_Cure_01", "wait 0.5");
 			Assert.Contains("Text_Progress: Done: 1/1", s.Show());
 		}
@@ -253,9 +253,9 @@ public class MetaTests
 		using (Session s = InLeague())
 		{
 			s.Do("tap Btn_LeagueBack", "wait 1");
-			Enter(s, "Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 			s.Do("tap Btn_MatchStart");
-			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
 			s.Do("tap Btn_Pause");
 			Assert.Contains("Leave the match and go back to the main menu?", s.Show());
 			Assert.True(GameManager.instance.paused);
@@ -266,7 +266,7 @@ public class MetaTests
 			Assert.Equal(0, SaveData.GetMatchLeaveCount());
 
 			s.Do("tap Btn_League", "wait 1", "tap Btn_NextMatch", "tap Btn_Fight");
-			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
 			// Half the HP lost: the condition drops by 15 (30 for all of it).
 			Constants.instance._enableAI = false;
 			GameManager.instance.player.curHP = GameManager.instance.player.maxHP / 2;
@@ -291,7 +291,7 @@ public class MetaTests
 	{
 		using (Session s = Registered())
 		{
-			Enter(s, "Btn_Stats", "[Panel_Main_Stats]");
+			s.Enter("Btn_Stats", "[Panel_Main_Stats]");
 			s.Do("tap Btn_MegaPunch", "tap Skill_DragonUppercut");
 			Assert.Contains("You have not learned this one. Go to the skill shop?", s.Show());
 			s.Do("tap Btn_Yes", "wait 1");
@@ -299,7 +299,7 @@ public class MetaTests
 			Assert.Equal(-1, SaveData.GetMegaPunchSkill());
 
 			s.Do("tap Skill_DragonUppercut", "tap Btn_BuySkill");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			Assert.Null(GameManager.instance.player.megaPunchData);
 			s.Do("tap Btn_OK", "tap Btn_SkillsBack", "wait 1", "tap Btn_Stats", "wait 1", "tap Btn_MegaPunch");
 			// A learned but unequipped mega punch is noticed first.
@@ -318,14 +318,14 @@ public class MetaTests
 	{
 		using (Session s = Registered())
 		{
-			Enter(s, "Btn_Items", "[Panel_Main_Item]");
+			s.Enter("Btn_Items", "[Panel_Main_Item]");
 			// Black gloves need level 3.
 			s.Do("tap Btn_Gloves", "tap Item_BlackGlove(Clone)", "tap Btn_Buy");
-			Until(s, "This needs level 3. Buy a level?");
+			s.Until("This needs level 3. Buy a level?");
 			s.Do("tap Btn_No");
 			// Samurai gloves come only in their set.
 			s.Do("tap Item_SamuraiGloves(Clone)", "tap Btn_Buy");
-			Until(s, "This is sold only as part of its set.");
+			s.Until("This is sold only as part of its set.");
 			s.Do("tap Btn_OK");
 			Assert.False(SaveData.IsItemPurchased(3) || SaveData.IsItemPurchased(6));
 
@@ -333,7 +333,7 @@ public class MetaTests
 			s.Do("tap Btn_ItemsBack", "tap Btn_Sets", "tap Item_SamuraiSet(Clone)");
 			SaveData.SetMoney(false, 500);
 			s.Do("tap Btn_Buy");
-			Until(s, "Not enough gold. Buy gold?");
+			s.Until("Not enough gold. Buy gold?");
 			Assert.False(SaveData.IsItemPurchased(6));
 			Assert.Equal(500, SaveData.GetMoney(false));
 		}
@@ -344,10 +344,10 @@ public class MetaTests
 	{
 		using (Session s = Registered())
 		{
-			Enter(s, "Btn_Skills", "[Panel_Main_Shop_Skill]");
+			s.Enter("Btn_Skills", "[Panel_Main_Shop_Skill]");
 			// Feinting needs Jab 6: refused, then learned once trained; it has a single level.
 			s.Do("tap Skill_Feinting(Clone)", "tap Btn_BuySkill");
-			Until(s, "Your stats are too low for this. Go and train?");
+			s.Until("Your stats are too low for this. Go and train?");
 			Assert.Equal(0, SaveData.GetSkillLevel(1));
 			s.Do("tap Btn_Yes", "wait 1");
 			Assert.Contains("[Panel_Main_Play_Career_Training]", s.Show());
@@ -355,7 +355,7 @@ public class MetaTests
 			Assert.Equal(6, SaveData.GetUpgrade().jab);
 
 			s.Do("tap Btn_TrainingBack", "wait 1", "tap Btn_Skills", "wait 1", "tap Skill_Feinting(Clone)", "tap Btn_BuySkill");
-			Until(s, "Purchase complete.");
+			s.Until("Purchase complete.");
 			s.Do("tap Btn_OK");
 			Assert.Equal(1, SaveData.GetSkillLevel(1));
 			Assert.Contains("Text_Price: Top level", s.Show());
@@ -369,7 +369,7 @@ public class MetaTests
 		using (Session s = Registered())
 		{
 			SaveData.SetLevel(Constants.instance.maxLevel);
-			Enter(s, "Btn_Stats", "[Panel_Main_Stats]");
+			s.Enter("Btn_Stats", "[Panel_Main_Stats]");
 			s.Do("tap Btn_LevelUp");
 			Assert.Contains("You are at the top level.", s.Show());
 		}
@@ -438,17 +438,6 @@ public class MetaTests
 		return s;
 	}
 
-	/// <summary>A menu button, past its first-time notes, to the panel it opens.</summary>
-	static void Enter(Session s, string button, string panel)
-	{
-		s.Do("tap " + button);
-		Until(s, () =>
-		{
-			if (s.Show().Contains("[Popup_MessageBox]"))
-				s.Do("tap Btn_OK");
-			return s.Show().Contains(panel) && !s.Show().Contains("[Popup_MessageBox]");
-		}, 10);
-	}
 
 	/// <summary>The league's next match, won by a KO, and back to the league's ranking.</summary>
 	static void LeagueMatch(Session s)
@@ -464,7 +453,7 @@ public class MetaTests
 	static void WinByKO(Session s)
 	{
 		Constants.instance._enableAI = false;
-		Until(s, () =>
+		s.Until(() =>
 		{
 			if (GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING))
 			{
@@ -474,19 +463,7 @@ public class MetaTests
 			}
 			return s.Show().Contains("Text: WIN");
 		}, 30);
-		Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 30);
+		s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext: Next"); }, 30);
 		s.Do("tap Btn_ResultNext", "wait 1");
-	}
-
-	static void Until(Session s, string shown, float seconds = 10)
-	{
-		Until(s, () => s.Show().Contains(shown), seconds);
-	}
-
-	static void Until(Session s, Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			s.Do("wait 0.25");
-		Assert.True(done(), s.Show());
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,6 +41,33 @@ public class Session : IDisposable
 	public string Show()
 	{
 		return Commands.Show();
+	}
+
+	/// <summary>Runs game time, a quarter second at a time, until done holds, for at most seconds; fails
+	/// showing the screen otherwise.</summary>
+	public void Until(Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += 0.25f)
+			Do("wait 0.25");
+		Assert.True(done(), Show());
+	}
+
+	/// <summary>Until the screen shows that text.</summary>
+	public void Until(string shown, float seconds = 10)
+	{
+		Until(() => Show().Contains(shown), seconds);
+	}
+
+	/// <summary>A menu button, past its first-time notes, to the panel it opens.</summary>
+	public void Enter(string button, string panel)
+	{
+		Do("tap " + button);
+		Until(() =>
+		{
+			if (Show().Contains("[Popup_MessageBox]"))
+				Do("tap Btn_OK");
+			return Show().Contains(panel) && !Show().Contains("[Popup_MessageBox]");
+		}, 10);
 	}
 
 	/// <summary>Ends this run and starts another on the same data, as a player restarting the game.</summary>

@@ -22,12 +22,12 @@ public class SocialTests
 			int gold = SaveData.GetMoney(false);
 
 			s.Do("tap Btn_Attend");
-			Until(s, "[Panel_Popup_DailyEvent_Reward]");
+			s.Until("[Panel_Popup_DailyEvent_Reward]");
 			Assert.Contains("Reward_Text: Reward: Gold 500", s.Show());
 			Assert.Equal(gold + 500, SaveData.GetMoney(false));
 
 			s.Do("tap Btn_RewardOK");
-			Until(s, "[Panel_Popup_DailyEvent]");
+			s.Until("[Panel_Popup_DailyEvent]");
 			Assert.Contains("Stamp: [stamped]", s.Show());
 			Assert.Contains("Txt_NextTime: Next attendance in", s.Show());
 			Assert.DoesNotContain("Btn_Attend", s.Show());
@@ -63,14 +63,14 @@ public class SocialTests
 		{
 			SaveData.SetShowTutorial(false);
 			Constants.instance._enableAI = false;
-			Enter(s, "Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 
 			s.Do("tap Btn_MatchStart");
-			Until(s, () => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
 			GameManager.instance.enemy.curDP = 1.0f;
 			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
-			Until(s, () => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
+			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
 			s.Do("tap Btn_ResultNext", "wait 1");
 
 			s.Do("tap Tab_AllTime");
@@ -195,7 +195,7 @@ public class SocialTests
 		{
 			data = s.dataPath;
 			s.Do("tap Btn_Attend");
-			Until(s, "[Panel_Popup_DailyEvent_Reward]");
+			s.Until("[Panel_Popup_DailyEvent_Reward]");
 		}
 		using (Session s = new Session(data))
 		{
@@ -207,7 +207,7 @@ public class SocialTests
 
 			// Opened by hand, the calendar has today stamped and no attend button.
 			s.Do("tap Btn_DailyEvent", "wait 0.5", "tap Btn_OK");
-			Until(s, "[Panel_Popup_DailyEvent]");
+			s.Until("[Panel_Popup_DailyEvent]");
 			Assert.Contains("Stamp: [stamped]", s.Show());
 			Assert.DoesNotContain("Btn_Attend", s.Show());
 			Assert.Equal(gold, SaveData.GetMoney(false));
@@ -226,7 +226,7 @@ public class SocialTests
 		{
 			int cash = SaveData.GetMoney(true);
 			s.Do("tap Btn_Attend");
-			Until(s, "[Panel_Popup_DailyEvent_Reward]");
+			s.Until("[Panel_Popup_DailyEvent_Reward]");
 			switch (reward[0])
 			{
 			case 'C':
@@ -252,7 +252,7 @@ public class SocialTests
 	{
 		using (Session s = Registered())
 		{
-			Enter(s, "Btn_Items", "[Panel_Main_Item]");
+			s.Enter("Btn_Items", "[Panel_Main_Item]");
 			// A boost costs 2 of the 10 cash: five are bought, the sixth is refused.
 			for (int i = 0; i < 5; i++)
 				s.Do("tap Btn_CoinBoost", "tap Btn_BuyCoinBoost", "tap Btn_Yes", "wait 0.5", "tap Btn_OK", "tap Btn_BoostClose");
@@ -311,9 +311,9 @@ public class SocialTests
 		s = s.Restart();
 		if (null != reward)
 			Boot.eventServer.rewards[0] = reward;
-		Until(s, "SysTitle: Weekly attendance");
+		s.Until("SysTitle: Weekly attendance");
 		s.Do("tap Btn_OK");
-		Until(s, "[Panel_Popup_DailyEvent]");
+		s.Until("[Panel_Popup_DailyEvent]");
 		Assert.Contains("Btn_Attend", s.Show());
 		return s;
 	}
@@ -324,31 +324,6 @@ public class SocialTests
 		s.Do("tap " + button);
 		if (s.Show().Contains("Message: Your LINE friends see your nickname."))
 			s.Do("tap Btn_OK", "wait 0.5");
-		Until(s, "[Popup_FriendList]");
-	}
-
-	/// <summary>A menu button, past its first-time notes, to the panel it opens.</summary>
-	static void Enter(Session s, string button, string panel)
-	{
-		s.Do("tap " + button);
-		Until(s, () =>
-		{
-			if (s.Show().Contains("[Popup_MessageBox]"))
-				s.Do("tap Btn_OK");
-			return s.Show().Contains(panel) && !s.Show().Contains("[Popup_MessageBox]");
-		}, 10);
-	}
-
-	static void Until(Session s, string shown, float seconds = 10)
-	{
-		Until(s, () => s.Show().Contains(shown), seconds);
-		Assert.Contains(shown, s.Show());
-	}
-
-	static void Until(Session s, Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			s.Do("wait 0.25");
-		Assert.True(done(), s.Show());
+		s.Until("[Popup_FriendList]");
 	}
 }
