@@ -101,7 +101,7 @@ public static class Commands
 			{
 				string text = TextOf(c);
 				if (!string.IsNullOrEmpty(text) && !Hidden(c))
-					sb.Append("  ").Append(c.name).Append(": ").Append(text.Replace("\n", " / ")).Append("\n");
+					sb.Append("  ").Append(c.name).Append(": ").Append(text.Replace("\n", " / ")).Append(Badge(c)).Append("\n");
 			}
 		}
 		foreach (GameObject go in Engine.AllObjects())
@@ -124,6 +124,13 @@ public static class Commands
 				return true;
 		}
 		return false;
+	}
+
+	/// <summary>" NEW" when the control shows its "new" badge (a child NewIcon, shown).</summary>
+	static string Badge(Component c)
+	{
+		Transform badge = c.transform.Find("NewIcon");
+		return null != badge && badge.gameObject.activeInHierarchy && !Hidden(badge) ? " NEW" : "";
 	}
 
 	/// <summary>A label of the control's own name shows it already.</summary>

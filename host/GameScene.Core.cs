@@ -267,8 +267,14 @@ public partial class GameScene
 		mainMenu.ballonLeague = new GameObject[0];
 		mainMenu.graveyard = CoreButton(t, "Btn_Graveyard", gui, "OnMenuPubMode", StringTable.StringId.Menu_Main_Play_Pub);
 		CoreButton(t, "Btn_Challenger", gui, "OnMainBoxerReg", StringTable.StringId.Menu_Main_Play_BoxerRegistration);
-		CoreButton(t, "Btn_Items", gui, "OnMainItem", StringTable.StringId.Menu_Costume);
-		CoreButton(t, "Btn_Skills", gui, "OnMenuShopSkill", StringTable.StringId.Menu_Skill);
+		UIButton items = CoreButton(t, "Btn_Items", gui, "OnMainItem", StringTable.StringId.Menu_Costume);
+		UIButton skills = CoreButton(t, "Btn_Skills", gui, "OnMenuShopSkill", StringTable.StringId.Menu_Skill);
+		// The modes' "new" badges, each shown while its notice is set.
+		CoreBadge<ShowHideNewIcon>(mainMenu._ArcadeMenu.transform)._EventName = "ArcadeMode";
+		CoreBadge<ShowHideNewIcon>(mainMenu._LeagueMenu.transform)._EventName = "LeagueMode";
+		CoreBadge<ShowHideNewIcon>(mainMenu.graveyard.transform)._EventName = "PubMode";
+		CoreBadge<ShowHideNewIcon>(items.transform)._EventName = "Costume";
+		CoreBadge<ShowHideNewIcon>(skills.transform)._EventName = "Skill";
 		CoreButton(t, "Btn_Training", gui, "OnMenuTraining", StringTable.StringId.Menu_Training);
 		CoreButton(t, "Btn_Stats", gui, "OnMenuStats", StringTable.StringId.Menu_Main_Stats);
 		CoreButton(t, "Btn_Achievements", gui, "OnMenuMission", StringTable.StringId.Menu_BtnName_Achv);
@@ -360,6 +366,12 @@ public partial class GameScene
 	public static SpriteTextHelper CoreLabel(Transform parent, string name, StringTable.StringId id)
 	{
 		return CoreText(Make.Obj(name, parent), id);
+	}
+
+	/// <summary>A "new" badge on the control (or label) parent: a plain object, its art missing; show prints it as NEW.</summary>
+	public static T CoreBadge<T>(Transform parent) where T : Component
+	{
+		return Make.Comp<T>("NewIcon", parent);
 	}
 
 	/// <summary>Gives go a SpriteText that shows the string table's text for id.</summary>

@@ -215,7 +215,7 @@ public partial class GameScene
 		gameManager._gameModes = all;
 		quickMatchMode._Hides = new GameObject[0];
 		quickMatchMode._BgmOnStart = "";
-		quickMatchMode._prizeItems = new int[0];
+		quickMatchMode._prizeItems = new int[] { 15 };
 		quickMatchMode._Cheers = new GameMode.CheerSound();
 		quickMatchMode._Cheers.hit = "CheerHit";
 		quickMatchMode._Cheers.counter = "CheerCounter";

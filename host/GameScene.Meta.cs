@@ -54,10 +54,16 @@ public partial class GameScene
 			/* 9 */ MetaItem("TannedBrown", skin, 100, 1, StringTable.StringId.Item_TannedBrown_DisplayName),
 			/* 10 */ MetaItem("TrainingJab", training, 0, 1, StringTable.StringId.Item_TrainingAJab_DisplayName, MetaEffect(jab, 2)),
 			/* 11 */ MetaItem("TrainingHealth", training, 0, 1, StringTable.StringId.Item_TrainingAHealth_DisplayName, MetaEffect(health, 2)),
+			/* 12 */ MetaItem("TrainingHook", training, 0, 1, StringTable.StringId.Item_TrainingAHook_DisplayName, MetaEffect(hook, 2)),
+			/* 13 */ MetaItem("TrainingUppercut", training, 0, 1, StringTable.StringId.Item_TrainingAUppercut_DisplayName, MetaEffect(StatUpgradeInfo.Type.UPPERCUT, 2)),
+			/* 14 */ MetaItem("TrainingMental", training, 0, 1, StringTable.StringId.Item_TrainingAMental_DisplayName, MetaEffect(mental, 2)),
+			/* 15 */ MetaItem("StarBelt", acc, 0, 1, StringTable.StringId.Item_StarBelt_DisplayName, MetaEffect(mental, 3)),
 		};
 		// The belts are the leagues' prizes: not for sale.
 		shopData._items[4]._priceID = StringTable.StringId.Item_RewardItem_Cointext_SilverBelt;
 		shopData._items[5]._priceID = StringTable.StringId.Item_RewardItem_Cointext_GoldBelt;
+		// The star belt is the quick match's prize for beating every boxer.
+		shopData._items[15]._priceID = StringTable.StringId.Item_RewardItem_Cointext_StarBelt;
 		// The Samurai gloves and pants are sold only as the set.
 		shopData._items[6]._SetOnly = true;
 		shopData._items[7]._SetOnly = true;
@@ -403,6 +409,7 @@ public partial class GameScene
 		UIShowShopPanelButton button = Make.Button<UIShowShopPanelButton>(parent, name, null, null);
 		button._ItemType = type;
 		CoreText(button.gameObject, label);
+		CoreBadge<NewIconItemType>(button.transform)._type = type;
 	}
 
 	/// <summary>
@@ -673,8 +680,8 @@ public partial class GameScene
 		CoreButton(t, "Btn_BoxerNameBack", name, "OnBack", StringTable.StringId.Menu_Button_Back);
 		Tagged("Panel_Main_Play_Boxer_Registration_Name", name.gameObject);
 
-		// The look: the skins to try on the new boxer, the fee, and the registration.
-		UIPanelBoxerSkin skin = MetaItemPanel<UIPanelBoxerSkin>("Panel_Main_Play_Boxer_Registration_Skin", ShopItemInfo.ItemType.SKIN);
+		// The look: the trunks to try on the new boxer (what the registration carries), the fee, and the registration.
+		UIPanelBoxerSkin skin = MetaItemPanel<UIPanelBoxerSkin>("Panel_Main_Play_Boxer_Registration_Skin", ShopItemInfo.ItemType.PANTS);
 		t = skin.transform;
 		CoreLabel(t, "Text_Title", StringTable.StringId.Menu_Main_NewBoxer_Registration);
 		CoreButton(t, "Btn_Register", null, "OnRegister", StringTable.StringId.Menu_Main_NewBoxer_SignUp);

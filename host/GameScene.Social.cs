@@ -394,6 +394,10 @@ public partial class GameScene
 		CoreButton(menu, "Btn_FriendPower", gui, "PopupFriendPower", StringTable.StringId.UIText_FriendPower_Title);
 		attendanceUI._attendButton = CoreButton(menu, "Btn_DailyEvent", null, null, StringTable.StringId.Menu_BtnName_DailyEvent);
 		mainMenu._dailyEventButton = attendanceUI._attendButton;
+		// Its badge shows while attending is possible.
+		DailyEventIconNew canAttend = attendanceUI._attendButton.gameObject.AddComponent<DailyEventIconNew>();
+		canAttend.newIcon = Make.Obj("NewIcon", attendanceUI._attendButton.transform);
+		canAttend.newIcon.transform.localScale = Vector3.zero;
 		Make.Button(menu, "Btn_Notice", gui, "OnPopupNotice").Text = "Notice";
 		CoreButton(menu, "Btn_Help", gui, "OnMenuHelp", StringTable.StringId.Menu_BtnName_Help);
 		// Game Center opens the graveyard's button (asks first, as when it is not signed in).

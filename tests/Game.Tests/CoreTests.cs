@@ -22,7 +22,8 @@ public class CoreTests
 			s.Do("tap Btn_OK");
 			string menu = s.Show();
 			Assert.Contains("[Panel_Main_Village]", menu);
-			Assert.Contains("Btn_QuickMatch: Quick Match", menu);
+			// The new mode's badge, until the mode is visited.
+			Assert.Contains("Btn_QuickMatch: Quick Match (0/4 beaten) NEW", menu);
 			Assert.DoesNotContain("[Popup_MessageBox]", menu);
 			Assert.Equal("rocky", SaveData.GetPlayerName());
 			Assert.Equal("jp", SaveData.GetPlayerCountry());
@@ -32,6 +33,9 @@ public class CoreTests
 			Assert.Contains("[Panel_Main_Village]", menu);
 			Assert.DoesNotContain("Welcome!", menu);
 			Assert.Equal("rocky", GameManager.instance.player.name);
+			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+			s.Do("key Escape", "wait 1");
+			Assert.Contains("Btn_QuickMatch: Quick Match (0/4 beaten)\n", s.Show());
 		}
 		finally
 		{
