@@ -2164,7 +2164,7 @@ public class GUIEventHandler : MonoBehaviour
 	
 	void OnMenuLeagueBrag()
 	{
-		if (showNickNameInfo("PopupFriendList"))
+		if (showNickNameInfo("OnMenuLeagueBrag"))
 		{
 			UIFriendPopup popup = (UIFriendPopup)GetRuntimePanel("Popup_FriendList");
 			popup.Phase = UIFriendPopup.FriendPopupPhase.BRAG_FRIEND;

@@ -303,6 +303,7 @@ public class QuickMatchMode : GameMode {
 		}
 		
 		SaveData.SetRewardUnlockBoxerAll(true);
+		_clearAll = true;
 		
 		GameManager.theAssociation.UpdateChallenger();
 	}

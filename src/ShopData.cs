@@ -610,10 +610,9 @@ public class ShopData : MonoBehaviour, CustomInspectorHelper
         int itemPart = (int)type;
         if(itemPart < currentWearings.Length)
         {
-            // This clears the slot in the live currentWearings array itself, so the customer's
-            // shown outfit loses that item after the call.
-            currentWearings[itemPart] = -1;
-            ApplyItemEffect(before, currentWearings);
+            int[] wearings = (int[])currentWearings.Clone();
+            wearings[itemPart] = -1;
+            ApplyItemEffect(before, wearings);
         }
         else
         {

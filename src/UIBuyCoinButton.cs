@@ -231,6 +231,7 @@ public class UIBuyCoinButton : UIButton
 	
 	private void PopupMoneyOver()
 	{
+		PurchaseManager.instance.IsPurchasing = false;
 		UIMessageBox.instance.Begin(StringTable.instance.GetItem(StringTable.StringId.UIText_Money_Over_Title),
 									StringTable.instance.GetItem(StringTable.StringId.UIText_Money_Over_Text));
 	}

@@ -101,6 +101,45 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>Beating the last boxer not yet beaten grants the quick match's prize, shown in the clear-all popup.</summary>
+	[Fact]
+	public void BeatingEveryBoxerGrantsThePrizeInTheClearAllPopup()
+	{
+		Session s = Registered();
+		try
+		{
+			foreach (string boxer in new string[] { "Tiger", "Pierre", "Jones" })
+			{
+				SaveData.SetBoxerUnlocked(boxer, true);
+				SaveData.SetMatchRecord(boxer, 1, 0);
+			}
+			SaveData.SetBoxerUnlocked("Acosta", true);
+			SaveData.SetShowTutorial(false);
+			s = s.Restart();
+			Constants.instance._enableAI = false;
+			StartQuickMatch(s);
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
+			Assert.Equal("Acosta", GameManager.instance.enemy.name);
+			GameManager.instance.enemy.curDP = 1.0f;
+			GameManager.instance.enemy.curHP = 0.0f;
+			s.Do("button PlayerUppercut -1");
+			// The result's popups are closed until the clear-all one.
+			s.Until(() =>
+			{
+				if (s.Show().Contains("You have beaten every boxer!"))
+					return true;
+				s.Do("tap Btn_OK");
+				return false;
+			}, 30);
+			Assert.Contains("Item_StarBelt(Clone): Star Belt", s.Show());
+			Assert.True(SaveData.IsItemPurchased(15));
+		}
+		finally
+		{
+			s.Dispose();
+		}
+	}
+
 	//=============================================================================
 	// The fight's rules
 	//=============================================================================

@@ -30,8 +30,11 @@ public class MetaTests
 
 			s = s.Restart();
 			Assert.True(SaveData.IsItemPurchased(2));
-			// The gloves' effect is on the player: Jab +3.
+			// The gloves' effect is on the player, and in the stats of their page: Jab +3.
 			Assert.Equal(3, GameManager.instance.player.upgrades.jab);
+			s.Enter("Btn_Items", "[Panel_Main_Item]");
+			s.Do("tap Btn_Gloves", "wait 1");
+			Assert.Contains("Data_Jab: 3", s.Show());
 		}
 		finally
 		{
@@ -139,7 +142,7 @@ public class MetaTests
 			Assert.True(System.IO.File.Exists(TextureUtil.tempCacheFilePath));
 			s.Do("type Input_BoxerName rocky", "tap Btn_BoxerNameNext");
 			Assert.Contains("Text_Price: 3", s.Show());
-			s.Do("tap Btn_Register");
+			s.Do("tap Item_RedPants(Clone)", "tap Btn_Register");
 			s.Until("Register this challenger for 3 cash?");
 			s.Do("tap Btn_Yes");
 			// Its achievement pays 2 cash, then the offer to fight the new boxer.
@@ -151,6 +154,8 @@ public class MetaTests
 			s = s.Restart();
 			BoxerData boxer = GameManager.theAssociation.GetBoxer("rocky");
 			Assert.True(boxer.custom);
+			// The trunks picked at the registration.
+			Assert.Contains(1, boxer.items);
 			Assert.False(GameManager.theAssociation.IsAvailableName("Rocky"));
 		}
 		finally

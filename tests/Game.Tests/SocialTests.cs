@@ -277,6 +277,13 @@ public class SocialTests
 			s.Do("tap Btn_GetCash", "tap Btn_Buy_coco2", "wait 1");
 			Assert.Equal(10, SaveData.GetMoney(true));
 
+			// A pack that would fill the wallet past its limit is refused; the next purchase still goes through.
+			SaveData.SetMoney(true, SaveData.maxMoney - 10);
+			s.Do("tap Btn_GetCash", "tap Btn_Buy_coco2", "wait 1");
+			Assert.Contains("Wallet full", s.Show());
+			s.Do("tap Btn_OK");
+			SaveData.SetMoney(true, 10);
+
 			HSPStandIn.SetBillingPaid(true);
 			s.Do("tap Btn_GetCash", "tap Btn_Buy_coco2", "wait 1");
 			Assert.Contains("Message: Thank you for your purchase!", s.Show());
