@@ -70,13 +70,13 @@ public static class Commands
 	}
 
 	/// <summary>The active control of that name, or of that name + "(Clone)" as made from a prefab (the last made,
-	/// when several are).</summary>
+	/// when several are), that is not Hidden as show leaves it out.</summary>
 	static T Find<T>(string name) where T : Component
 	{
 		T found = null;
 		foreach (GameObject go in Engine.AllObjects())
 		{
-			if ((go.name != name && go.name != name + "(Clone)") || !go.activeInHierarchy)
+			if ((go.name != name && go.name != name + "(Clone)") || !go.activeInHierarchy || Hidden(go.transform))
 				continue;
 			T c = go.GetComponent<T>();
 			if (null != c)
