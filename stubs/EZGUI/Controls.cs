@@ -329,18 +329,20 @@ public class UITextField : AutoSpriteControlBase
 	}
 
 	/// <summary>
-	/// Host hook: the player types text into the field, one character at a time at the end of the
-	/// text, each keystroke going through SetInputText. A disabled or untouchable field takes none.
+	/// Host hook: the player clears the field and types text into it, one character at a time at the
+	/// end of the text, each edit going through SetInputText. A disabled or untouchable field takes none.
 	/// </summary>
 	public void Type(string typed)
 	{
 		if (!CanBeTouched() || !m_controlIsEnabled)
 			return;
 
+		int insertPt = 0;
+		SetInputText(string.Empty, ref insertPt);
 		foreach (char c in typed)
 		{
 			string current = null == Text ? string.Empty : Text;
-			int insertPt = current.Length + 1;
+			insertPt = current.Length + 1;
 			SetInputText(current + c, ref insertPt);
 		}
 	}

@@ -44,8 +44,9 @@ public class CoreTests
 	}
 
 	/// <summary>
-	/// A name is 1 to 10 letters: a refused one keeps the name panel and saves nothing; a good one is saved
-	/// before the country is asked, and the player is registered only once the country is chosen.
+	/// A name is 1 to 10 letters: a refused one keeps the name panel and saves nothing, and one typed in its
+	/// place goes on; a good one is saved before the country is asked, and the player is registered only once
+	/// the country is chosen.
 	/// </summary>
 	[Fact]
 	public void NameLengthIsLimited()
@@ -62,12 +63,16 @@ public class CoreTests
 			Assert.Equal("abcdefghij", SaveData.GetPlayerName());
 			Assert.False(SaveData.IsPlayerRegistered());
 
-			s.Do("tap Btn_Back", "type Input_Name K", "tap Btn_Next");
+			s.Do("tap Btn_Back", "type Input_Name Abcdefghijk", "tap Btn_Next");
 			string shown = s.Show();
 			Assert.Contains("Your name can be at most 10 letters long.", shown);
 			Assert.Contains("[PanelPlayerName]", shown);
 			Assert.Equal("abcdefghij", SaveData.GetPlayerName());
 			Assert.False(SaveData.IsPlayerRegistered());
+
+			s.Do("tap Btn_OK", "type Input_Name rocky", "tap Btn_Next");
+			Assert.Contains("[PanelPlayerCountry]", s.Show());
+			Assert.Equal("rocky", SaveData.GetPlayerName());
 		}
 	}
 
