@@ -45,7 +45,18 @@ public static class Commands
 				field.Type(2 < words.Length ? words[2] : "");
 			break;
 		case "button":
-			Input.PressButton(arg, 2 < words.Length ? float.Parse(words[2]) : 1f);
+			Input.PressButton(arg, 2 < words.Length ? float.Parse(words[2]) : 1f, 0f);
+			break;
+		case "hold":
+			float seconds = 2 < words.Length ? float.Parse(words[2]) : 0f;
+			AutoSpriteControlBase held = Find<AutoSpriteControlBase>(arg);
+			if (null == held)
+				Input.PressButton(arg, 1f, seconds);
+			else if (!held.Press())
+				break;
+			Engine.Run(seconds);
+			if (null != held)
+				held.Release();
 			break;
 		case "key":
 			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));

@@ -1,7 +1,7 @@
 // Stand-in for the EZGUI UI library: the controls (AutoSpriteControlBase, UIButton, UIBtnChangePanel,
 // UIListItem, UIStateToggleBtn, UITextField, UIProgressBar, UISlider), POINTER_INFO and the input and
 // value-changed delegates. A touch reaches a control as OnInput(POINTER_INFO) events; the start feeds
-// them through the host hooks Tap() and UITextField.Type(string).
+// them through the host hooks Tap(), Press(), Release() and UITextField.Type(string).
 using UnityEngine;
 
 /// <summary>
@@ -108,20 +108,39 @@ public class AutoSpriteControlBase : AutoSpriteBase
 	}
 
 	/// <summary>
-	/// Host hook: a player's tap on this control. The control gets PRESS, then the release over it
-	/// as this library reports a quick one: TAP and then RELEASE (the press-and-hold buttons of the
-	/// game end a press on RELEASE, and tap handlers listen for TAP). What the tap does is the
-	/// control's own OnInput (and its whenToInvoke); an invoked method runs through the engine's
-	/// Invoke, so at the next frame.
+	/// Host hook: a player's tap on this control, a Press and at once its Release. What the tap does
+	/// is the control's own OnInput (and its whenToInvoke); an invoked method runs through the
+	/// engine's Invoke, so at the next frame.
 	/// </summary>
 	public void Tap()
 	{
+		if (Press())
+			Release();
+	}
+
+	/// <summary>
+	/// Host hook: a finger goes down on this control (PRESS) and stays until Release; false, and no
+	/// event, when the control cannot be touched.
+	/// </summary>
+	public bool Press()
+	{
 		if (!CanBeTouched())
-			return;
+			return false;
 
 		POINTER_INFO ptr = new POINTER_INFO();
 		ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
 		OnInput(ptr);
+		return true;
+	}
+
+	/// <summary>
+	/// Host hook: the finger of a Press lifts over the control, as this library reports it: TAP and
+	/// then RELEASE (the press-and-hold buttons of the game end a press on RELEASE, and tap handlers
+	/// listen for TAP).
+	/// </summary>
+	public void Release()
+	{
+		POINTER_INFO ptr = new POINTER_INFO();
 		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
 		OnInput(ptr);
 		ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;

@@ -6,10 +6,12 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		/// <summary>A press fed by the host: down (held) in frame downFrame, released in the frame after.</summary>
+		/// <summary>A press fed by the host: down in frame downFrame, held until released in frame upFrame (by default
+		/// the frame after).</summary>
 		class Press
 		{
 			public int downFrame;
+			public int upFrame;
 			public float axis;
 		}
 
@@ -18,12 +20,12 @@ namespace UnityEngine
 		static Press _mouse;
 		static readonly Touch[] _noTouches = new Touch[0];
 
-		/// <summary>Host: the button goes down (GetButtonDown, GetButton, GetAxis = axis) during the next frame and up
-		/// (GetButtonUp; GetAxis still axis) during the frame after.</summary>
-		public static void PressButton(string name, float axis)
+		/// <summary>Host: the button goes down (GetButtonDown; GetAxis = axis while it is held) during the next frame,
+		/// is held for that many seconds of game time, and goes up (GetButtonUp; GetAxis still axis) during the frame
+		/// after them (the frame after the next for 0 seconds).</summary>
+		public static void PressButton(string name, float axis, float seconds)
 		{
-			Press p = new Press();
-			p.downFrame = Time._frameCount;
+			Press p = NewPress(seconds);
 			p.axis = axis;
 			_buttons[name] = p;
 		}
@@ -31,17 +33,22 @@ namespace UnityEngine
 		/// <summary>Host: the key goes down during the next frame and up during the frame after.</summary>
 		public static void PressKey(KeyCode key)
 		{
-			Press p = new Press();
-			p.downFrame = Time._frameCount;
-			_keys[key] = p;
+			_keys[key] = NewPress(0f);
 		}
 
 		/// <summary>Host: mouse button 0 goes down (at screenPos: no caller reads the position) during the next
 		/// frame and up the frame after.</summary>
 		public static void Click(Vector3 screenPos)
 		{
-			_mouse = new Press();
-			_mouse.downFrame = Time._frameCount;
+			_mouse = NewPress(0f);
+		}
+
+		static Press NewPress(float seconds)
+		{
+			Press p = new Press();
+			p.downFrame = Time._frameCount;
+			p.upFrame = p.downFrame + Mathf.Max(1, Mathf.RoundToInt(seconds / Time.Step));
+			return p;
 		}
 
 		internal static void Clear()
@@ -56,17 +63,17 @@ namespace UnityEngine
 		{
 			int next = Time._frameCount;
 			foreach (string k in new List<string>(_buttons.Keys))
-				if (_buttons[k].downFrame + 1 < next)
+				if (_buttons[k].upFrame < next)
 					_buttons.Remove(k);
 			foreach (KeyCode k in new List<KeyCode>(_keys.Keys))
-				if (_keys[k].downFrame + 1 < next)
+				if (_keys[k].upFrame < next)
 					_keys.Remove(k);
-			if (null != _mouse && _mouse.downFrame + 1 < next)
+			if (null != _mouse && _mouse.upFrame < next)
 				_mouse = null;
 		}
 
 		static bool Down(Press p) { return null != p && p.downFrame == Time._frameCount; }
-		static bool Up(Press p) { return null != p && p.downFrame + 1 == Time._frameCount; }
+		static bool Up(Press p) { return null != p && p.upFrame == Time._frameCount; }
 
 		static Press Button(string name)
 		{
@@ -88,7 +95,7 @@ namespace UnityEngine
 		public static float GetAxis(string axisName)
 		{
 			Press p = Button(axisName);
-			return Down(p) || Up(p) ? p.axis : 0f;
+			return null != p ? p.axis : 0f;
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return Down(Key(key)); }

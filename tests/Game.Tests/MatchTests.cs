@@ -168,6 +168,36 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>A guard held by the key or on its button takes a punch on the guard and drops when let go.</summary>
+	[Fact]
+	public void AHeldGuardTakesAPunchUntilItIsLetGo()
+	{
+		using (Session s = Fight())
+		{
+			Athlete player = GameManager.instance.player;
+			foreach (string hold in new string[] { "hold Guard 3", "hold Btn_Guard 3" })
+			{
+				float dp = player.curDP;
+				bool guarding = false;
+				player.StartCoroutine(PunchThenLook(() => guarding = player.CheckState(Athlete.StateID.GUARD)));
+				s.Do(hold);
+				Assert.True(guarding, hold);
+				Assert.True(player.curDP < dp);
+				Assert.Equal(player.maxHP, player.curHP);
+				Assert.False(player.CheckState(Athlete.StateID.GUARD));
+			}
+		}
+	}
+
+	/// <summary>A second in, the enemy jabs; a second later, look.</summary>
+	static System.Collections.IEnumerator PunchThenLook(Action look)
+	{
+		yield return new WaitForSeconds(1);
+		GameManager.instance.enemy.Attack(Athlete.NewActionID.JAB_L);
+		yield return new WaitForSeconds(1);
+		look();
+	}
+
 	[Fact]
 	public void AMegaPunchInRageThrowsItsPunchesAndFinishesWithItsDamage()
 	{
