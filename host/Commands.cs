@@ -10,7 +10,8 @@ public static class Commands
 	/// <summary>Game time run after each command, so what it started shows.</summary>
 	public static float settle = 0.5f;
 
-	/// <summary>Reads and runs commands until quit, the end of input, or the game quits.</summary>
+	/// <summary>Reads and runs commands until quit, the end of input, or the game quits; then the game ends as the
+	/// app does (Application.Quit).</summary>
 	public static void Run(TextReader input, TextWriter output)
 	{
 		string line;
@@ -19,6 +20,7 @@ public static class Commands
 			if (!Do(line, output))
 				break;
 		}
+		Application.Quit();
 	}
 
 	/// <summary>Runs one command line; false once it asks to quit.</summary>
@@ -71,6 +73,7 @@ public static class Commands
 			output.Write(Show());
 			return true;
 		case "quit":
+			Application.Quit();
 			return false;
 		default:
 			output.WriteLine("unknown command " + words[0]);

@@ -137,9 +137,12 @@ public class SocialTests
 			Assert.Contains("Name: Bob", s.Show());
 			s.Do("tap Btn_ReceivePower(Clone)");
 			Assert.Contains("Desc: Friend power received: 20/100.", s.Show());
+			// Quit, and the next start does not have it to collect again.
+			s.Do("quit");
+			s = s.Restart();
 			Assert.Empty(FriendPowerManager.Instance.friendPowers);
 
-			s.Do("tap Btn_LineOK", "tap Tab_Use");
+			s.Do("tap Btn_FriendPower", "tap Tab_Use");
 			Assert.Contains("Txt_FriendPower: 20/100", s.Show());
 			s.Do("tap Btn_UsePower", "wait 0.5");
 			Assert.Contains("Desc: You used 20 power:", s.Show());
