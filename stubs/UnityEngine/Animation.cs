@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): animation keeps state only: an Animation knows its clips and their
-// lengths, and a played clip is playing for its length in game time (nothing moves).
+// lengths, and a played clip is playing for its length in game time (nothing moves); a clip's events are sent to
+// the animated object when the clip reaches them, and the default clip plays when the object becomes active.
 using System;
 using System.Collections.Generic;
 
@@ -12,9 +13,18 @@ namespace UnityEngine
 		Loop = 2,
 	}
 
+	/// <summary>At time seconds into its clip, functionName is sent to the animated object (SendMessage).</summary>
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+	}
+
 	/// <summary>A clip; its length in seconds is set by whoever makes it (the host).</summary>
 	public class AnimationClip : Object
 	{
+		internal List<AnimationEvent> _events = new List<AnimationEvent>();
+
 		public AnimationClip(string name, float length)
 		{
 			this.name = name;
@@ -25,19 +35,26 @@ namespace UnityEngine
 
 		/// <summary>Loop: plays until another clip is played; otherwise it stops at its end.</summary>
 		public WrapMode wrapMode { get; set; }
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			_events.Add(evt);
+		}
 	}
 
-	/// <summary>One clip's playback: while playing, its time runs with (scaled) game time times speed; at the
-	/// end of a clip that does not loop it stops and its time goes back to 0.</summary>
+	/// <summary>One clip's playback: while playing, its time runs with (scaled) game time times speed; the events
+	/// it passes are due; at the end of a clip that does not loop it stops and its time goes back to 0.</summary>
 	public class AnimationState
 	{
+		Animation _owner;
 		float _time;
 		float _since;
 		float _speed = 1f;
 		bool _playing;
 
-		internal AnimationState(AnimationClip clip, string name)
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
+			_owner = owner;
 			this.clip = clip;
 			this.name = name;
 		}
@@ -89,7 +106,11 @@ namespace UnityEngine
 		{
 			if (_playing)
 			{
+				float from = _time;
 				_time += (Time.time - _since) * _speed;
+				foreach (AnimationEvent e in clip._events)
+					if (from < e.time && e.time <= _time)
+						Animation._due.Add(new KeyValuePair<Animation, string>(_owner, e.functionName));
 				if (WrapMode.Loop != clip.wrapMode && (_speed >= 0 ? _time >= length : _time <= 0))
 				{
 					_playing = false;
@@ -109,6 +130,10 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
+		// the animations played since the last frame, and the events their clips passed
+		static List<Animation> _running = new List<Animation>();
+		internal static List<KeyValuePair<Animation, string>> _due = new List<KeyValuePair<Animation, string>>();
+
 		// the clips and their names are what Instantiate copies; the playback states are made from them
 		List<AnimationClip> _clips = new List<AnimationClip>();
 		List<string> _names = new List<string>();
@@ -117,6 +142,37 @@ namespace UnityEngine
 
 		/// <summary>The default clip (also reachable by its name).</summary>
 		public AnimationClip clip { get; set; }
+
+		/// <summary>Plays the default clip when the object becomes active.</summary>
+		public bool playAutomatically { get; set; } = true;
+
+		internal static void Clear()
+		{
+			_running.Clear();
+			_due.Clear();
+		}
+
+		/// <summary>Once a frame, after Update: the playing clips come to the present, and the events they passed are
+		/// sent to their objects (those still active, with the animation enabled).</summary>
+		internal static void Step()
+		{
+			foreach (Animation a in _running.ToArray())
+				if (a._destroyed || !a.isPlaying)
+					_running.Remove(a);
+			while (_due.Count > 0)
+			{
+				KeyValuePair<Animation, string> e = _due[0];
+				_due.RemoveAt(0);
+				if (!e.Key._destroyed && e.Key.enabled && e.Key._gameObject._active)
+					e.Key._gameObject.SendMessage(e.Value);
+			}
+		}
+
+		internal void Activated()
+		{
+			if (enabled && playAutomatically)
+				Play();
+		}
 
 		/// <summary>Host: gives the animation a clip under that name.</summary>
 		public void AddClip(AnimationClip clip, string newName)
@@ -143,7 +199,7 @@ namespace UnityEngine
 				{
 					_states = new List<AnimationState>();
 					for (int i = 0; i < _clips.Count; i++)
-						_states.Add(new AnimationState(_clips[i], _names[i]));
+						_states.Add(new AnimationState(this, _clips[i], _names[i]));
 				}
 				return _states;
 			}
@@ -188,6 +244,8 @@ namespace UnityEngine
 				if (s != target)
 					s.playing = false;
 			target.Play();
+			if (!_running.Contains(this))
+				_running.Add(this);
 			return true;
 		}
 

@@ -21,11 +21,12 @@ namespace UnityEngine
 		public static bool quitRequested;
 
 		/// <summary>A fresh start: drops every object (no messages), registered resource, invoke, coroutine,
-		/// pending load and input, resets Time, and makes PlayerPrefs read their file again.</summary>
+		/// animation event, pending load and input, resets Time, and makes PlayerPrefs read their file again.</summary>
 		public static void Reset()
 		{
 			Scene.Clear();
 			Runner.Clear();
+			Animation.Clear();
 			Input.Clear();
 			Time.Clear();
 			Resources._registered.Clear();
@@ -34,7 +35,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>One frame in Unity's order: pending scene load, Start, FixedUpdate, Update, invokes and
-		/// coroutines, LateUpdate, OnGUI, end-of-frame destroys; then Time advances and one-frame input clears.</summary>
+		/// coroutines, animation events, LateUpdate, OnGUI, end-of-frame destroys; then Time advances and one-frame input clears.</summary>
 		public static void Frame()
 		{
 			Scene._inFrame = true;
@@ -44,6 +45,7 @@ namespace UnityEngine
 			Scene.FixedUpdates();
 			Scene.Broadcast("Update", true);
 			Runner.Step();
+			Animation.Step();
 			Scene.Broadcast("LateUpdate", true);
 			Scene.Broadcast("OnGUI", true);
 			Scene.EndOfFrameDestroys();
@@ -182,6 +184,8 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (null != (object)mb && !mb._destroyed && go._active)
 					Wake(mb);
+				else if (c is Animation && !c._destroyed)
+					((Animation)c).Activated();
 			}
 		}
 
