@@ -75,9 +75,13 @@ public class CommonAction
 		return UnityEngine.Random.Range(min, max + 1);
 	}
 
+	/// <summary>
+	/// Hides by scaling to nothing, as the panels' own hiding does: the object stays active, so a
+	/// parent's activation does not show it again.
+	/// </summary>
 	public static void Show(GameObject go, bool show)
 	{
-		go.SetActiveRecursively(show);
+		go.transform.localScale = show ? Vector3.one : Vector3.zero;
 	}
 
 	public static void Show(Transform TM, bool show)
