@@ -286,6 +286,8 @@ public partial class GameScene
 		Transform tm = sign.transform;
 		sign._missionDesc = Make.Text(tm, "MissionDesc", "");
 		sign._missionAni = sign.gameObject.AddComponent<GameObjAnimator1>();
+		Make.Clip(sign.gameObject, "Show", 0.5f, "OnShowBoard");
+		Make.Clip(sign.gameObject, "Hide", 0.5f, null);
 		sign._rankData = rankData;
 		sign._rankGrid = Make.Comp<UIGrid>("RankGrid", tm);
 		sign._rankItems = MatchRankItemPrefab();

@@ -244,6 +244,8 @@ public partial class GameScene
 		MatchInfoUI exhibition = gui._matchExhibition;
 		UIRankingTab tab = Make.Comp<UIRankingTab>("TotalRanking", exhibition.totalRank.transform.parent);
 		tab.gameObject.AddComponent<GameObjAnimator1>();
+		Make.Clip(tab.gameObject, "Show", 0.5f, null);
+		Make.Clip(tab.gameObject, "Hide", 0.5f, null);
 		tab._rankBoard = rankData;
 		CoreLabel(tab.transform, "Title", StringTable.StringId.UIText_TotalRanking_Title);
 		UIRankListPanel weekly = SocialRankList(tab.transform, "Page_Weekly", HSPRanking.HSPRankingPeriod.WEEKLY, friendRow, myRow);

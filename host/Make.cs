@@ -81,6 +81,25 @@ public static class Make
 		return p;
 	}
 
+	/// <summary>Gives go's Animation (made if it has none) a clip of that name and length; endEvent, unless null,
+	/// is the method the clip calls on the object at its end.</summary>
+	public static AnimationClip Clip(GameObject go, string name, float length, string endEvent)
+	{
+		Animation anim = go.GetComponent<Animation>();
+		if (null == anim)
+			anim = go.AddComponent<Animation>();
+		AnimationClip clip = new AnimationClip(name, length);
+		if (null != endEvent)
+		{
+			AnimationEvent e = new AnimationEvent();
+			e.functionName = endEvent;
+			e.time = length;
+			clip.AddEvent(e);
+		}
+		anim.AddClip(clip, name);
+		return clip;
+	}
+
 	/// <summary>Makes go an asset (a prefab: out of the scene) served at Resources.Load(path).</summary>
 	public static GameObject Prefab(string path, GameObject go)
 	{

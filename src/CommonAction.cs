@@ -20,10 +20,12 @@ public class CommonAction
 
 	/// <summary>
 	/// A clone of the prefab under the parent, keeping the prefab's own local position, rotation
-	/// and scale.
+	/// and scale. No prefab (as Constants.GetMedal gives past its medals) makes nothing.
 	/// </summary>
 	public static GameObject CreateGameObjectAndAttach(GameObject prefab, Transform parent)
 	{
+		if (null == prefab)
+			return null;
 		return CreateGameObjectAndAttachCustomPosition(prefab, parent, prefab.transform.localPosition);
 	}
 

@@ -57,7 +57,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking()
+	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking_OnTheBoardOfTheBoxerSelected()
 	{
 		using (Session s = Registered())
 		{
@@ -73,10 +73,21 @@ public class SocialTests
 			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
 			s.Do("tap Btn_ResultNext", "wait 1");
 
-			s.Do("tap Tab_AllTime");
-			Assert.Contains("Rank: 1", s.Show());
-			Assert.Contains("Name: Player", s.Show());
-			Assert.Contains(" SEC", s.Show());
+			// The sign's button opens the friends' ranking; each tab shows its list alone.
+			s.Do("tap Btn_TotalRank", "tap Tab_AllTime", "tap Tab_Weekly");
+			string board = s.Show();
+			Assert.Contains("Rank: 1", board);
+			Assert.Contains("Name: Player", board);
+			Assert.Contains(" SEC", board);
+			Assert.DoesNotContain("Status_Loading", board);
+			Assert.DoesNotContain("Status_Login", board);
+
+			// Closed, then opened for the next boxer: that boxer's board, with no score yet.
+			s.Do("tap Btn_RankingClose");
+			Assert.DoesNotContain("Title: Friends ranking", s.Show());
+			s.Do("tap Btn_SelectNext", "wait 1", "tap Btn_TotalRank");
+			Assert.Contains("Txt_Message: No ranking yet.", s.Show());
+			Assert.DoesNotContain(" SEC", s.Show());
 		}
 	}
 
