@@ -263,6 +263,9 @@ public partial class GameScene
 		rankup._lowerRank = SocialRankRow(rankup.transform, "Row_Me", false);
 		rankup._upperRank = SocialRankRow(rankup.transform, "Row_Friend", false);
 		rankup._btnClose = CoreButton(rankup.transform, "Btn_RankupSend", rankup, "Close", StringTable.StringId.LineMessage_RankUp_Button);
+		// its animation plays as it comes in; the close button shows at its end
+		AnimationClip rankupClip = Make.Clip(rankup.gameObject, "Rankup", 1f, "OnAnimationEnd");
+		rankup.GetComponent<Animation>().clip = rankupClip;
 		Tagged("Panel_Popup_Rankup", rankup.gameObject);
 
 		UIPopupFriendDetail detail = Make.Comp<UIPopupFriendDetail>("Panel_PopUp_FriendDetail", null);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -88,6 +89,51 @@ public class SocialTests
 			s.Do("tap Btn_SelectNext", "wait 1", "tap Btn_TotalRank");
 			Assert.Contains("Txt_Message: No ranking yet.", s.Show());
 			Assert.DoesNotContain(" SEC", s.Show());
+		}
+	}
+
+	/// <summary>Passing a friend on the boxer's board brings the rank-up popup; its button shows when the popup's
+	/// animation ends, and sends the friend the rank-up message.</summary>
+	[Fact]
+	public void PassingAFriendBringsTheRankupPopup_ItsButtonShowsAfterItsAnimationAndSendsTheMessage()
+	{
+		Session s = Registered();
+		try
+		{
+			// This week on Tiger's board (factor 2): Bob, a friend, with 1 second, above the player's 0.5.
+			DateTime now = DateTime.UtcNow;
+			long week = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7)).Ticks;
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"), string.Format("score\t2\t2\t{0}\t1\nscore\t2\t1\t{0}\t0.5\n", week));
+			s = s.Restart();
+			HSPStandIn.AddLineFriend("Bob", "mid-bob", 2);
+			SaveData.SetShowTutorial(false);
+			Constants.instance._enableAI = false;
+			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
+
+			// A win after 2 seconds.
+			s.Do("tap Btn_MatchStart");
+			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			s.Do("wait 2");
+			GameManager.instance.enemy.curDP = 1.0f;
+			GameManager.instance.enemy.curHP = 0.0f;
+			s.Do("button PlayerUppercut -1");
+			s.Until(() =>
+			{
+				if (!s.Show().Contains("[Panel_Popup_Rankup]"))
+					s.Do("tap Btn_OK");
+				return s.Show().Contains("[Panel_Popup_Rankup]");
+			}, 30);
+			Assert.Contains("Name: Bob", s.Show());
+			Assert.DoesNotContain("Btn_RankupSend", s.Show());
+
+			s.Do("wait 1");
+			Assert.Contains("Btn_RankupSend: Tell your friend", s.Show());
+			s.Do("tap Btn_RankupSend", "tap Btn_LineOK", "wait 1.5");
+			Assert.Contains("Desc: Message sent.", s.Show());
+		}
+		finally
+		{
+			s.Dispose();
 		}
 	}
 
