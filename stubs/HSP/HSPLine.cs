@@ -1,6 +1,6 @@
 // Stand-in for the HSP SDK's LINE part (HSPLine, HSPLine.HSPLineProfile): the member's LINE friends and
-// app-link messages to them. The local member has no LINE friends unless a test adds some
-// (HSPStandIn.AddLineFriend); a message to anyone else is refused, so nothing is sent.
+// app-link messages to them. The friends are HSPStandIn's (the friend lines of its data file, or a test's
+// AddLineFriend); a message to anyone else is refused, so nothing is sent.
 using System.Collections.Generic;
 
 public class HSPLine
@@ -38,7 +38,7 @@ public class HSPLine
 	{
 		HSPCallbackQueue.Post(delegate
 		{
-			List<HSPLineProfile> all = HSPStandIn.friends;
+			List<HSPLineProfile> all = HSPStandIn.Friends();
 			List<HSPLineProfile> page = new List<HSPLineProfile>();
 			for (int i = start; i < all.Count && i < start + count; i++)
 				page.Add(all[i]);
@@ -52,7 +52,7 @@ public class HSPLine
 		HSPCallbackQueue.Post(delegate
 		{
 			List<long> nos = new List<long>();
-			foreach (HSPLineProfile f in HSPStandIn.friends)
+			foreach (HSPLineProfile f in HSPStandIn.Friends())
 			{
 				if (-1 != f.GetMemberNo())
 					nos.Add(f.GetMemberNo());

@@ -8,7 +8,8 @@ public class HSPMessage
 	public delegate void SendCB(HSPMessage message, HSPResult result);
 	public delegate void ReceiveCB(List<HSPMessage> messages, HSPResult result);
 
-	static long _lastMessageNo;
+	// Numbered from the clock, so a message of a later start never takes the number of one the game keeps.
+	static long _lastMessageNo = DateTime.UtcNow.Ticks;
 
 	readonly long _messageNo;
 	readonly long _senderMemberNo;
@@ -53,8 +54,6 @@ public class HSPMessage
 	/// <summary>Hands over, at once, the messages waiting for the local member; they are then no longer kept.</summary>
 	public static void Receive(ReceiveCB cb)
 	{
-		List<HSPMessage> messages = new List<HSPMessage>(HSPStandIn.mailbox);
-		HSPStandIn.mailbox.Clear();
-		cb(messages, new HSPResult(HSPResult.SUCCESS));
+		cb(HSPStandIn.Take(HSPStandIn.mailbox), new HSPResult(HSPResult.SUCCESS));
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the HSP SDK's promotion and web-view parts (news banner, offer wall / CPI, gift box, notice,
-// help and web pages). The stand-in has no ads, offers or gifts and opens no web view: each call is logged and
-// shows nothing.
+// help and web pages). The stand-in has no ads or offers and opens no web view: each call is logged and shows
+// nothing. The gifts are the gift lines of HSPStandIn's data file.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,10 +28,10 @@ public static class HSPPromotion
 		Debug.Log("HSP: offer screen (none here)");
 	}
 
-	/// <summary>The gifts waiting for the member (item codes); the stand-in has none.</summary>
+	/// <summary>The gifts waiting for the member (item codes), handed over once.</summary>
 	public static void QueryGifts(QueryGiftsCB cb)
 	{
-		HSPCallbackQueue.Post(delegate { cb(new List<string>(), new HSPResult(HSPResult.SUCCESS)); });
+		HSPCallbackQueue.Post(delegate { cb(HSPStandIn.Take(HSPStandIn.gifts), new HSPResult(HSPResult.SUCCESS)); });
 	}
 
 	public static void ShowNotice()

@@ -1,11 +1,14 @@
 // Part of the HSP platform stand-in: the platform's side (the one local member, the coin ledger, the ranking
-// scores, the LINE friends) and the settings and calls the start (host) and the tests use:
-//   dataFolder          folder of the saved ledger and scores (HSP.txt); unset: UnityEngine.Engine.dataPath
+// scores, the LINE friends, their messages, the gifts) and the settings and calls the start (host) and the tests use:
+//   dataFolder          folder of the platform's data file HSP.txt; unset: UnityEngine.Engine.dataPath
 //   eventServerAddress  base address of the event service, e.g. http://127.0.0.1:PORT (empty until set)
 //   AddLineFriend       gives the local member a LINE friend (memberNo -1: a friend who does not play)
 //   SetBillingPaid      makes real-money purchases succeed (they answer unpaid otherwise)
 //   SendFromFriend      a friend who plays sends the local member a message (kept until the game receives it)
-//   Reset               logs out, forgets friends, billing unpaid, reloads the saved data
+//   Reset               logs out, billing unpaid, reloads the data file
+// HSP.txt holds one tab-separated line for each coin balance, best score, friend, waiting message and gift:
+//   coin COINTYPE FREE PAID · score FACTOR MEMBERNO WEEKTICKS SCORE · friend NAME MID MEMBERNO ·
+//   message SENDERMEMBERNO CONTENT · gift CODE (taken once by the gift query)
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +26,7 @@ public static class HSPStandIn
 	internal static bool billingPaid;
 	internal static readonly List<HSPLine.HSPLineProfile> friends = new List<HSPLine.HSPLineProfile>();
 	internal static readonly List<HSPMessage> mailbox = new List<HSPMessage>();
+	internal static readonly List<string> gifts = new List<string>();
 
 	class ScoreEntry
 	{
@@ -39,7 +43,9 @@ public static class HSPStandIn
 
 	public static void AddLineFriend(string displayName, string mid, long memberNo)
 	{
+		Load();
 		friends.Add(new HSPLine.HSPLineProfile(displayName, mid, HSPProfile.NO_IMAGE_URL, HSPProfile.NO_IMAGE_URL, memberNo));
+		Save();
 	}
 
 	public static void SetBillingPaid(bool paid)
@@ -49,28 +55,45 @@ public static class HSPStandIn
 
 	public static void SendFromFriend(long senderMemberNo, string content)
 	{
+		Load();
 		mailbox.Add(new HSPMessage(senderMemberNo, LocalMemberNo, content));
+		Save();
 	}
 
 	public static void Reset()
 	{
 		loggedIn = false;
 		billingPaid = false;
-		friends.Clear();
-		mailbox.Clear();
 		_loaded = false;
+	}
+
+	/// <summary>The LINE friends (read from the data file first).</summary>
+	internal static List<HSPLine.HSPLineProfile> Friends()
+	{
+		Load();
+		return friends;
+	}
+
+	/// <summary>Empties the list of waiting messages or gifts, in the data file too; returns what it held.</summary>
+	internal static List<T> Take<T>(List<T> waiting)
+	{
+		Load();
+		List<T> taken = new List<T>(waiting);
+		waiting.Clear();
+		Save();
+		return taken;
 	}
 
 	internal static HSPLine.HSPLineProfile FindFriendByMemberNo(long memberNo)
 	{
 		if (-1 == memberNo)
 			return null;
-		return friends.Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMemberNo() == memberNo; });
+		return Friends().Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMemberNo() == memberNo; });
 	}
 
 	internal static HSPLine.HSPLineProfile FindFriendByMid(string mid)
 	{
-		return friends.Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMid() == mid; });
+		return Friends().Find(delegate(HSPLine.HSPLineProfile f) { return f.GetMid() == mid; });
 	}
 
 	/// <summary>The profile of the local member or of a friend who plays; null for anyone else.</summary>
@@ -169,7 +192,7 @@ public static class HSPStandIn
 		return string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, "HSP.txt");
 	}
 
-	/// <summary>Reads the saved ledger and scores, again whenever the data folder has changed.</summary>
+	/// <summary>Reads the data file, again whenever the data folder has changed.</summary>
 	static void Load()
 	{
 		string file = DataFile();
@@ -179,6 +202,9 @@ public static class HSPStandIn
 		_loadedFile = file;
 		_coins.Clear();
 		_scores.Clear();
+		friends.Clear();
+		mailbox.Clear();
+		gifts.Clear();
 		if (null == file || !File.Exists(file))
 			return;
 		foreach (string line in File.ReadAllLines(file))
@@ -197,6 +223,12 @@ public static class HSPStandIn
 				e.score = double.Parse(f[4], CultureInfo.InvariantCulture);
 				_scores.Add(e);
 			}
+			else if ("friend" == f[0] && 4 == f.Length)
+				friends.Add(new HSPLine.HSPLineProfile(f[1], f[2], HSPProfile.NO_IMAGE_URL, HSPProfile.NO_IMAGE_URL, long.Parse(f[3], CultureInfo.InvariantCulture)));
+			else if ("message" == f[0] && 3 == f.Length)
+				mailbox.Add(new HSPMessage(long.Parse(f[1], CultureInfo.InvariantCulture), LocalMemberNo, f[2]));
+			else if ("gift" == f[0] && 2 == f.Length)
+				gifts.Add(f[1]);
 		}
 	}
 
@@ -211,6 +243,12 @@ public static class HSPStandIn
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "coin\t{0}\t{1}\t{2}", c.Key, c.Value[0], c.Value[1]));
 		foreach (ScoreEntry s in _scores)
 			lines.Add(string.Format(CultureInfo.InvariantCulture, "score\t{0}\t{1}\t{2}\t{3:R}", s.factor, s.memberNo, s.weekTicks, s.score));
+		foreach (HSPLine.HSPLineProfile f in friends)
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "friend\t{0}\t{1}\t{2}", f.GetDisplayName(), f.GetMid(), f.GetMemberNo()));
+		foreach (HSPMessage m in mailbox)
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "message\t{0}\t{1}", m.GetSenderMemberNo(), m.GetContent()));
+		foreach (string g in gifts)
+			lines.Add("gift\t" + g);
 		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
 		File.WriteAllLines(file, lines.ToArray());
 	}
