@@ -139,6 +139,8 @@ public partial class GameScene
 		{
 			EnemyAttribute enemy = roster[i];
 			enemy._rankingFactor = 2 + i;
+			// The board ranks the quickest win first: the quick match reports the elapsed match time.
+			HSPStandIn.lowestFirst.Add(enemy._rankingFactor);
 			int stat = 8 * i;
 			enemy._Common = new CommonStats();
 			enemy._Common._Upgrades = new StatUpgradeInfo(stat, stat, stat, stat, stat);

@@ -1,6 +1,7 @@
 // Stand-in for the HSP SDK's HSPRanking: one ranking board (a ranking factor), its scopes and periods, and the
-// score queries. A board lists each member's best reported score, highest first; the weekly period counts the
-// scores reported since Monday 00:00 UTC, and resets then.
+// score queries. A board lists each member's best reported score, the highest first (the lowest first on the
+// boards of HSPStandIn.lowestFirst); the weekly period counts the scores reported since Monday 00:00 UTC, and
+// resets then.
 using System;
 using System.Collections.Generic;
 

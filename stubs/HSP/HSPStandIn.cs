@@ -2,6 +2,7 @@
 // scores, the LINE friends, their messages, the gifts) and the settings and calls the start (host) and the tests use:
 //   dataFolder          folder of the platform's data file HSP.txt; unset: UnityEngine.Engine.dataPath
 //   eventServerAddress  base address of the event service, e.g. http://127.0.0.1:PORT (empty until set)
+//   lowestFirst         the ranking factors whose boards rank the lowest score first (the others: the highest)
 //   AddLineFriend       gives the local member a LINE friend (memberNo -1: a friend who does not play)
 //   SetBillingPaid      makes real-money purchases succeed (they answer unpaid otherwise)
 //   SendFromFriend      a friend who plays sends the local member a message (kept until the game receives it)
@@ -24,6 +25,7 @@ public static class HSPStandIn
 
 	internal static bool loggedIn;
 	internal static bool billingPaid;
+	public static readonly HashSet<int> lowestFirst = new HashSet<int>();
 	internal static readonly List<HSPLine.HSPLineProfile> friends = new List<HSPLine.HSPLineProfile>();
 	internal static readonly List<HSPMessage> mailbox = new List<HSPMessage>();
 	internal static readonly List<string> gifts = new List<string>();
@@ -135,6 +137,12 @@ public static class HSPStandIn
 		return DateTime.SpecifyKind(utc.Date.AddDays(-sinceMonday), DateTimeKind.Utc);
 	}
 
+	/// <summary>Whether score a ranks above score b on the factor's board.</summary>
+	static bool Better(int factor, double a, double b)
+	{
+		return lowestFirst.Contains(factor) ? a < b : a > b;
+	}
+
 	/// <summary>Keeps a member's best score of the week on a board.</summary>
 	internal static void AddScore(int factor, long memberNo, double score)
 	{
@@ -150,14 +158,14 @@ public static class HSPStandIn
 			e.score = score;
 			_scores.Add(e);
 		}
-		else if (score > e.score)
+		else if (Better(factor, score, e.score))
 		{
 			e.score = score;
 		}
 		Save();
 	}
 
-	/// <summary>A board's rows, best score first, graded from 1: each member's best of the period (this or the last week,
+	/// <summary>A board's rows, best score first in the board's order, graded from 1: each member's best of the period (this or the last week,
 	/// or all time), only the local member and friends who play when friendsOnly.</summary>
 	internal static List<HSPScore> Board(int factor, bool friendsOnly, bool weekly, bool previous)
 	{
@@ -171,14 +179,15 @@ public static class HSPStandIn
 			if (friendsOnly && LocalMemberNo != s.memberNo && null == FindFriendByMemberNo(s.memberNo))
 				continue;
 			double b;
-			if (!best.TryGetValue(s.memberNo, out b) || s.score > b)
+			if (!best.TryGetValue(s.memberNo, out b) || Better(factor, s.score, b))
 				best[s.memberNo] = s.score;
 		}
 		List<KeyValuePair<long, double>> rows = new List<KeyValuePair<long, double>>(best);
 		rows.Sort(delegate(KeyValuePair<long, double> a, KeyValuePair<long, double> b)
 		{
-			int c = b.Value.CompareTo(a.Value);
-			return 0 != c ? c : a.Key.CompareTo(b.Key);
+			if (a.Value != b.Value)
+				return Better(factor, a.Value, b.Value) ? -1 : 1;
+			return a.Key.CompareTo(b.Key);
 		});
 		List<HSPScore> board = new List<HSPScore>();
 		for (int i = 0; i < rows.Count; i++)

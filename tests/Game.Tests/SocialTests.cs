@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -56,11 +57,19 @@ public class SocialTests
 		}
 	}
 
+	/// <summary>The board ranks the quickest first: the win replaces the player's slower best of the week and
+	/// ranks above a friend's slower one.</summary>
 	[Fact]
 	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking()
 	{
-		using (Session s = Registered())
+		Session s = Registered();
+		try
 		{
+			DateTime today = DateTime.UtcNow.Date;
+			long week = today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).Ticks;
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"),
+				string.Format("friend\tBob\tmid-bob\t2\nscore\t2\t1\t{0}\t500\nscore\t2\t2\t{0}\t100\n", week));
+			s = s.Restart();
 			SaveData.SetShowTutorial(false);
 			Constants.instance._enableAI = false;
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
@@ -74,9 +83,12 @@ public class SocialTests
 			s.Do("tap Btn_ResultNext", "wait 1");
 
 			s.Do("tap Tab_AllTime");
-			Assert.Contains("Rank: 1", s.Show());
-			Assert.Contains("Name: Player", s.Show());
-			Assert.Contains(" SEC", s.Show());
+			Assert.Matches("Rank: 1\n  Name: Player\n  Score: .* SEC\n.*\n  Rank: 2\n  Name: Bob\n  Score: .*100.* SEC", s.Show());
+			Assert.DoesNotContain("]500[", s.Show());
+		}
+		finally
+		{
+			s.Dispose();
 		}
 	}
 
