@@ -388,6 +388,7 @@ public partial class GameScene
 	void SocialMenuButtons()
 	{
 		Transform menu = mainMenu.transform;
+		MetaMoney(menu);
 		CoreButton(menu, "Btn_GetCoins", gui, "PopupBuyCoins", StringTable.StringId.Menu_Title_BuyCoins);
 		CoreButton(menu, "Btn_GetCash", gui, "PopupBuyCash", StringTable.StringId.Menu_Title_BuyCashCoins);
 		CoreButton(menu, "Btn_Friends", gui, "PopupFriendList", StringTable.StringId.Menu_LINE_Invite_Friend);

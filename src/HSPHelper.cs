@@ -283,12 +283,44 @@ public class HSPHelper : HelperBase
 	}
 
 	/// <summary>
-	/// Asks for the member's gifts, then tells the current panel OnCheckGiftItemEnd.
+	/// Asks for the member's gifts, queues them, grants the queue and says what was given (or that the gifts
+	/// could not be read), then tells the current panel OnCheckGiftItem and OnCheckGiftItemEnd. A gift code is a
+	/// kind and an amount, as the event service's rewards: G500 is 500 gold, C20 is 20 cash; the queue keeps the
+	/// kind as an index, 0 gold and 1 cash.
 	/// </summary>
 	public override void CheckGiftItem()
 	{
 		HSPPromotion.QueryGifts(delegate(List<string> giftItemCodes, HSPResult result)
 		{
+			if (isAvailableResult(result))
+			{
+				foreach (string code in giftItemCodes)
+				{
+					int kind = "GC".IndexOf(code[0]);
+					int amount;
+					if (-1 != kind && int.TryParse(code.Substring(1), out amount))
+						SaveData.PushGiftItem(kind, amount);
+				}
+				string message = string.Empty;
+				while (0 < SaveData.GetGiftItemCount())
+				{
+					int itemIndex = -1, itemAmount = -1;
+					SaveData.PopGiftItem(ref itemIndex, ref itemAmount);
+					if (-1 == itemIndex)
+						continue;
+					bool cash = 1 == itemIndex;
+					SaveData.AddMoney(cash, itemAmount);
+					string name = StringTable.instance.GetItem(cash ? StringTable.StringId.Common_GameCashName : StringTable.StringId.Common_GameMoneyName);
+					message += string.Format(StringTable.instance.GetItem(StringTable.StringId.Common_GiftMessage), itemAmount, name) + "\n";
+				}
+				if (0 < message.Length)
+					UnManagedMessageBox.instance.Begin(string.Empty, message.TrimEnd());
+				GUIEventHandler.instance.BroadcastMessageToCurrentPanel("OnCheckGiftItem");
+			}
+			else
+			{
+				UnManagedMessageBox.instance.Begin(string.Empty, StringTable.instance.GetItem(StringTable.StringId.Common_GiftError));
+			}
 			GUIEventHandler.instance.BroadcastMessageToCurrentPanel("OnCheckGiftItemEnd");
 		});
 	}

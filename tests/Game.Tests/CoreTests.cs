@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -27,11 +28,15 @@ public class CoreTests
 			Assert.Equal("rocky", SaveData.GetPlayerName());
 			Assert.Equal("jp", SaveData.GetPlayerCountry());
 
+			// The platform holds a gift of 5 cash: the next main menu grants it and says so.
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"), "gift\tC5\n");
 			s = s.Restart();
 			menu = s.Show();
 			Assert.Contains("[Panel_Main_Village]", menu);
 			Assert.DoesNotContain("Welcome!", menu);
 			Assert.Equal("rocky", GameManager.instance.player.name);
+			Assert.Contains("Message: A gift for you: 5 Cash.", menu);
+			Assert.Contains("Text_Cash: 15", menu);
 		}
 		finally
 		{
