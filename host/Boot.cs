@@ -67,8 +67,10 @@ public static class Boot
 		return value;
 	}
 
+	/// <summary>The run ends as the player closing the game: the behaviours get OnApplicationQuit.</summary>
 	public static void Stop()
 	{
+		Application.Quit();
 		if (null != eventServer)
 			eventServer.Stop();
 		eventServer = null;

@@ -29,8 +29,9 @@ public class CoreTests
 			Assert.Equal("jp", SaveData.GetPlayerCountry());
 
 			// The platform holds a gift of 5 cash: the next main menu grants it and says so.
+			s.Dispose();
 			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"), "gift\tC5\n");
-			s = s.Restart();
+			s = new Session(s.dataPath);
 			menu = s.Show();
 			Assert.Contains("[Panel_Main_Village]", menu);
 			Assert.DoesNotContain("Welcome!", menu);

@@ -65,11 +65,12 @@ public class SocialTests
 		Session s = Registered();
 		try
 		{
+			s.Dispose();
 			DateTime today = DateTime.UtcNow.Date;
 			long week = today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).Ticks;
 			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"),
 				string.Format("friend\tBob\tmid-bob\t2\nscore\t2\t1\t{0}\t500\nscore\t2\t2\t{0}\t100\n", week));
-			s = s.Restart();
+			s = new Session(s.dataPath);
 			SaveData.SetShowTutorial(false);
 			Constants.instance._enableAI = false;
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
@@ -157,6 +158,11 @@ public class SocialTests
 			Assert.Contains("Desc: You used 20 power:", s.Show());
 			Assert.Equal(20, SaveData.GetFriendPower().GetTotalPoint());
 			Assert.Equal(0, (int)GameManager.instance.player.FriendShipPowerCount);
+
+			// What was collected is not there to collect again at the next start.
+			s = s.Restart();
+			s.Do("tap Btn_FriendPower", "tap Tab_Receive", "wait 0.5");
+			Assert.Contains("Txt_Message: No friend power received.", s.Show());
 		}
 		finally
 		{
