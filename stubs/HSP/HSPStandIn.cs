@@ -165,8 +165,8 @@ public static class HSPStandIn
 		Save();
 	}
 
-	/// <summary>A board's rows, best score first in the board's order, graded from 1: each member's best of the period (this or the last week,
-	/// or all time), only the local member and friends who play when friendsOnly.</summary>
+	/// <summary>A board's rows, best score first in the board's order, graded from 1: each member's best of the period
+	/// (this or the last week, or all time), only the local member and friends who play when friendsOnly.</summary>
 	internal static List<HSPScore> Board(int factor, bool friendsOnly, bool weekly, bool previous)
 	{
 		Load();
