@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,11 +29,17 @@ public class CoreTests
 			Assert.Equal("rocky", SaveData.GetPlayerName());
 			Assert.Equal("jp", SaveData.GetPlayerCountry());
 
-			s = s.Restart();
+			// The platform holds a gift of 5 cash: the next main menu grants it and says so.
+			s.Dispose();
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"), "gift\tC5\n");
+			s = new Session(s.dataPath);
 			menu = s.Show();
 			Assert.Contains("[Panel_Main_Village]", menu);
 			Assert.DoesNotContain("Welcome!", menu);
 			Assert.Equal("rocky", GameManager.instance.player.name);
+			Assert.Contains("Message: A gift for you: 5 Cash.", menu);
+			Assert.Contains("Text_Cash: 15", menu);
+			s.Do("tap Btn_NoticeOK");
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 			s.Do("key Escape", "wait 1");
 			Assert.Contains("Btn_QuickMatch: Quick Match (0/4 beaten)\n", s.Show());

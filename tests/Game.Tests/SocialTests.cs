@@ -57,11 +57,20 @@ public class SocialTests
 		}
 	}
 
+	/// <summary>The board ranks the quickest first: the win replaces the player's slower best of the week and
+	/// ranks above a friend's slower one.</summary>
 	[Fact]
 	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking_OnTheBoardOfTheBoxerSelected()
 	{
-		using (Session s = Registered())
+		Session s = Registered();
+		try
 		{
+			s.Dispose();
+			DateTime today = DateTime.UtcNow.Date;
+			long week = today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).Ticks;
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"),
+				string.Format("friend\tBob\tmid-bob\t2\nscore\t2\t1\t{0}\t500\nscore\t2\t2\t{0}\t100\n", week));
+			s = new Session(s.dataPath);
 			SaveData.SetShowTutorial(false);
 			Constants.instance._enableAI = false;
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
@@ -74,12 +83,12 @@ public class SocialTests
 			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
 			s.Do("tap Btn_ResultNext", "wait 1");
 
-			// The sign's button opens the friends' ranking; each tab shows its list alone.
+			// The sign's button opens the friends' ranking; each tab shows its list alone, the win above the friend's
+			// slower time, and the player's slower best gone.
 			s.Do("tap Btn_TotalRank", "tap Tab_AllTime", "tap Tab_Weekly");
 			string board = s.Show();
-			Assert.Contains("Rank: 1", board);
-			Assert.Contains("Name: Player", board);
-			Assert.Contains(" SEC", board);
+			Assert.Matches("Rank: 1\n  Name: Player\n  Score: .* SEC\n.*\n  Rank: 2\n  Name: Bob\n  Score: .*100.* SEC", board);
+			Assert.DoesNotContain("]500[", board);
 			Assert.DoesNotContain("Status_Loading", board);
 			Assert.DoesNotContain("Status_Login", board);
 
@@ -89,6 +98,10 @@ public class SocialTests
 			s.Do("tap Btn_SelectNext", "wait 1", "tap Btn_TotalRank");
 			Assert.Contains("Txt_Message: No ranking yet.", s.Show());
 			Assert.DoesNotContain(" SEC", s.Show());
+		}
+		finally
+		{
+			s.Dispose();
 		}
 	}
 
@@ -100,20 +113,20 @@ public class SocialTests
 		Session s = Registered();
 		try
 		{
-			// This week on Tiger's board (factor 2): Bob, a friend, with 1 second, above the player's 0.5.
+			// This week on Tiger's board (factor 2): Bob, a friend, with 20 seconds, above the player's 30.
+			s.Dispose();
 			DateTime now = DateTime.UtcNow;
 			long week = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7)).Ticks;
-			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"), string.Format("score\t2\t2\t{0}\t1\nscore\t2\t1\t{0}\t0.5\n", week));
-			s = s.Restart();
-			HSPStandIn.AddLineFriend("Bob", "mid-bob", 2);
+			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"),
+				string.Format("friend\tBob\tmid-bob\t2\nscore\t2\t2\t{0}\t20\nscore\t2\t1\t{0}\t30\n", week));
+			s = new Session(s.dataPath);
 			SaveData.SetShowTutorial(false);
 			Constants.instance._enableAI = false;
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 
-			// A win after 2 seconds.
+			// A quick win.
 			s.Do("tap Btn_MatchStart");
 			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
-			s.Do("wait 2");
 			GameManager.instance.enemy.curDP = 1.0f;
 			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
@@ -205,6 +218,11 @@ public class SocialTests
 			Assert.Contains("Desc: You used 20 power:", s.Show());
 			Assert.Equal(20, SaveData.GetFriendPower().GetTotalPoint());
 			Assert.Equal(0, (int)GameManager.instance.player.FriendShipPowerCount);
+
+			// What was collected is not there to collect again at the next start.
+			s = s.Restart();
+			s.Do("tap Btn_FriendPower", "tap Tab_Receive", "wait 0.5");
+			Assert.Contains("Txt_Message: No friend power received.", s.Show());
 		}
 		finally
 		{
