@@ -246,11 +246,7 @@ public class SocialTests
 			s = s.Restart();
 			HSPStandIn.AddLineFriend("Alice", "mid-alice", -1);
 			HSPStandIn.AddLineFriend("Bob", "mid-bob", 2);
-			FriendList(s, "Btn_Friends");
-			Assert.Contains("Name: Alice", s.Show());
-			Assert.DoesNotContain("Name: Bob", s.Show());
-			s.Do("tap Btn_CloseFriends");
-
+			// The first brag comes past the nickname note to the brag list.
 			s.Do("tap Btn_League", "tap Btn_SilverLeague", "tap Btn_LeagueStart", "wait 1");
 			FriendList(s, "Btn_Brag");
 			Assert.Contains("Title: Tell your friends", s.Show());
@@ -258,6 +254,11 @@ public class SocialTests
 			Assert.DoesNotContain("Name: Alice", s.Show());
 			s.Do("tap FriendItem(Clone)", "tap Btn_LineOK", "wait 1.5");
 			Assert.Contains("Desc: Message sent.", s.Show());
+			s.Do("tap Btn_LineOK", "tap Btn_CloseFriends", "key Escape", "wait 1");
+
+			FriendList(s, "Btn_Friends");
+			Assert.Contains("Name: Alice", s.Show());
+			Assert.DoesNotContain("Name: Bob", s.Show());
 		}
 		finally
 		{
