@@ -58,13 +58,15 @@ public class SocialTests
 	}
 
 	/// <summary>The board ranks the quickest first: the win replaces the player's slower best of the week and
-	/// ranks above a friend's slower one.</summary>
+	/// passes a friend's slower time, which brings the rank-up popup; its button shows when the popup's animation
+	/// ends, and sends the friend the rank-up message.</summary>
 	[Fact]
-	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking_OnTheBoardOfTheBoxerSelected()
+	public void AQuickMatchWinIsReportedAndReadInTheFriendsRanking_PassingAFriendBringsTheRankup()
 	{
 		Session s = Registered();
 		try
 		{
+			// This week on Tiger's board (factor 2): Bob, a friend, with 100 seconds, above the player's 500.
 			s.Dispose();
 			DateTime today = DateTime.UtcNow.Date;
 			long week = today.AddDays(-(((int)today.DayOfWeek + 6) % 7)).Ticks;
@@ -80,6 +82,19 @@ public class SocialTests
 			GameManager.instance.enemy.curDP = 1.0f;
 			GameManager.instance.enemy.curHP = 0.0f;
 			s.Do("button PlayerUppercut -1");
+			s.Until(() =>
+			{
+				if (!s.Show().Contains("[Panel_Popup_Rankup]"))
+					s.Do("tap Btn_OK");
+				return s.Show().Contains("[Panel_Popup_Rankup]");
+			}, 30);
+			Assert.Contains("Name: Bob", s.Show());
+			Assert.DoesNotContain("Btn_RankupSend", s.Show());
+			s.Do("wait 1");
+			Assert.Contains("Btn_RankupSend: Tell your friend", s.Show());
+			s.Do("tap Btn_RankupSend", "tap Btn_LineOK", "wait 1.5");
+			Assert.Contains("Desc: Message sent.", s.Show());
+			s.Do("tap Btn_LineOK");
 			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
 			s.Do("tap Btn_ResultNext", "wait 1");
 
@@ -98,51 +113,6 @@ public class SocialTests
 			s.Do("tap Btn_SelectNext", "wait 1", "tap Btn_TotalRank");
 			Assert.Contains("Txt_Message: No ranking yet.", s.Show());
 			Assert.DoesNotContain(" SEC", s.Show());
-		}
-		finally
-		{
-			s.Dispose();
-		}
-	}
-
-	/// <summary>Passing a friend on the boxer's board brings the rank-up popup; its button shows when the popup's
-	/// animation ends, and sends the friend the rank-up message.</summary>
-	[Fact]
-	public void PassingAFriendBringsTheRankupPopup_ItsButtonShowsAfterItsAnimationAndSendsTheMessage()
-	{
-		Session s = Registered();
-		try
-		{
-			// This week on Tiger's board (factor 2): Bob, a friend, with 20 seconds, above the player's 30.
-			s.Dispose();
-			DateTime now = DateTime.UtcNow;
-			long week = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7)).Ticks;
-			File.AppendAllText(Path.Combine(s.dataPath, "HSP.txt"),
-				string.Format("friend\tBob\tmid-bob\t2\nscore\t2\t2\t{0}\t20\nscore\t2\t1\t{0}\t30\n", week));
-			s = new Session(s.dataPath);
-			SaveData.SetShowTutorial(false);
-			Constants.instance._enableAI = false;
-			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
-
-			// A quick win.
-			s.Do("tap Btn_MatchStart");
-			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
-			GameManager.instance.enemy.curDP = 1.0f;
-			GameManager.instance.enemy.curHP = 0.0f;
-			s.Do("button PlayerUppercut -1");
-			s.Until(() =>
-			{
-				if (!s.Show().Contains("[Panel_Popup_Rankup]"))
-					s.Do("tap Btn_OK");
-				return s.Show().Contains("[Panel_Popup_Rankup]");
-			}, 30);
-			Assert.Contains("Name: Bob", s.Show());
-			Assert.DoesNotContain("Btn_RankupSend", s.Show());
-
-			s.Do("wait 1");
-			Assert.Contains("Btn_RankupSend: Tell your friend", s.Show());
-			s.Do("tap Btn_RankupSend", "tap Btn_LineOK", "wait 1.5");
-			Assert.Contains("Desc: Message sent.", s.Show());
 		}
 		finally
 		{
