@@ -20,7 +20,7 @@ public class CommonAction
 
 	/// <summary>
 	/// A clone of the prefab under the parent, keeping the prefab's own local position, rotation
-	/// and scale. No prefab (as Constants.GetMedal gives past its medals) makes nothing.
+	/// and scale. No prefab makes nothing.
 	/// </summary>
 	public static GameObject CreateGameObjectAndAttach(GameObject prefab, Transform parent)
 	{
@@ -34,8 +34,13 @@ public class CommonAction
 		return CreateGameObjectAndAttach(prefab, parent.transform);
 	}
 
+	/// <summary>
+	/// No prefab (as Constants.GetMedal gives past its medals) makes nothing.
+	/// </summary>
 	public static GameObject CreateGameObjectAndAttachCustomPosition(GameObject prefab, Transform parent, Vector3 localPos)
 	{
+		if (null == prefab)
+			return null;
 		GameObject go = CreateGameObject(prefab);
 		Transform TM = go.transform;
 		TM.parent = parent;
