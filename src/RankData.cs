@@ -46,7 +46,7 @@ public class RankData : MonoBehaviour
 	protected float timeout_sec = 10.0f;
 	/// <summary>
 	/// Indexed by _rankingFactor, so a factor of 24 or more throws. A slot holds the player's last
-	/// known grade; 9999 means no rank-up check is pending.
+	/// known grade.
 	/// </summary>
 	protected int[] myRankingCache = new int[24];
 
@@ -269,7 +269,7 @@ public class RankData : MonoBehaviour
 
 	/// <summary>
 	/// Shows the rank-up popup when the player's grade is better (smaller) than the cached one,
-	/// then sets the cache to 9999 so it fires only once.
+	/// then caches the grade just reached so it fires only once for it.
 	/// </summary>
 	public void calcRankup(double score)
 	{
@@ -297,7 +297,7 @@ public class RankData : MonoBehaviour
 				
 				_panel.Begin(myData, nextData);
 			}
-			myRankingCache[_rankingFactor] = 9999;	
+			myRankingCache[_rankingFactor] = myData._rankData.GetGrade();
 		} catch (Exception){}
 	}
 	

@@ -96,6 +96,21 @@ public class SocialTests
 			Assert.Contains("Desc: Message sent.", s.Show());
 			s.Do("tap Btn_LineOK");
 			s.Until(() => { s.Do("tap Btn_OK"); return s.Show().Contains("Btn_ResultNext"); }, 30);
+
+			// A Retry win that passes nobody brings no rank-up.
+			s.Do("tap Btn_ResultRetry");
+			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+			GameManager.instance.enemy.curDP = 1.0f;
+			GameManager.instance.enemy.curHP = 0.0f;
+			s.Do("button PlayerUppercut -1");
+			s.Until(() =>
+			{
+				Assert.DoesNotContain("[Panel_Popup_Rankup]", s.Show());
+				s.Do("tap Btn_OK");
+				return s.Show().Contains("Btn_ResultNext");
+			}, 30);
+			s.Do("wait 3");
+			Assert.DoesNotContain("[Panel_Popup_Rankup]", s.Show());
 			s.Do("tap Btn_ResultNext", "wait 1");
 
 			// The sign's button opens the friends' ranking; each tab shows its list alone, the win above the friend's
@@ -291,6 +306,9 @@ public class SocialTests
 				SkillAttribute skill = GameManager.instance.skillManager.GetSkillAttribute(0);
 				Assert.True(skill.IsEventSkill);
 				Assert.True(skill.ExpiredTime > DateTime.UtcNow.AddHours(23));
+				s.Do("tap Btn_RewardOK", "tap Btn_CloseEvent");
+				s.Enter("Btn_Skills", "[Panel_Main_Shop_Skill]");
+				Assert.Matches("Text_ExpiredTime: Ends in 23:59:[0-9]{2}\n", s.Show());
 				break;
 			}
 		}
