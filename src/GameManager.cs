@@ -2666,7 +2666,7 @@ public class GameManager : MonoBehaviour
 		{
 			_comboHitCount++;
 			
-			if (_maxComboHit < _comboHitCount)
+			if (IsPlayer(hitter) && _maxComboHit < _comboHitCount)
 				_maxComboHit = _comboHitCount;
 			
 			 

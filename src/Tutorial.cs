@@ -87,6 +87,8 @@ public class Tutorial : MonoBehaviour
 		_running = false;
 		HideCommandNotice();
 		ShowControllers(true);
+		// The mega punch lesson unequips its punch; the player's own skills come back.
+		GameManager.instance.skillManager.ApplyPlayer(GameManager.instance.player);
 	}
 
 	/// <summary>

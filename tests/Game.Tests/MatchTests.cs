@@ -19,6 +19,9 @@ public class MatchTests
 		{
 			data = s.dataPath;
 			Assert.True(SaveData.IsShowTutorial());
+			// Dragon Uppercut learned and chosen: the mega punch lesson's own punch gives way to it after the lessons.
+			SaveData.SetSkillLevel(10, 1);
+			SaveData.SetMegaPunchSkill(10);
 			StartQuickMatch(s);
 			s.Until("Punch with the jab");
 			s.Do("tap Btn_TutorialNext");
@@ -40,6 +43,7 @@ public class MatchTests
 			Assert.DoesNotContain("[PopupTutorial]", s.Show());
 			Assert.Contains("Round: Round 1/3", s.Show());
 			Assert.False(SaveData.IsShowTutorial());
+			Assert.Same(Constants.instance.GetMegaPunchData(0), GameManager.instance.player.megaPunchData);
 		}
 
 		using (Session s = new Session(data))
@@ -206,6 +210,13 @@ public class MatchTests
 			Athlete player = GameManager.instance.player;
 			Athlete enemy = GameManager.instance.enemy;
 			SkillAttribute skill = Array.Find(GameManager.instance.skillManager._skills, k => eSkillType.MEGAPUNCH == k.type);
+			// The opponent's chain is not the player's best combo.
+			enemy.SetMegaPunch(skill, 1);
+			enemy.rageGauge = 1.0f;
+			enemy.MegaPunch();
+			s.Until(() => State(GameManager.GameStateID.FIGHTING) && player.curDP < player.maxHP, 5);
+			Assert.Equal(0, GameManager.instance.maxComboHit);
+
 			player.SetMegaPunch(skill, 1);
 			player.rageGauge = 1.0f;
 			Assert.True(player.isMegaPunchActive);
