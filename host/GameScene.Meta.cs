@@ -425,7 +425,8 @@ public partial class GameScene
 		MetaMoney(t);
 		panel._ListItems = Make.Comp<UIScrollList>("List_Items", t);
 		MetaDesc<UIShopItemDescUpdater>(t, "Selected");
-		MetaStatus(t);
+		// The panel fills its stats on enable, before this child's OnEnable, so no reset follows it.
+		MetaStatus(t).resetOnEnable = false;
 		return panel;
 	}
 
@@ -482,6 +483,7 @@ public partial class GameScene
 		shop._LevelTextPrefab = constants._ShopItemIcon._level;
 		MetaDesc<UIShopSkillDescUpdater>(t, "Selected");
 		shop.status = MetaStatus(t);
+		shop.status.resetOnEnable = false;
 		// The buy button's label turns to Upgrade once the skill is learned.
 		CoreButton(t, "Btn_BuySkill", null, "OnBuyBtn", StringTable.StringId.Menu_Button_Buy);
 		CoreButton(t, "Btn_Preview", null, "OnPreviewBtn", StringTable.StringId.Menu_Button_Preview);

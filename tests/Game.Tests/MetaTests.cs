@@ -92,6 +92,14 @@ public class MetaTests
 			Assert.Equal(2, SaveData.GetUpgrade().jab);
 			Assert.Equal(gold - 100, SaveData.GetMoney(false));
 			Assert.Contains("Text_TrainingPoints: 2/500", s.Show());
+
+			// The skill shop shows it on each visit.
+			s.Do("tap Btn_TrainingBack", "wait 1");
+			s.Enter("Btn_Skills", "[Panel_Main_Shop_Skill]");
+			Assert.Contains("Data_Jab: 2", s.Show());
+			s.Do("tap Btn_SkillsBack", "wait 1");
+			s.Enter("Btn_Skills", "[Panel_Main_Shop_Skill]");
+			Assert.Contains("Data_Jab: 2", s.Show());
 		}
 	}
 
