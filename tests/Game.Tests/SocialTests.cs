@@ -78,10 +78,7 @@ public class SocialTests
 			s.Enter("Btn_QuickMatch", "[Panel_Main_Play_Exhibition]");
 
 			s.Do("tap Btn_MatchStart");
-			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
-			GameManager.instance.enemy.curDP = 1.0f;
-			GameManager.instance.enemy.curHP = 0.0f;
-			s.Do("button PlayerUppercut -1");
+			KnockOut(s);
 			s.Until(() =>
 			{
 				if (!s.Show().Contains("[Panel_Popup_Rankup]"))
@@ -99,10 +96,7 @@ public class SocialTests
 
 			// A Retry win that passes nobody brings no rank-up.
 			s.Do("tap Btn_ResultRetry");
-			s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
-			GameManager.instance.enemy.curDP = 1.0f;
-			GameManager.instance.enemy.curHP = 0.0f;
-			s.Do("button PlayerUppercut -1");
+			KnockOut(s);
 			s.Until(() =>
 			{
 				Assert.DoesNotContain("[Panel_Popup_Rankup]", s.Show());
@@ -390,6 +384,15 @@ public class SocialTests
 		s.Until("[Panel_Popup_DailyEvent]");
 		Assert.Contains("Btn_Attend", s.Show());
 		return s;
+	}
+
+	/// <summary>Once the match is on, one uppercut knocks out the opponent, left with no HP.</summary>
+	static void KnockOut(Session s)
+	{
+		s.Until(() => GameManager.instance.CheckGameState(GameManager.GameStateID.FIGHTING), 10);
+		GameManager.instance.enemy.curDP = 1.0f;
+		GameManager.instance.enemy.curHP = 0.0f;
+		s.Do("button PlayerUppercut -1");
 	}
 
 	/// <summary>The friend list popup opened by button, past the note on the nickname LINE friends see.</summary>
