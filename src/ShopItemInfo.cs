@@ -56,7 +56,7 @@ public class ItemEffect
             if((totalstatus + value) > total)
             {
                 value = total - totalstatus;
-                if(value == 0)
+                if(value <= 0)
                     return;
             }
 

@@ -376,6 +376,28 @@ public class MetaTests
 		}
 	}
 
+	/// <summary>Past the total stat cap (here through friend power) worn gloves add nothing to Jab, and take nothing.</summary>
+	[Fact]
+	public void AnItemPastTheTotalStatCapAddsNothing()
+	{
+		Session s = Registered();
+		try
+		{
+			SaveData.SetItemPurchased(2, true);
+			SaveData.SetWearedItemID((int)ShopItemInfo.ItemType.GLOVES, 2);
+			SaveData.SetLevelStatus(new StatUpgradeInfo(100, 100, 90, 100, 100));
+			SaveData.SetFriendPower(new StatUpgradeInfo(15, 0, 0, 0, 0));
+			s = s.Restart();
+			Assert.Equal(90, GameManager.instance.player.upgrades.jab);
+			s.Enter("Btn_Stats", "[Panel_Main_Stats]");
+			Assert.Contains("Data_Jab: 90", s.Show());
+		}
+		finally
+		{
+			s.Dispose();
+		}
+	}
+
 	[Fact]
 	public void LevelUpStopsAtTheTopLevel()
 	{
