@@ -499,9 +499,11 @@ public class QuickMatchMode : GameMode {
 			pos.y += height * 0.9f;
 			pos.x += (-total_width + width) * 0.5f;
 			
-			// Any icon whose prefab failed to load is still null here.
+			// Any icon whose prefab failed to load is still null here; its place is left empty.
 			foreach (var obj in _itemIcons) {
-				obj.transform.localPosition = pos;
+				if (null != obj) {
+					obj.transform.localPosition = pos;
+				}
 				pos.x += width + margin;
 			}
 			
