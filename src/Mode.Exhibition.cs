@@ -446,10 +446,12 @@ public class QuickMatchMode : GameMode {
 		}
 		
 		// 메시지박스 타이틀 원상복귀
-		foreach (var title in UIMessageBox.instance._spriteTitle) {
-			// Reverses the title shift made in OnUnlockAll; the two must stay paired or the title
-			// drifts.
-			title.transform.localPosition -= UNLOCK_ALL_MSG_OFFSET;
+		if (_prizeItems != null && 0 < _prizeItems.Length) {
+			foreach (var title in UIMessageBox.instance._spriteTitle) {
+				// Reverses the title shift made in OnUnlockAll, under the same condition; the two must
+				// stay paired or the title drifts.
+				title.transform.localPosition -= UNLOCK_ALL_MSG_OFFSET;
+			}
 		}
 		
 		CheckPopupNotice();
