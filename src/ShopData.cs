@@ -109,7 +109,8 @@ public class ShopData : MonoBehaviour, CustomInspectorHelper
             // Bosses get the fixed defaults (randomItems false), so their look does not change
             // between calls.
             _CurrentWeaings = GetCustomBoxerItems(false);       // 기본이미지를 가져온다.
-            // _BackupWearings 정보는 쓰지 않아서 채우지 않는다.
+            // A set tried on starts again from this outfit, not from an earlier customer's.
+            _BackupWearings = (int[])_CurrentWeaings.Clone();
         }
     }
 
