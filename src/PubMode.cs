@@ -1099,10 +1099,10 @@ public class PubMode : GameMode
         {
             chanceStack += opt._Chance;
             // Weighted pick: the rolled value lies in [0, totalPercent) and is matched against the
-            // running sum with <=. With chances 30 and 70, a roll of 0..30 picks the first and
-            // 31..99 the second, so the first takes one extra value. With no eligible options, or
+            // running sum with <. With chances 30 and 70, a roll of 0..29 picks the first and
+            // 30..99 the second; a zero chance is never picked. With no eligible options, or
             // all chances zero, the loop finds nothing and null is returned.
-            if (random <= chanceStack)
+            if (random < chanceStack)
             {
                 return opt;
             }
