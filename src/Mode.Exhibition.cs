@@ -362,7 +362,9 @@ public class QuickMatchMode : GameMode {
 			_quickMatchRanking.gameObject.SetActiveRecursively(true);
 		}
 		// The handler unsubscribes only on success; a failure retries with the stored score and
-		// stays subscribed.
+		// stays subscribed. One left from an earlier failed match is taken off first, so the
+		// handler is subscribed once.
+		HSPListener.onReportScore -= OnReportScore;
 		HSPListener.onReportScore += OnReportScore;
 		HSPHelper.Instance.ReportScore(_quickMatchRanking.RankingFactor, rankScore, string.Empty);
 		this._prevMatchScore = rankScore;

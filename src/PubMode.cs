@@ -522,7 +522,9 @@ public class PubMode : GameMode
                 _panelGraves.Invoke("OnRefreshRank", 0.01f);
 
                 // Must be subscribed before ReportScore so the result callback is caught.
-                // OnReportScore unsubscribes only on success.
+                // OnReportScore unsubscribes only on success; one left from a failed earlier game
+                // over is taken off first, so the handler is subscribed once.
+                HSPListener.onReportScore -= OnReportScore;
                 HSPListener.onReportScore += OnReportScore;
                 if (_pubModeRanking.gameObject.active == false)
                     _pubModeRanking.gameObject.SetActiveRecursively(true);
