@@ -678,6 +678,7 @@ public partial class GameScene
 		t = name.transform;
 		CoreLabel(t, "Text_Title", StringTable.StringId.Menu_Main_NewBoxer_FillRivalID);
 		name.textName = Make.Comp<UISpriteTextField>("Input_BoxerName", t);
+		name.textName.spriteTexts = new SpriteText[] { Make.Text(name.textName.transform, "Text_BoxerName", "") };
 		CoreButton(t, "Btn_BoxerNameNext", name, "OnNext", StringTable.StringId.Menu_Next);
 		CoreButton(t, "Btn_BoxerNameBack", name, "OnBack", StringTable.StringId.Menu_Button_Back);
 		Tagged("Panel_Main_Play_Boxer_Registration_Name", name.gameObject);

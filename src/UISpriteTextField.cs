@@ -11,9 +11,17 @@ public class UISpriteTextField : UITextField
 
 	public override string SetInputText(string inputText, ref int insertPt)
 	{
-		// The system-font texts copy this.Text after the base has applied the input, not the
-		// returned string.
+		// The sprite and system-font texts copy this.Text after the base has applied the input,
+		// not the returned string.
 		string result = base.SetInputText(inputText, ref insertPt);
+
+		if (null != spriteTexts)
+		{
+			foreach (SpriteText text in spriteTexts)
+			{
+				text.Text = this.Text;
+			}
+		}
 
 		if (null != sysfontTexts)
 		{

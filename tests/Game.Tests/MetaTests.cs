@@ -148,7 +148,10 @@ public class MetaTests
 			s.Enter("Btn_Challenger", "[Panel_Main_Play_Boxer_Registration]");
 			s.Do("tap Btn_TakePhoto");
 			Assert.True(System.IO.File.Exists(TextureUtil.tempCacheFilePath));
-			s.Do("type Input_BoxerName rocky", "tap Btn_BoxerNameNext");
+			s.Do("type Input_BoxerName rocky");
+			// The field shows the name in its sprite texts as it is typed.
+			Assert.Contains("Text_BoxerName: rocky", s.Show());
+			s.Do("tap Btn_BoxerNameNext");
 			Assert.Contains("Text_Price: 3", s.Show());
 			s.Do("tap Item_RedPants(Clone)", "tap Btn_Register");
 			s.Until("Register this challenger for 3 cash?");
