@@ -258,10 +258,14 @@ public class UnManagedMessageBox : MonoBehaviour
 
 	/// <summary>
 	/// Disabling before setting the wanted state forces the control to re-apply its state even when
-	/// it is unchanged.
+	/// it is unchanged. A button the popup lacks is skipped.
 	/// </summary>
 	protected void EnableButton(UIButton btn, bool enable)
 	{
+		if (null == btn)
+		{
+			return;
+		}
 		btn.controlIsEnabled = false;
 		btn.controlIsEnabled = enable;
 		btn.Hide(!enable);
@@ -269,6 +273,10 @@ public class UnManagedMessageBox : MonoBehaviour
 
 	protected void EnableButton(UIButton btn, bool enable, Vector3 position)
 	{
+		if (null == btn)
+		{
+			return;
+		}
 		this.EnableButton(btn, enable);
 		btn.transform.localPosition = position;
 	}
