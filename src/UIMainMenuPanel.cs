@@ -164,8 +164,9 @@ public class UIMainMenuPanel : UIPanel
 			str = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_LeagueSelect);
 		}
 
-		// textLeagueMenu stays null when _LeagueMenu is unassigned, and this loop has no null
-		// check, unlike the arcade version.
+		// textLeagueMenu stays null when _LeagueMenu is unassigned; then there is no text to set.
+		if (null == textLeagueMenu) return;
+
 		foreach( SpriteText text in textLeagueMenu )
 		{
 			text.Text = str;
