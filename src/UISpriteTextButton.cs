@@ -11,13 +11,16 @@ public class UISpriteTextButton : UIButton
 		
 		if( !Application.isPlaying ) return;
 		
-		// Gathered only in play mode; Hide before Start would find no array.
+		// Gathered in play mode; a Hide before Start (or in edit mode) gathers them itself.
 		sprites = GetComponentsInChildren<SpriteText>();
 	}
 	
 	public override void Hide(bool tf)
 	{
 		base.Hide(tf);
+		
+		if (null == sprites)
+			sprites = GetComponentsInChildren<SpriteText>();
 		
 		foreach(SpriteText sprite in sprites)
 		    sprite.Hide( tf );
