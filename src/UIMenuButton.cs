@@ -16,7 +16,6 @@ public class UIMenuButton : UIButton
 		switch (ptr.evt)
 		{
 			case POINTER_INFO.INPUT_EVENT.PRESS:
-			case POINTER_INFO.INPUT_EVENT.RELEASE_OFF:
 				SetControlState(CONTROL_STATE.ACTIVE);
 			break;
 
@@ -45,6 +44,7 @@ public class UIMenuButton : UIButton
 			}
 			break;			
 			case POINTER_INFO.INPUT_EVENT.MOVE_OFF:
+			case POINTER_INFO.INPUT_EVENT.RELEASE_OFF:
 			{
 				SetControlState(CONTROL_STATE.NORMAL);
 			}
