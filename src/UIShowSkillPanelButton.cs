@@ -22,8 +22,8 @@ public class UIShowSkillPanelButton : UIButton
 
 		switch (ptr.evt)
 		{
-		case POINTER_INFO.INPUT_EVENT.PRESS:
-			// Plays the hover sound only on entering OVER, not on every repeated press.
+		case POINTER_INFO.INPUT_EVENT.MOVE:
+			// Plays the hover sound only on entering OVER, not on every move.
 			if (m_ctrlState != CONTROL_STATE.OVER)
 			{
 				SetControlState(CONTROL_STATE.OVER);
@@ -33,13 +33,14 @@ public class UIShowSkillPanelButton : UIButton
 				}
 			}
 			break;
-		case POINTER_INFO.INPUT_EVENT.TAP:
-		case POINTER_INFO.INPUT_EVENT.DRAG_END:
+		case POINTER_INFO.INPUT_EVENT.PRESS:
+		case POINTER_INFO.INPUT_EVENT.DRAG:
 			SetControlState(CONTROL_STATE.ACTIVE);
 			break;
-		case POINTER_INFO.INPUT_EVENT.MOVE:
-		case POINTER_INFO.INPUT_EVENT.DRAG:
-			// Only a mouse can hover; on touch a move or drag returns the button to NORMAL.
+		case POINTER_INFO.INPUT_EVENT.TAP:
+		case POINTER_INFO.INPUT_EVENT.RELEASE:
+			// Only a mouse still hovers after the release; on touch a tap or release returns the
+			// button to NORMAL.
 			if (UIManager.instance.pointerType == UIManager.POINTER_TYPE.MOUSE)
 			{
 				SetControlState(CONTROL_STATE.OVER);
@@ -49,8 +50,8 @@ public class UIShowSkillPanelButton : UIButton
 				SetControlState(CONTROL_STATE.NORMAL);
 			}
 			break;
-		case POINTER_INFO.INPUT_EVENT.RELEASE:
-		case POINTER_INFO.INPUT_EVENT.NO_CHANGE:
+		case POINTER_INFO.INPUT_EVENT.MOVE_OFF:
+		case POINTER_INFO.INPUT_EVENT.RELEASE_OFF:
 			SetControlState(CONTROL_STATE.NORMAL);
 			break;
 		}
