@@ -25,6 +25,8 @@ public class PlayerConditionUpdater : MonoBehaviour
         }
 		
 		_conditionBar = gameObject.GetComponentInChildren<UIProgressBar>();
+		// The first OnEnable ran before the bar was cached, so the first refresh is here.
+		Refresh();
 	}
 	
 	void OnEnable()

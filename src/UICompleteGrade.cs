@@ -9,6 +9,7 @@ public class UICompleteGrade : MonoBehaviour
 	void Start()
 	{
 	    m_started = true;
+	    Refresh();
 	}
 
 	void OnEnable ()
