@@ -102,6 +102,7 @@ public class UIPopupAchievementComplete : UIPanel
                 && 0 < methodToInvoke.Length)
             {
                 scriptWithMethodToInvoke.Invoke(methodToInvoke, 0f);
+                scriptWithMethodToInvoke = null;
             }
         }
     }

@@ -123,6 +123,7 @@ public class UIPopupLeagueAward : UIPanel
 
     public void Begin( int [] items)
     {
+        scriptWithMethodToInvoke = null;
         rewardItems = items;
         CreateItemIcons();
         // Needs at least one item; the description uses only the first item's name.
