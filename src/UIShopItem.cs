@@ -133,7 +133,9 @@ public class UIShopItem : UIListItem
 			CommonAction.SafeDestroy(_discount);
 		} else if ( null != Constants.instance.shopItemIcon.discount )
 		{
-			// The discount badge is recreated on every call while a discount applies.
+			// The discount badge is recreated on every call while a discount applies, replacing the
+			// previous one.
+			CommonAction.SafeDestroy(_discount);
 			_discount = CommonAction.CreateGameObjectAndAttach( Constants.instance.shopItemIcon.discount, _gameObj );
 			if ( null != _discount )
 			{

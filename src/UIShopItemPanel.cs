@@ -494,7 +494,7 @@ public class UIShopItemPanel : UIPanel
 	public virtual void OnSelectShopItem()
 	{
 		UIShopItem item = ( UIShopItem )_ListItems.SelectedItem;
-		ShopItemInfo shopInfo = item.itemInfo;
+		ShopItemInfo shopInfo = ( null != item ) ? item.itemInfo : null;
 		// Selecting the item that is already selected does nothing, so icons and stats are not
 		// refreshed twice.
 		if ( null == shopInfo || _selectedItem == shopInfo ) 
