@@ -24,8 +24,8 @@ public class CustomFaceCamera : MonoBehaviour
         {
             _camera.enabled = true;
             _camera.targetTexture = RenderTexture.GetTemporary( 256, 256, 32 );
-	        _camera.Render();
             _saved = false;
+	        _camera.Render();
         }
         else
         {

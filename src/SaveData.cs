@@ -1313,12 +1313,13 @@ public class SaveData
 	{
 		List<int> list = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
 		List<int> list2 = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
-		// When the two arrays have drifted to different lengths the whole queue is cleared, yet
-		// the count returned is still the old index count, taken before the clear.
+		// When the two arrays have drifted to different lengths the whole queue is cleared and
+		// nothing is left to count.
 		if (list.Count != list2.Count)
 		{
 			PlayerPrefsX.SetIntArray("GiftItemIndexes", new int[0]);
 			PlayerPrefsX.SetIntArray("GiftItemAmounts", new int[0]);
+			return 0;
 		}
 		return list.Count;
 	}

@@ -231,12 +231,16 @@ public class UIPopupSkillSelect : UIPanel
 			else
 			{
 
-				// Event skills get a gift overlay, which is created again on every call.
+				// Event skills get a gift overlay, kept in the same dictionary so it is made once.
 				lockPrefab	= Constants.instance.shopItemIcon._gift;
 
-				GameObject lockObject	= CommonAction.CreateGameObjectAndAttach(lockPrefab, info.gameObject);
-				if(null != lockObject) {
-					lockObject.transform.localPosition += lockPosition;
+				if(!lockedItems.ContainsKey(info)) {
+					GameObject lockObject	= CommonAction.CreateGameObjectAndAttach(lockPrefab, info.gameObject);
+					if(null != lockObject) {
+						lockObject.transform.localPosition += lockPosition;
+					}
+
+					lockedItems.Add(info, lockObject);
 				}
 			}
 		}
