@@ -32,6 +32,9 @@ public class WeekEventService : MonoBehaviour
 	
 	protected			CocoBase.Security.AESCipher	_aesCipher = null;
 	
+	//	The server's times are milliseconds since this moment (UTC).
+	protected static readonly System.DateTime	_epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+	
 	
 	//	Server request return OK packet.
 	
@@ -420,13 +423,13 @@ public class WeekEventService : MonoBehaviour
 			if(jsonObject.ContainsKey("CurrentTime"))
 			{
 				long eventTime = (long)((double)jsonObject["CurrentTime"]);
-				_currentTime = new System.DateTime(eventTime);
+				_currentTime = _epoch.AddMilliseconds(eventTime);
 			}
 			
 			if(jsonObject.ContainsKey("NextAttendTime"))
 			{
 				long nextTime = (long)((double)jsonObject["NextAttendTime"]);
-				_nextAttendTime = new System.DateTime(nextTime);
+				_nextAttendTime = _epoch.AddMilliseconds(nextTime);
 			}
 			
 			if(jsonObject.ContainsKey("Available"))
@@ -578,25 +581,25 @@ public class WeekEventService : MonoBehaviour
 			if(jsonObject.ContainsKey("startTime"))
 			{
 				long millSec = (long)((double)jsonObject["startTime"]);
-				_startTime = new System.DateTime(millSec);
+				_startTime = _epoch.AddMilliseconds(millSec);
 			}
 			
 			if(jsonObject.ContainsKey("endTime"))
 			{
 				long millSec = (long)((double)jsonObject["endTime"]);
-				_endTime = new System.DateTime(millSec);
+				_endTime = _epoch.AddMilliseconds(millSec);
 			}
 			
 			if(jsonObject.ContainsKey("nextTime"))
 			{
 				long millSec = (long)((double)jsonObject["nextTime"]);
-				_nextTime = new System.DateTime(millSec);
+				_nextTime = _epoch.AddMilliseconds(millSec);
 			}
 			
 			if(jsonObject.ContainsKey("nowTime"))
 			{
 				long millSec = (long)((double)jsonObject["nowTime"]);
-				_nowTime = new System.DateTime(millSec);
+				_nowTime = _epoch.AddMilliseconds(millSec);
 			}
 			
 			if(jsonObject.ContainsKey("totalAttendCount"))
@@ -680,7 +683,7 @@ public class WeekEventService : MonoBehaviour
 			if(jsonObject.ContainsKey("nextAttendTime"))
 			{
 				long millSec = (long)((double)jsonObject["nextAttendTime"]);
-				_nextAttendTime = new System.DateTime(millSec);
+				_nextAttendTime = _epoch.AddMilliseconds(millSec);
 			}
 			
 			if(jsonObject.ContainsKey("userAttendCount"))

@@ -2,7 +2,8 @@
 // A plain HTTP server on 127.0.0.1 that answers eventcheck, event, eventHistory and UserAttend from what is sent
 // (the query fields and the AES-encrypted member number in the body) and what it keeps: each member's attendance
 // days, in memory and in <dataFolder>/EventServer.txt (one line per member: eventCode TAB memberNo TAB the days,
-// yyyy-MM-dd, comma separated). Days are UTC days; times go out as DateTime ticks, which is what the client reads.
+// yyyy-MM-dd, comma separated). Days are UTC days; times go out as milliseconds since 1970-01-01 UTC, which is
+// what the client reads.
 // The event itself is what the caller sets in the public fields before Start.
 using System;
 using System.Collections.Generic;
@@ -172,6 +173,12 @@ public class EventServer
 		return null == days || 0 == days.Count ? startTime : days[days.Count - 1].AddDays(1);
 	}
 
+	/// <summary>A time as it goes out: milliseconds since 1970-01-01 UTC.</summary>
+	static long Millis(DateTime time)
+	{
+		return (long)(time - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+	}
+
 	static Dictionary<string, object> Result(string key, int code)
 	{
 		Dictionary<string, object> reply = new Dictionary<string, object>();
@@ -197,8 +204,8 @@ public class EventServer
 		int count = null == days ? 0 : days.Count;
 		DateTime next = NextAttend(days);
 		Dictionary<string, object> reply = Result("ResultCode", count >= rewards.Length ? FULL : OK);
-		reply["CurrentTime"] = now.Ticks;
-		reply["NextAttendTime"] = next.Ticks;
+		reply["CurrentTime"] = Millis(now);
+		reply["NextAttendTime"] = Millis(next);
 		reply["Available"] = count < rewards.Length && now >= next;
 		reply["eventCode"] = eventCode;
 		return reply;
@@ -264,10 +271,10 @@ public class EventServer
 		reply["eventCode"] = eventCode;
 		reply["eventMsg"] = Wire(eventMessage);
 		reply["eventTitle"] = Wire(eventTitle);
-		reply["startTime"] = startTime.Ticks;
-		reply["endTime"] = endTime.Ticks;
-		reply["nextTime"] = NextAttend(days).Ticks;
-		reply["nowTime"] = now.Ticks;
+		reply["startTime"] = Millis(startTime);
+		reply["endTime"] = Millis(endTime);
+		reply["nextTime"] = Millis(NextAttend(days));
+		reply["nowTime"] = Millis(now);
 		reply["totalAttendCount"] = rewards.Length;
 		reply["userAttendCount"] = days.Count;
 		reply["itemCount"] = rewards.Length;
@@ -299,7 +306,7 @@ public class EventServer
 			days.Add(now.Date);
 			Save();
 		}
-		reply["nextAttendTime"] = NextAttend(days).Ticks;
+		reply["nextAttendTime"] = Millis(NextAttend(days));
 		reply["userAttendCount"] = days.Count;
 		return reply;
 	}

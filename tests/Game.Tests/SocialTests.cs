@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +22,8 @@ public class SocialTests
 		{
 			Assert.Contains("Today: <today>", s.Show());
 			Assert.DoesNotContain("Stamp: [stamped]", s.Show());
+			Assert.Contains("Txt_Term: " + Boot.eventServer.startTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + " to ", s.Show());
+			Assert.Contains("Btn_DailyEvent: Daily event NEW", s.Show());
 			int gold = SaveData.GetMoney(false);
 
 			s.Do("tap Btn_Attend");
@@ -32,6 +36,11 @@ public class SocialTests
 			Assert.Contains("Stamp: [stamped]", s.Show());
 			Assert.Contains("Txt_NextTime: Next attendance in", s.Show());
 			Assert.DoesNotContain("Btn_Attend", s.Show());
+			// The countdown runs to the next UTC day, when the server takes the next stamp; till then no badge.
+			TimeSpan left = TimeSpan.Parse(Regex.Match(s.Show(), "Next attendance in (\\S+)").Groups[1].Value);
+			TimeSpan toNextDay = DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow;
+			Assert.InRange(left, toNextDay - TimeSpan.FromMinutes(1), toNextDay + TimeSpan.FromMinutes(1));
+			Assert.DoesNotContain("Btn_DailyEvent: Daily event NEW", s.Show());
 		}
 	}
 
