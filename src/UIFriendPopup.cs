@@ -227,6 +227,7 @@ public class UIFriendPopup : UIPanel
 	void OnRequestFriend( List< HSPLine.HSPLineProfile > lineFriends , int totalLineFriendCount, HSPResult result )
 	{
 		RemoveListener();
+		ReleaseTimeout();
 		RemoveLoadingItem();
 
 		if(result.GetCode() == 0){ // success
@@ -263,13 +264,17 @@ public class UIFriendPopup : UIPanel
 					_friendList.Add(data);
 				}
 				
-				// A full page of filtered-out friends shows the not-found message even when more
-				// pages remain.
+				// With no one listed yet and more pages left, the next page is asked for at once: an
+				// empty list cannot be scrolled to its end.
 				if ( _friendList.Count > 0)
 				{
 					_status.setPopupStatus(PopupStatus.ePopupStatus.SHOW_LIST);		
 					_listView.slider.Value = curPos; //ScrollList의 position값인데 slider.Value로 들어있음.
 					_listView.ScrollListTo(curPos);
+				}
+				else if (_needMoreFriend)
+				{
+					RequestFriendList();
 				}
 				else
 				{
@@ -281,7 +286,6 @@ public class UIFriendPopup : UIPanel
 		{
 			PrintErrorMsg(StringTable.StringId.LineMessage_RequestFailed_FriendList);
 		}
-		ReleaseTimeout();
 
 	}
 

@@ -159,6 +159,21 @@ public class SocialTests
 		}
 	}
 
+	/// <summary>A first page of friends who all play already leads on to the next page, which has one to invite.</summary>
+	[Fact]
+	public void AnInvitePageWithNoOneToInviteLoadsTheNextPage()
+	{
+		using (Session s = Registered())
+		{
+			for (int i = 0; i < 10; i++)
+				HSPStandIn.AddLineFriend("Player" + i, "mid-player" + i, 2 + i);
+			HSPStandIn.AddLineFriend("Alice", "mid-alice", -1);
+			FriendList(s, "Btn_Friends");
+			s.Until("Name: Alice");
+			Assert.DoesNotContain("Txt_Message", s.Show());
+		}
+	}
+
 	[Fact]
 	public void FriendPowerIsSentToAFriendOnceADay()
 	{
