@@ -87,7 +87,9 @@ public class Setting
 					{
 						Node newNode = new Node();
 						_nodes.Add(reader.Name, newNode);
-						newNode.ParseXml(reader);
+						// An empty element (<name/>) has no end element to stop its node.
+						if (!reader.IsEmptyElement)
+							newNode.ParseXml(reader);
 
 						break;
 					}

@@ -22,4 +22,22 @@ public class SettingTests
 		Assert.Equal("", Setting.instance.GetStringValue("/setting/build/app_id"));
 		Setting.Clear();
 	}
+
+	/// <summary>An empty element written self-closing leaves the elements after it where they are.</summary>
+	[Fact]
+	public void AnEmptyElementLeavesItsSiblingsInPlace()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "setting-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Platform"));
+		string xml = Path.Combine(dir, "buildinfo.xml");
+		File.WriteAllText(xml, "<setting><build><app_id/><version>1.2</version></build><game><money>300</money></game></setting>");
+		Zml.XmlToZml(xml, Path.Combine(dir, "Platform", "buildinfo.bytes"));
+		Engine.Reset();
+		Engine.resourcesPath = dir;
+		Setting.Clear();
+
+		Assert.Equal("1.2", Setting.instance.GetStringValue("/setting/build/version"));
+		Assert.Equal(300, Setting.instance.GetIntValue("/setting/game/money"));
+		Setting.Clear();
+	}
 }
