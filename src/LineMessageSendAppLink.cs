@@ -52,7 +52,7 @@ public class LineMessageSendAppLink : LineMessage
             Debug.Log(result.ToString());
         // The handler removes itself, so each send handles exactly one result.
         HSPListener.onSendApplinkMessage -= OnSendAppLinkMessage;
-        if (result.IsSuccess()) UILineMessage.Instance.Invoke("OnProgressSuccess", 1.0f);
+        if (result != null && result.IsSuccess()) UILineMessage.Instance.Invoke("OnProgressSuccess", 1.0f);
         else UILineMessage.Instance.Invoke("OnProgressFailed", 1.0f);
     }
 

@@ -95,7 +95,7 @@ public class RankData : MonoBehaviour
 	public void LoadPreviousRanking()
 	{
 		// No timeout is set for the previous season, but listeners are added directly because
-		// there is no callback to report to.
+		// there is no callback to report to; the reply's end removes them.
 		ReleaseTimeout();
 		AddListener();
 		
@@ -182,6 +182,7 @@ public class RankData : MonoBehaviour
 			if(_rankType == RankType.PREVIOUS_RANKING)
 			{
 				SaveData.SaveZombieAward(myScore.GetGrade());
+				returnResult(true, null);
 			}
 			else
 			{
@@ -284,14 +285,14 @@ public class RankData : MonoBehaviour
 			for (int i = 0; i < _listScore.Count; i++) {
 				if(_listScore[i].isPlayer){
 					myData = _listScore[i];
-					// The player's row must have one after it; on the last row this throws and the
-					// whole check is silently skipped.
-					nextData = _listScore[i+1];
+					// The row after the player's is the one passed; on the last row there is none.
+					if(i + 1 < _listScore.Count)
+						nextData = _listScore[i+1];
 					break;
 				}
 			}
 			
-			if(myData._rankData.GetGrade() < myRankingCache[_rankingFactor])
+			if(nextData != null && myData._rankData.GetGrade() < myRankingCache[_rankingFactor])
 			{
 				var _panel = GUIEventHandler.instance.GetRuntimePanel("Panel_Popup_Rankup") as UIPopupRankup;
 				

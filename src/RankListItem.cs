@@ -36,7 +36,7 @@ public class RankListItem : UIListItem
 			_medal = CommonAction.CreateGameObjectAndAttachCustomPosition(Constants.instance.GetMedal(_scoreData.rank, _isSmallMedal), this.transform, _medalPoint);
 			
 			// Kept so OnEnable can refresh the send button without the score data.
-			_curMemberNo = _scoreData._userData.MemberNo;
+			_curMemberNo = null == _scoreData._userData ? 0L : _scoreData._userData.MemberNo;
 			RefreshSendButton();
 			
 		}
