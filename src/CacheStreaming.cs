@@ -41,11 +41,13 @@ public class CacheStreaming<T> {
 	}
 	
 	/// <summary>
-	/// The finalizer closes and deletes the file, so cached data does not outlive the object.
+	/// The finalizer closes and deletes the file, so cached data does not outlive the object. A cache
+	/// whose constructor failed holds no file, and leaves the file alone.
 	/// </summary>
 	~CacheStreaming()
 	{
-		DestroyCache() ;
+		if(null != _fileStream)
+			DestroyCache() ;
 	}
 		
 	public void PushObject(T _obj, string searchIndex) { PushObject(_obj, new string[] { searchIndex }) ; }
@@ -122,7 +124,7 @@ public class CacheStreaming<T> {
 				// An empty namespace mapping keeps the xmlns attributes out of the output.
 				ns.Add("","");
 						
-				XmlSerializer serializer = new XmlSerializer(obj.GetType());
+				XmlSerializer serializer = new XmlSerializer(typeof(T));
 				serializer.Serialize(sw, obj, ns);
 					
 				return ms.ToArray();
