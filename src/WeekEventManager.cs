@@ -138,6 +138,7 @@ public class WeekEventManager : MonoBehaviour {
 	{		
 		GUIEventHandler.instance.BeginPopup( AttendanceUIGroup.instance._panel );
 
+		_itemDatas.Clear();
 		for(int i = 0; i < AttendanceUIGroup.instance._gui_TodayCheck.Length; i++)
 		{
 			AttendanceUIGroup.instance._gui_TodayCheck[i].gameObject.SetActiveRecursively(false);	//오늘 체크..			
@@ -273,6 +274,13 @@ public class WeekEventManager : MonoBehaviour {
 				break;
 		}
 		
+		// A setup run again (the calendar shown again) replaces the slot's icon, and the day's entry:
+		// GUI_ViewSetting empties the list first and each day adds one, so RewardItemInfo finds it by day.
+		GameObject oldItem;
+		if (_itemIcons.TryGetValue(num, out oldItem))
+			CommonAction.SafeDestroy(oldItem);
+		_itemDatas.Add(rewardData);
+		
 		if (icon != null)
 		{
 			item = CommonAction.CreateGameObjectAndAttach(icon, AttendanceUIGroup.instance._gui_DayReward_Position[num]);
@@ -280,21 +288,16 @@ public class WeekEventManager : MonoBehaviour {
 			// 보상 정보 구조체 셋팅
 			rewardData.item_icon = icon;
 			
-			// Entries are only appended and are added only when an icon exists. A slot with no
-			// icon shifts later days down, and each repeated call of GUI_ViewSetting adds seven
-			// more. RewardItemInfo indexes by day, so it depends on every day having an icon since
-			// the list was last empty.
-			_itemDatas.Add(rewardData);
-			
 			UIDailyItemInfoButton uiDailyButton = AttendanceUIGroup.instance._itemButtons[num];
 			uiDailyButton.setButtonData(num);
 			uiDailyButton.scriptWithMethodToInvoke = this;			
 		}
 		else
 		{
-			// A type with no icon adds no reward data and leaves the slot's info button unset.
+			// A type with no icon leaves the slot's info button unset.
 			Debug.Log("prefab null=" + num);
 		}		
+		_itemIcons[num] = item;
 	}	
 	
 	public void RewardItemInfo(int day)
