@@ -1569,7 +1569,8 @@ public class StringTable : MonoBehaviour , CustomInspectorHelper
 
 	public static StringTable _instance;
 	/// <summary>
-	/// The instance is set in Awake and OnDrawGizmos, and stays null until one of them has run.
+	/// The instance is set in Awake and OnDrawGizmos, and stays null until one of them has run; OnDestroy
+	/// clears it.
 	/// </summary>
 	public static StringTable instance
 	{
@@ -2008,10 +2009,8 @@ public class StringTable : MonoBehaviour , CustomInspectorHelper
 		}
 	}
 
-	void OnDestory()
+	void OnDestroy()
 	{
-		// The static instance is cleared here only when Unity calls this method by this exact
-		// name.
 		_instance = null;
 	}
 	

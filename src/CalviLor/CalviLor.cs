@@ -388,9 +388,10 @@ public class PHUserData
                 PlayerPrefsX.DeleteKey(revisionKey);
             }
         } else if (isOldRevision(thumbnail_url)) {
-            WWW www = new WWW(thumbnail_url);
-            yield return www;
-            ApplyThumbnail(www);
+            using (WWW www = new WWW(thumbnail_url)) {
+                yield return www;
+                ApplyThumbnail(www);
+            }
         }
     }
 
@@ -407,9 +408,10 @@ public class PHUserData
                 PlayerPrefsX.DeleteKey(revisionKey);
             }
         } else if (isOldRevision(thumbnail_url)) {
-            WWW www = new WWW(thumbnail_url);
-            yield return www;
-            ApplyThumbnail(www);
+            using (WWW www = new WWW(thumbnail_url)) {
+                yield return www;
+                ApplyThumbnail(www);
+            }
         }
     }
 
@@ -548,7 +550,8 @@ public class GameMoneyTextHelper : SpriteTextHelper {
                 C.Text = string.Format(text, GetMoneyText());
             }
         }
-        catch(System.Exception) {
+        catch(System.Exception e) {
+            Debug.LogWarning(e.ToString());
         }
     }
 }
