@@ -132,8 +132,8 @@ public class TutorialWeavingAdvance : TutorialWeaving
 
     private void DoWaitWeaving()
     {
-        // The weaving-left notice is shown while a right weave is the accepted command.
-        Tutorial.Instance.ShowCommandNotice(TutorialStateMachine.eTutorialState.TUTORIAL_WEAVING_L);
+        // The right weave dodges the right uppercut, so its notice is shown.
+        Tutorial.Instance.ShowCommandNotice(TutorialStateMachine.eTutorialState.TUTORIAL_WEAVING_R);
         TimeScaleManager.instance.Pause(true);
 
         SetWaitingCommand(Athlete.NewActionID.WEAVING_R);

@@ -55,6 +55,22 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>The advanced weave lesson (a right uppercut to weave under, then the counter) asks for the weave it takes.</summary>
+	[Fact]
+	public void TheAdvancedWeaveLessonAsksForTheWeaveItTakes()
+	{
+		using (Session s = Registered())
+		{
+			TutorialAttribute lesson = new TutorialAttribute();
+			lesson._state = TutorialStateMachine.eTutorialState.TUTORIAL_WEAVINGADVANCE;
+			((GameObject)ResourceManager.instance.FindResourceWithTag("PopupTutorial")).GetComponent<Tutorial>()._lessons = new TutorialAttribute[] { lesson };
+			StartQuickMatch(s);
+			Lesson(s, "Weave right!", "button WeevingLeft");
+			Lesson(s, "Right uppercut!", "button PlayerUppercut 1");
+			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
+		}
+	}
+
 	[Fact]
 	public void QuickMatchFoughtToAResultSavesTheRecordAndPays_ThenNextMatch()
 	{
