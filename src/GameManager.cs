@@ -1410,7 +1410,7 @@ public class GameManager : MonoBehaviour
 		// where they overlap.
 		enemy.ApplyLeagueLevel(null);
 		enemy.SetStats(boxer.commonStats);
-		enemy.SetStats(boxer.upgrades);
+		enemy.SetStats(stat);
 		enemy.SetStats(boxer.aiStats);
 		enemy.SetSkills(boxer.attribute.skills);
 

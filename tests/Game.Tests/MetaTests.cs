@@ -161,6 +161,11 @@ public class MetaTests
 			s.Do("tap Btn_OK");
 			s.Until("Your challenger is registered. Fight them now?");
 			Assert.Equal(cash - 3 + 2, SaveData.GetMoney(true));
+			// Fought now, the challenger wears the trunks' Health +2 (up to the stat's cap).
+			s.Do("tap Btn_Yes");
+			Assert.Equal("rocky", GameManager.instance.enemy.name);
+			int health = Mathf.Min(Constants.instance._statusPointMax, GameManager.theAssociation.GetBoxer("rocky").upgrades.health + 2);
+			Assert.Equal(health, GameManager.instance.enemy.upgrades.health);
 
 			s = s.Restart();
 			BoxerData boxer = GameManager.theAssociation.GetBoxer("rocky");
