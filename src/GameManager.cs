@@ -2322,9 +2322,10 @@ public class GameManager : MonoBehaviour
 		
 		StatUpgradeInfo upgrades = SaveData.GetUpgrade();
 		
-		// After saving, the stored level stats are combined with upgrades and items to refresh the
-		// live player. Friend power is not added on this path.
+		// After saving, the stored level stats are combined with upgrades, friend power and items
+		// to refresh the live player.
 		lvStatus.Add(upgrades);
+		lvStatus.Add(SaveData.GetFriendPower());
 		
 		ShopData.ApplyItemEffect(lvStatus, SaveData.GetWearingItems());
 		

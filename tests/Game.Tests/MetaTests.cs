@@ -123,6 +123,31 @@ public class MetaTests
 		}
 	}
 
+	/// <summary>A level point spent while friend power is in use adds to the player's stats and keeps the friend power's.</summary>
+	[Fact]
+	public void ALevelPointSpentKeepsTheFriendPowerInUse()
+	{
+		Session s = Registered();
+		try
+		{
+			PlayerPrefsX.SetInt("FriendPower/CurrentFriendPower", 20);
+			SaveData.SetLevel(2);
+			s = s.Restart();
+			s.Do("tap Btn_FriendPower", "tap Tab_Use", "tap Btn_UsePower", "wait 0.5");
+			Assert.Equal(20, SaveData.GetFriendPower().GetTotalPoint());
+			int points = GameManager.instance.player.upgrades.GetTotalPoint();
+			s.Do("tap Btn_CloseUse", "tap Btn_CloseFriendPower");
+			s.Enter("Btn_Stats", "[Panel_Main_Stats]");
+			s.Do("tap Btn_StatusUp", "tap Btn_UpHealth", "tap Btn_OK");
+			Assert.Equal(1, SaveData.GetLevelStatus().health);
+			Assert.Equal(points + 1, GameManager.instance.player.upgrades.GetTotalPoint());
+		}
+		finally
+		{
+			s.Dispose();
+		}
+	}
+
 	[Fact]
 	public void AchievementListShowsEachOnesProgressAndReward()
 	{
