@@ -1507,9 +1507,8 @@ public class GameManager : MonoBehaviour
 		}
 		
 		// Share of the opponent's damage that did not land in the first damages slot. Example:
-		// damages {40, 60} gives (100 - 40) / 100 = 0.6. An empty or all-zero damages array makes
-		// total zero and this divides by zero.
-		float delta = (total - lookMyHPOnly) / total;
+		// damages {40, 60} gives (100 - 40) / 100 = 0.6. An opponent with no damage gives 0.
+		float delta = (0.0f < total) ? (total - lookMyHPOnly) / total : 0.0f;
 		// Scales the share by how hard the fight was: 0.3 plus total/maxHP, capped at 1. With
 		// total 100 and maxHP 200, 0.6 * 0.8 = 0.48.
 		delta *= Mathf.Clamp01(0.3f + total / opp.maxHP);

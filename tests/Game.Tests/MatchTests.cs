@@ -293,6 +293,21 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>A decision lost without landing a punch still pays the offense's base quarter, at its lowest grade.</summary>
+	[Fact]
+	public void ADecisionWithTheOpponentUntouchedPaysTheOffenseBase()
+	{
+		using (Session s = Fight())
+		{
+			GameManager.instance.enemy.Attack(Athlete.NewActionID.JAB_L);
+			s.Until("Text: LOSE", 200);
+			int money, grade;
+			GameManager.instance.CalcMatchRewardMoney(GameManager.instance.player, eRewardType.OFFENSE, out money, out grade);
+			Assert.Equal(GameManager.instance.fightMoney / 4, money);
+			Assert.Equal(4, grade);
+		}
+	}
+
 	//=============================================================================
 	// Helpers
 	//=============================================================================
