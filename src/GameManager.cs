@@ -1834,15 +1834,15 @@ public class GameManager : MonoBehaviour
 		if (!string.IsNullOrEmpty(_changePanel))
 		{
 			UIPanelManager.instance.BringIn(_changePanel);
-			_changePanel = string.Empty;
 		}
 	}
 	
 	public void OnMenuFadeInEnd()
 	{
-		// _changePanel is cleared in OnMenuFadeIn, so this test matches only if that path left it
-		// set.
-		if (_changePanel != "Panel_Main_Village")
+		// _changePanel, kept from OnMenuFadeIn, is cleared here, at the end of the fade.
+		string panel = _changePanel;
+		_changePanel = string.Empty;
+		if (panel != "Panel_Main_Village")
 			return;
 			
 		GUIEventHandler.instance.UnloadRuntimePanels();

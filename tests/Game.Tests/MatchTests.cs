@@ -308,6 +308,19 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>Leaving a match for the main menu unloads the panels loaded at run time (the registration's).</summary>
+	[Fact]
+	public void LeavingAMatchForTheMainMenuUnloadsTheRuntimePanels()
+	{
+		using (Session s = Fight())
+		{
+			Assert.Contains(Engine.AllObjects(), go => "PanelPlayerName" == go.name);
+			s.Do("key Escape", "tap Btn_Yes", "wait 3");
+			Assert.Contains("[Panel_Main_Village]", s.Show());
+			Assert.DoesNotContain(Engine.AllObjects(), go => "PanelPlayerName" == go.name);
+		}
+	}
+
 	//=============================================================================
 	// Helpers
 	//=============================================================================
