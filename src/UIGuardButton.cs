@@ -56,7 +56,14 @@ public class UIGuardButton : UIButton {
 
     protected override void OnDisable()
     {
-        // Clears the held flag so a disable during a press cannot keep guarding when re-enabled.
+        // A disable during a press ends it as a release would: the guard drops and touch input
+        // comes back. Clearing the held flag also keeps it from guarding when re-enabled.
+        if (_pressed)
+        {
+            if (GameManager.instance.player.CheckState(Athlete.StateID.GUARD))
+                GameManager.instance.DoRelax();
+            InputManager.instance.usingTouches = true;
+        }
         _pressed = false;
     }
 

@@ -7,7 +7,8 @@ public class UIWeavingButton : UIButton
 	{	
 		base.OnInput(ptr);
 		
-		if (!m_controlIsEnabled)
+		// A disabled button takes no press, but still takes the release of a press made before.
+		if (!m_controlIsEnabled && POINTER_INFO.INPUT_EVENT.PRESS == ptr.evt)
 		{
 			return;
 		}
@@ -29,5 +30,15 @@ public class UIWeavingButton : UIButton
 				break;	
 			}
 		}
+	}
+	
+	protected override void OnDisable()
+	{
+		// A disable during a press ends it as a release would, so touch gestures resume.
+		if (CONTROL_STATE.ACTIVE == m_ctrlState)
+		{
+			InputManager.instance.usingTouches = true;
+		}
+		base.OnDisable();
 	}
 }

@@ -209,6 +209,27 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>A guard or a weave still held on its button at the bell ends with the panel: the guard drops, and
+	/// touch input is back for the next round.</summary>
+	[Fact]
+	public void AGuardOrWeaveHeldOnItsButtonAtTheBellEndsWithThePanel()
+	{
+		using (Session s = Fight())
+		{
+			Assert.True(GameObject.Find("Btn_Guard").GetComponent<UIGuardButton>().Press());
+			s.Do("wait 1");
+			Assert.True(GameManager.instance.player.CheckState(Athlete.StateID.GUARD));
+			s.Until("Round: Round 2/3", 60);
+			Assert.False(GameManager.instance.player.CheckState(Athlete.StateID.GUARD));
+			Assert.True(InputManager.instance.usingTouches);
+
+			Assert.True(GameObject.Find("Btn_WeaveLeft").GetComponent<UIWeavingButton>().Press());
+			Assert.False(InputManager.instance.usingTouches);
+			s.Until("Round: Round 3/3", 60);
+			Assert.True(InputManager.instance.usingTouches);
+		}
+	}
+
 	/// <summary>A second in, the enemy jabs; a second later, look.</summary>
 	static System.Collections.IEnumerator PunchThenLook(Action look)
 	{
