@@ -37,8 +37,9 @@ base(ID)
 		
 		if (Time.time >= _leaveTime) {
 			// Leave time was pushed to the full ten seconds when the target HP is zero, so a
-			// zero-HP player also lands here and loses.
-			if ((_leaveTime - _enterTime) >= COUNT_TIME || _downer.curHP == 0.0F) {
+			// zero-HP player also lands here and loses. The full count is summed as the leave time
+			// was, so float rounding at a large game time cannot make it fall short of ten.
+			if (_leaveTime >= _enterTime + COUNT_TIME || _downer.curHP == 0.0F) {
 				GameManager.instance.OnKnockOut(_downer);
 				if (GameManager.instance.IsPlayer(_downer)) {
 					GameManager.instance.StateInput(GameManager.GameStateID.GAME_OVER);
