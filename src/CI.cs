@@ -49,7 +49,7 @@ public class CI : MonoBehaviour
 		isRalratiaSplash = false;
 		// The splash phase ends when currentTime, counted up from zero by deltaTime, passes this
 		// value.
-		ralratiaSplashTime = Time.time + 2.0f;
+		ralratiaSplashTime = 2.0f;
 	}
 	
 	// Update is called once per frame
@@ -90,8 +90,9 @@ public class CI : MonoBehaviour
 	            }
 	        }
 			
-			// load
-			if(!loading && null != animState && 1.0f >= animState.normalizedTime)
+			// load, once the intro animation has run to its end (a clip that stops there is no
+			// longer playing)
+			if(!loading && null != animState && (1.0f <= animState.normalizedTime || !anim.isPlaying))
 			{
 				loading = true;
 				Invoke("LoadGameScene", delayTime);
