@@ -46,9 +46,8 @@ public class BruiseSet
         if( _lefts.Count == 0 )
             return null;
 
-        // Random.Range with ints excludes the upper bound, so the last remaining entry is never
-        // picked while more than one remain. With one left, index 0 is used.
-        int index = Random.Range( 0, _lefts.Count - 1 );
+        // Random.Range with ints excludes the upper bound, so any remaining entry may be picked.
+        int index = Random.Range( 0, _lefts.Count );
         pop = _lefts[ index ];
         CommonAction.Show( pop, true );
 

@@ -2028,7 +2028,8 @@ public class GUIEventHandler : MonoBehaviour
 	public void onWindowFocusChanged(string hasFocus)
 	{
 		// bool.Parse accepts only "True" or "False" in any letter case. Any other string throws.
-		OnApplicationPause(bool.Parse (hasFocus));
+		// Losing the focus pauses.
+		OnApplicationPause(!bool.Parse (hasFocus));
 	}
 	
 	public void ResumeGame()

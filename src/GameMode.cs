@@ -214,12 +214,14 @@ public class GameMode : MonoBehaviour
 
 	public virtual void OnGameWin(){ OnGameOver(); }
 	/// <summary>
-	/// Only losses raise the streak; a win leaves it unchanged rather than resetting it.
+	/// A loss raises the streak; a win resets it.
 	/// </summary>
 	public virtual void OnGameOver()
 	{
 		if( false == GameManager.instance.wonMatch )
 			_continouslyLooseCount++;
+		else
+			_continouslyLooseCount = 0;
 	}
 	public virtual void OnGameQuit(){}
 	public virtual void OnRetryMatch(){}

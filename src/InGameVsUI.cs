@@ -119,6 +119,9 @@ public class InGameVsUI{
 
 	public void setTips(string tip)
 	{
+		if( null == _tips )
+			return;
+
 		if( string.IsNullOrEmpty(tip) )
 		{
 			// Scaling to zero hides the tip without deactivating its object; a null or empty tip

@@ -153,11 +153,11 @@ public class UIMatchResultLevel : MonoBehaviour
 	void OnAnimEnd()
 	{
 		_ui.ExpBar.Value = _curAnim.to;
-		// With a level up this runs after each of the two runs, so level text and effect are set
-		// twice.
+		// With a level up, the first run ends with the bar full: the level up is shown then, once.
 		if (isLevelUp)
 		{
 			OnLevelUp();
+			isLevelUp = false;
 		}
 		_curAnim = null;
 	}
