@@ -280,9 +280,11 @@ public class MatchTests
 			enemy.curDP = 1.0f;
 			s.Do("button PlayerJab -1");
 			Assert.True(enemy.down);
+			Assert.False(State(GameManager.GameStateID.WAITING));
+			enemy.curHP = enemy.maxHP;
 			float hp = enemy.curHP;
 			s.Until(() => State(GameManager.GameStateID.WAITING), 5);
-			// Nearly full HP: he is sure to get up, after about 3 s, with the HP the count left (about 70%).
+			// Full HP: he is sure to get up, after about 3 s, with the HP the count left (about 70%).
 			s.Until(() => State(GameManager.GameStateID.FIGHTING), 10);
 			Assert.Equal(1, enemy.downCount);
 			Assert.InRange(enemy.curHP, 0.65f * hp, 0.7f * hp);
