@@ -52,8 +52,8 @@ public class ShopMode : MenuMode {
 	}
 	
 	/// <summary>
-	/// Rebuilds the player from saved level, upgrades and worn items, discarding any preview outfit
-	/// or stats tried on in the shop.
+	/// Rebuilds the player from saved level, upgrades, friend power and worn items, discarding any
+	/// preview outfit or stats tried on in the shop.
 	/// </summary>
 	protected void RestoreWearings() {
 		ShopData shopData = ShopData.instance;
@@ -61,7 +61,7 @@ public class ShopMode : MenuMode {
 			return;
 		}
 		
-		StatUpgradeInfo upgrade = SaveData.GetLevelStatus() + SaveData.GetUpgrade();
+		StatUpgradeInfo upgrade = SaveData.GetLevelStatus() + SaveData.GetUpgrade() + SaveData.GetFriendPower();
 		int[] items = SaveData.GetWearingItems();
 		ShopData.ApplyItemEffect(upgrade, items);
 		GameManager.instance.player.SetStats(upgrade);

@@ -97,7 +97,7 @@ public class SetItemInfo : ShopItemInfo
 			SaveData.SetWearedItemID((int)item.itemType, item.itemID);
 		}
 
-		StatUpgradeInfo upgrade = SaveData.GetUpgrade();
+		StatUpgradeInfo upgrade = SaveData.GetLevelStatus() + SaveData.GetUpgrade() + SaveData.GetFriendPower();
 		ShopData.ApplyItemEffect(upgrade, SaveData.GetWearingItems());
 		GameManager.instance.player.SetStats(upgrade);
 	}

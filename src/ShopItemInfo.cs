@@ -360,9 +360,9 @@ public class ShopItemInfo
             SaveData.SetItemPurchased(itemID, true);
             SaveData.SetWearedItemID((int)itemType, itemID);
 
-            // Stats are rebuilt from the stored upgrades plus the newly saved outfit, so the
-            // effect of the replaced item is dropped.
-            StatUpgradeInfo upgrade = SaveData.GetUpgrade();    // 업그레이드 상태는
+            // Stats are rebuilt from the stored level points, upgrades and friend power plus the
+            // newly saved outfit, so the effect of the replaced item is dropped.
+            StatUpgradeInfo upgrade = SaveData.GetLevelStatus() + SaveData.GetUpgrade() + SaveData.GetFriendPower();    // 업그레이드 상태는
             int[] items = SaveData.GetWearingItems();           // 바뀐 착용 아이템부터 계산해준다.
             ShopData.ApplyItemEffect(upgrade, items);
 

@@ -18,6 +18,9 @@ public class MetaTests
 		Session s = Registered();
 		try
 		{
+			SaveData.SetLevelStatus(new StatUpgradeInfo(5, 0, 0, 0, 0));
+			SaveData.SetFriendPower(new StatUpgradeInfo(0, 4, 0, 0, 0));
+			s = s.Restart();
 			int gold = SaveData.GetMoney(false);
 			s.Enter("Btn_Items", "[Panel_Main_Item]");
 			s.Do("tap Btn_Gloves", "tap Item_RedGlove(Clone)", "tap Btn_Buy");
@@ -27,6 +30,13 @@ public class MetaTests
 			Assert.Equal(gold - 200, SaveData.GetMoney(false));
 			Assert.True(SaveData.IsWearedItem(2));
 			Assert.Contains("GLOVES=GLOVES/RedGlove", s.Show());
+			// The player keeps the level points and friend power with the gloves, and past the shop.
+			foreach (string back in new string[] { "wait 0", "key Escape" })
+			{
+				s.Do(back, "wait 1");
+				Assert.Equal(5, GameManager.instance.player.upgrades.health);
+				Assert.Equal(4, GameManager.instance.player.upgrades.mental);
+			}
 
 			s = s.Restart();
 			Assert.True(SaveData.IsItemPurchased(2));
