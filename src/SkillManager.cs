@@ -630,7 +630,7 @@ public class SkillManager : MonoBehaviour, CustomInspectorHelper
         // The first call only records a baseline, so no skill is reported as unlocked then.
         if(_prevStatus == null)
         {
-            _prevStatus = status;
+            _prevStatus = status.Clone();
             return;
         }
 

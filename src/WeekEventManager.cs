@@ -409,8 +409,7 @@ public class WeekEventManager : MonoBehaviour {
 				break;				
 		}
 
-		// After the failure popup, OnDailyEventSuccess still runs with the default "[ERROR]"
-		// message or a partly built one, and a null icon.
+		// A failed grant shows only the failure popup, not the reward.
 		if (isError)
 		{
 			string title = StringTable._instance.GetItem(StringTable.StringId.EventService_EventAttend_Failed_Title);
@@ -418,7 +417,7 @@ public class WeekEventManager : MonoBehaviour {
 
 			GUIEventHandler.instance.PopupDailyEventResult(title, msg);
 		}
-
-		GUIEventHandler.instance.OnDailyEventSuccess( resultMsg, icon );
+		else
+			GUIEventHandler.instance.OnDailyEventSuccess( resultMsg, icon );
 	}			
 }
