@@ -287,7 +287,7 @@ public partial class GameScene
 		MissionSign sign = Make.Comp<MissionSign>("MissionSign", parent);
 		Transform tm = sign.transform;
 		sign._missionDesc = Make.Text(tm, "MissionDesc", "");
-		sign._missionAni = sign.gameObject.AddComponent<GameObjAnimator1>();
+		sign._missionAni = sign.gameObject.AddComponent<GameObjAnimator>();
 		Make.Clip(sign.gameObject, "Show", 0.5f, "OnShowBoard");
 		Make.Clip(sign.gameObject, "Hide", 0.5f, null);
 		sign._rankData = rankData;
@@ -320,7 +320,7 @@ public partial class GameScene
 	UIRankingTab MatchRankingSlot(Transform parent)
 	{
 		UIRankingTab slot = Make.Comp<UIRankingTab>("TotalRankSlot", parent);
-		slot.gameObject.AddComponent<GameObjAnimator1>();
+		slot.gameObject.AddComponent<GameObjAnimator>();
 		slot._tabPages = new UIPopupTabMenu.TabMenu[0];
 		slot.enabled = false;
 		return slot;

@@ -818,7 +818,7 @@ public partial class GameScene
 		info.boxer2P = MetaBoxerCard(t, "2P");
 		MissionSign sign = Make.Comp<MissionSign>("Mission", t);
 		sign._missionDesc = Make.Text(sign.transform, "Text_Mission", "");
-		sign._missionAni = sign.gameObject.AddComponent<GameObjAnimator1>();
+		sign._missionAni = sign.gameObject.AddComponent<GameObjAnimator>();
 		info.missionSign = sign;
 		CoreButton(t, "Btn_Fight", gui, "OnMatchStart", StringTable.StringId.Menu_Fight);
 		CoreButton(t, "Btn_NextMatchBack", gui, "OnLeagueNextMatchBack", StringTable.StringId.Menu_Button_Back);

@@ -243,7 +243,7 @@ public partial class GameScene
 		// In the quick match panel, in place of the fight part's slot; it reads the quick match's board.
 		MatchInfoUI exhibition = gui._matchExhibition;
 		UIRankingTab tab = Make.Comp<UIRankingTab>("TotalRanking", exhibition.totalRank.transform.parent);
-		tab.gameObject.AddComponent<GameObjAnimator1>();
+		tab.gameObject.AddComponent<GameObjAnimator>();
 		Make.Clip(tab.gameObject, "Show", 0.5f, null);
 		Make.Clip(tab.gameObject, "Hide", 0.5f, null);
 		tab._rankBoard = rankData;

@@ -27,7 +27,7 @@ public class MissionSign : MonoBehaviour
 	public RankData _rankData;
 	public UIGrid _rankGrid;
 	public SpriteText _missionDesc;
-	public GameObjAnimator1 _missionAni;
+	public GameObjAnimator _missionAni;
 	
 	public GameObject _rankBoard;
 	public GameObject _ExtraBoard;

@@ -676,7 +676,7 @@ public class QuickMatchMode : GameMode {
 
 	public override void ShowTotalRank(bool show) {
 		UIRankingTab panel = GUIEventHandler.instance._matchExhibition.totalRank;
-		GameObjAnimator1 animator = panel.GetComponent<GameObjAnimator1>();
+		GameObjAnimator animator = panel.GetComponent<GameObjAnimator>();
 		GUIEventHandler.instance._matchExhibition.showTotalRankBackground(show);
 		IsShowTotalRank = show;
 		if (show) {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// ends in: hidden (scaled to nothing) after "Hide", shown after any other. Nothing is drawn, so the
 /// pose is set at once.
 /// </summary>
-public class GameObjAnimator1 : MonoBehaviour
+public class GameObjAnimator : MonoBehaviour
 {
 	public void SetCurAnimator(string name)
 	{
