@@ -355,7 +355,7 @@ public class AwardMode : GameMode
         string title = StringTable.instance.GetItem(StringTable.StringId.UIText_Pop_Title_Encouragement);
         string desc = StringTable.instance.GetItem(StringTable.StringId.UIText_Pop_Des_Encouragement);
 
-        UIMessageBox.instance.Begin(new UIMessageBox.Func1(CheckPopupNotice), null, title, desc, UIMessageBox.MessageType.OK);
+        UIMessageBox.instance.Begin(new UIMessageBox.Callback(CheckPopupNotice), null, title, desc, UIMessageBox.MessageType.OK);
 
         return true;
     }

@@ -162,8 +162,8 @@ public class CareerMode : GameMode
                     // replayed rather than counted.
                     GameManager.leagueManager.SetCurrentRound(GameManager.leagueManager.curRound - 1);
                     UIMessageBox.instance.Begin(
-                        new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu),
-                        new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu),
+                        new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu),
+                        new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu),
                         string.Empty,
                         StringTable.instance.GetItem(StringTable.StringId.LineMessage_NetworkError_General),
                         UIMessageBox.MessageType.OK);
@@ -201,8 +201,8 @@ public class CareerMode : GameMode
                     enabled = false;
                     GameManager.leagueManager.SetCurrentRound(GameManager.leagueManager.curRound - 1);
                     UIMessageBox.instance.Begin(
-                        new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu),
-                        new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu),
+                        new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu),
+                        new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu),
                         string.Empty,
                         StringTable.instance.GetItem(StringTable.StringId.LineMessage_NetworkError_General),
                         UIMessageBox.MessageType.OK);

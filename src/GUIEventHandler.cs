@@ -772,13 +772,13 @@ public class GUIEventHandler : MonoBehaviour
 	/// 
 	/// help popup
 	/// 
-	public bool PopupHelp(string helpName, StringTable.StringId helpString, UIMessageBox.Func1 func)
+	public bool PopupHelp(string helpName, StringTable.StringId helpString, UIMessageBox.Callback func)
 	{
 		string text = StringTable.instance.GetItem(helpString);
 		return PopupHelp(helpName, text, func);
 	}
 
-	public bool PopupHelp(string helpName, string helpString, UIMessageBox.Func1 func)
+	public bool PopupHelp(string helpName, string helpString, UIMessageBox.Callback func)
 	{
 		// Each helpName is shown at most once, tracked by a saved event count under
 		// "ShowHelp/<name>". The method returns true only when the box was shown.
@@ -1881,9 +1881,7 @@ public class GUIEventHandler : MonoBehaviour
 		UIPanelManager.instance.Dismiss();
 		
 		string text = StringTable.instance.GetItem(StringTable.StringId.Common_Popup_EnableGameCenter);
-		UIMessageBox.Func1 func1 = OnRegisterGameCenterEnable;
-		UIMessageBox.Func1 func2 = OnRegisterGameCenterDisable;
-		msgBox.Begin(func1, func2, string.Empty, text, UIMessageBox.MessageType.YESNO);
+		msgBox.Begin(OnRegisterGameCenterEnable, OnRegisterGameCenterDisable, string.Empty, text, UIMessageBox.MessageType.YESNO);
 	}
 
 	public void OnRegisterGameCenterEnable()

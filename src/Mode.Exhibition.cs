@@ -345,8 +345,8 @@ public class QuickMatchMode : GameMode {
 					}
 				}
 			} else {
-				UIMessageBox.instance.Begin(new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu), 
-					new UIMessageBox.Func1 (GUIEventHandler.instance.GotoMainMenu), string.Empty, 
+				UIMessageBox.instance.Begin(new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu), 
+					new UIMessageBox.Callback (GUIEventHandler.instance.GotoMainMenu), string.Empty, 
 					StringTable.instance.GetItem (StringTable.StringId.LineMessage_NetworkError_General), UIMessageBox.MessageType.OK);
 			}
 		});
@@ -431,8 +431,8 @@ public class QuickMatchMode : GameMode {
 			} else {
 				enabled = false;
 				
-				UIMessageBox.instance.Begin(new UIMessageBox.Func1(GUIEventHandler.instance.GotoMainMenu), 
-					new UIMessageBox.Func1 (GUIEventHandler.instance.GotoMainMenu), string.Empty, 
+				UIMessageBox.instance.Begin(new UIMessageBox.Callback(GUIEventHandler.instance.GotoMainMenu), 
+					new UIMessageBox.Callback (GUIEventHandler.instance.GotoMainMenu), string.Empty, 
 					StringTable.instance.GetItem (StringTable.StringId.EventService_Common_Wait_Message), 
 					UIMessageBox.MessageType.OK);
 			}
@@ -518,7 +518,7 @@ public class QuickMatchMode : GameMode {
 		}
 		
 		var msg = StringTable.instance.GetItem(StringTable.StringId.Exhibition_ClearAll);
-		UIMessageBox.instance.Begin(new UIMessageBox.Func1(OnUnlockAllOK), null, msg, string.Empty, UIMessageBox.MessageType.OK);
+		UIMessageBox.instance.Begin(new UIMessageBox.Callback(OnUnlockAllOK), null, msg, string.Empty, UIMessageBox.MessageType.OK);
 		// Cleared so that the clear-all popup is shown only once.
 		_clearAll = false;
 	}
@@ -537,7 +537,7 @@ public class QuickMatchMode : GameMode {
 			_unlocked = false;
 			UIMessageBox msgBox = UIMessageBox.instance;
 			var msg = StringTable.instance.GetItem(StringTable.StringId.Exhibition_BoxerUnlocked);
-			msgBox.Begin(new UIMessageBox.Func1(CheckPopupNotice), null, string.Empty, msg, UIMessageBox.MessageType.OK);
+			msgBox.Begin(new UIMessageBox.Callback(CheckPopupNotice), null, string.Empty, msg, UIMessageBox.MessageType.OK);
 			return true;
 		} else if (_clearAll) {
 			OnUnlockAll();

@@ -50,7 +50,7 @@ public class RegisterMode : GameMode {
 	public override void OnResultNext() {
 		UIMessageBox msgBox = UIMessageBox.instance;
 		var msg = StringTable.instance.GetItem(StringTable.StringId.Register_Success);
-		msgBox.Begin(new UIMessageBox.Func1(OnPopupResultYes), new UIMessageBox.Func1(OnPopupResultNo), string.Empty, msg, UIMessageBox.MessageType.YESNO);
+		msgBox.Begin(new UIMessageBox.Callback(OnPopupResultYes), new UIMessageBox.Callback(OnPopupResultNo), string.Empty, msg, UIMessageBox.MessageType.YESNO);
 	}
 
 	private void OnPopupResultYes() {

@@ -52,7 +52,7 @@ public class UIMainMenuPanel : UIPanel
 				dirty = false;
 
 				string errString = HSPHelper.Instance.HSPLaunchingStateHandling(service_state);
-				UnManagedMessageBox.Func1 func = PreCheckServiceState;
+				UnManagedMessageBox.Callback func = PreCheckServiceState;
 				if (service_state.HasValue == true && service_state.Value == HSPServiceProperties.HSPLaunchingState.HardBlock)
 				{
 					// HardBlock quits the app from either box callback; other failures retry

@@ -14,7 +14,7 @@ public class UIMessageBox : UIPanel
 		YESNO
 	}
 	
-	public delegate void Func1();
+	public delegate void Callback();
 
 	public SpriteText[] _spriteTitle;
 	public SpriteText[] _spriteMessage;
@@ -30,10 +30,10 @@ public class UIMessageBox : UIPanel
     protected UIPanelBase _prevPanel;
 	protected Vector3 _posYes;
 	protected Vector3 _posNo;
-	protected Func1 _funcOK;
-	protected Func1 _funcCancel;
-	protected Func1 _funcYes;
-	protected Func1 _funcNo;
+	protected Callback _funcOK;
+	protected Callback _funcCancel;
+	protected Callback _funcYes;
+	protected Callback _funcNo;
 	protected UIButton[] _buttons;
 	private static Vector3 offsetDisable = new Vector3(0, -1000.0f, 0);
 	
@@ -83,7 +83,7 @@ public class UIMessageBox : UIPanel
 		}
 	}
 
-	public void begin_without_guieventhandler(Func1 func1, Func1 func2, string msgTitle, string msgText, MessageType type)
+	public void begin_without_guieventhandler(Callback func1, Callback func2, string msgTitle, string msgText, MessageType type)
 	{
 		_type = type;
 
@@ -115,12 +115,12 @@ public class UIMessageBox : UIPanel
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public void Begin(Func1 func1, Func1 func2, string msgTitle, string msgText, MessageType type)
+	public void Begin(Callback func1, Callback func2, string msgTitle, string msgText, MessageType type)
 	{
 		Begin(func1, func2, msgTitle, msgText, type, false);
 	}
 
-	public void Begin(Func1 func1, Func1 func2, string msgTitle, string msgText, MessageType type, bool sysfont)
+	public void Begin(Callback func1, Callback func2, string msgTitle, string msgText, MessageType type, bool sysfont)
 	{
 		_type = type;
 		
@@ -171,7 +171,7 @@ public class UIMessageBox : UIPanel
 	
 	public void Begin(string msgTitle, string msgText)
 	{
-		Begin(new Func1(BringInPrevPanel), null, msgTitle, msgText, MessageType.OK);
+		Begin(new Callback(BringInPrevPanel), null, msgTitle, msgText, MessageType.OK);
 	}
 	
 	public void BringInPrevPanel()

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class UnManagedMessageBox : MonoBehaviour
 {
-	public delegate void Func1();
+	public delegate void Callback();
 
 	public enum MessageType
 	{
@@ -26,10 +26,10 @@ public class UnManagedMessageBox : MonoBehaviour
 	public PackedSprite _iconWaiting;
 	protected Vector3 _posYes;
 	protected Vector3 _posNo;
-	protected UnManagedMessageBox.Func1 _funcOK;
-	protected UnManagedMessageBox.Func1 _funcCancel;
-	protected UnManagedMessageBox.Func1 _funcYes;
-	protected UnManagedMessageBox.Func1 _funcNo;
+	protected UnManagedMessageBox.Callback _funcOK;
+	protected UnManagedMessageBox.Callback _funcCancel;
+	protected UnManagedMessageBox.Callback _funcYes;
+	protected UnManagedMessageBox.Callback _funcNo;
 	protected UnManagedMessageBox.MessageType _type = UnManagedMessageBox.MessageType.OK;
 	protected Vector3 _posOK = new Vector3(-13f, -63f, 195f);
 	private static Vector3 offsetDisable = new Vector3(0f, -1000f, 0f);
@@ -109,7 +109,7 @@ public class UnManagedMessageBox : MonoBehaviour
 		base.gameObject.transform.localPosition = new Vector3(5500f, 0f, 0f);
 	}
 
-	public void Begin(UnManagedMessageBox.Func1 func1, UnManagedMessageBox.Func1 func2, string msgTitle, string msgText, UnManagedMessageBox.MessageType type)
+	public void Begin(UnManagedMessageBox.Callback func1, UnManagedMessageBox.Callback func2, string msgTitle, string msgText, UnManagedMessageBox.MessageType type)
 	{
 		this.Begin(func1, func2, msgTitle, msgText, type, false);
 	}
@@ -118,7 +118,7 @@ public class UnManagedMessageBox : MonoBehaviour
 	/// Only the callbacks that fit the type are stored; the others keep their values from earlier
 	/// calls. NONE stores no callback and shows the waiting icon with no close button.
 	/// </summary>
-	public void Begin(UnManagedMessageBox.Func1 func1, UnManagedMessageBox.Func1 func2, string msgTitle, string msgText, UnManagedMessageBox.MessageType type, bool sysfont)
+	public void Begin(UnManagedMessageBox.Callback func1, UnManagedMessageBox.Callback func2, string msgTitle, string msgText, UnManagedMessageBox.MessageType type, bool sysfont)
 	{
 		this._type = type;
 		this.SetTitle(msgTitle, sysfont);
