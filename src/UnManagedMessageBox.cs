@@ -69,23 +69,23 @@ public class UnManagedMessageBox : MonoBehaviour
 	private void Awake()
 	{
 		UnManagedMessageBox._instance = this;
-		int num = 0;
-		int num2 = 0;
-		num = ((!(null != this._btnYes)) ? num : (num + 1));
-		num = ((!(null != this._btnNo)) ? num : (num + 1));
-		this._buttons = new UIButton[num];
+		int count = 0;
+		int index = 0;
+		count = null != this._btnYes ? count + 1 : count;
+		count = null != this._btnNo ? count + 1 : count;
+		this._buttons = new UIButton[count];
 		if (null != this._btnYes)
 		{
 			this._btnYes.scriptWithMethodToInvoke = this;
 			this._btnYes.methodToInvoke = "OnBtnYes";
-			this._buttons[num2++] = this._btnYes;
+			this._buttons[index++] = this._btnYes;
 			this._posYes = this._btnYes.transform.localPosition;
 		}
 		if (null != this._btnNo)
 		{
 			this._btnNo.scriptWithMethodToInvoke = this;
 			this._btnNo.methodToInvoke = "OnBtnNo";
-			this._buttons[num2++] = this._btnNo;
+			this._buttons[index++] = this._btnNo;
 			this._posNo = this._btnNo.transform.localPosition;
 		}
 		if (null != this._btnClose)
@@ -175,18 +175,14 @@ public class UnManagedMessageBox : MonoBehaviour
 	public void SetTitle(string title, bool sysfont)
 	{
 		string text = (!sysfont) ? title : string.Empty;
-		SpriteText[] spriteTitle = this._spriteTitle;
-		for (int i = 0; i < spriteTitle.Length; i++)
+		for (int i = 0; i < this._spriteTitle.Length; i++)
 		{
-			SpriteText spriteText = spriteTitle[i];
-			spriteText.Text = text;
+			this._spriteTitle[i].Text = text;
 		}
 		text = ((!sysfont) ? string.Empty : title);
-		SysFontText[] txtTitle = this._txtTitle;
-		for (int j = 0; j < txtTitle.Length; j++)
+		for (int j = 0; j < this._txtTitle.Length; j++)
 		{
-			SysFontText sysFontText = txtTitle[j];
-			sysFontText.Text = text;
+			this._txtTitle[j].Text = text;
 		}
 	}
 
@@ -201,18 +197,14 @@ public class UnManagedMessageBox : MonoBehaviour
 	public void SetMessage(string msg, bool sysfont)
 	{
 		string text = (!sysfont) ? msg : string.Empty;
-		SpriteText[] spriteMessage = this._spriteMessage;
-		for (int i = 0; i < spriteMessage.Length; i++)
+		for (int i = 0; i < this._spriteMessage.Length; i++)
 		{
-			SpriteText spriteText = spriteMessage[i];
-			spriteText.Text = text;
+			this._spriteMessage[i].Text = text;
 		}
 		text = ((!sysfont) ? string.Empty : msg);
-		SysFontText[] txtMessage = this._txtMessage;
-		for (int j = 0; j < txtMessage.Length; j++)
+		for (int j = 0; j < this._txtMessage.Length; j++)
 		{
-			SysFontText sysFontText = txtMessage[j];
-			sysFontText.Text = text;
+			this._txtMessage[j].Text = text;
 		}
 	}
 
@@ -222,11 +214,9 @@ public class UnManagedMessageBox : MonoBehaviour
 	/// </summary>
 	protected void UpdateButtons()
 	{
-		UIButton[] buttons = this._buttons;
-		for (int i = 0; i < buttons.Length; i++)
+		for (int i = 0; i < this._buttons.Length; i++)
 		{
-			UIButton btn = buttons[i];
-			this.EnableButton(btn, false, UnManagedMessageBox.offsetDisable);
+			this.EnableButton(this._buttons[i], false, UnManagedMessageBox.offsetDisable);
 		}
 		bool show = true;
 		switch (this._type)
