@@ -79,19 +79,15 @@ public class SpriteTextHelper : MonoBehaviour, CustomInspectorHelper
 	/// </summary>
 	private void UpdateText(string str)
 	{
-		SpriteText[] componentsInChildren = base.GetComponentsInChildren<SpriteText>(true);
-		SpriteText[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		SpriteText[] spriteTexts = base.GetComponentsInChildren<SpriteText>(true);
+		for (int i = 0; i < spriteTexts.Length; i++)
 		{
-			SpriteText spriteText = array[i];
-			spriteText.Text = str;
+			spriteTexts[i].Text = str;
 		}
-		SysFontText[] componentsInChildren2 = base.GetComponentsInChildren<SysFontText>(true);
-		SysFontText[] array2 = componentsInChildren2;
-		for (int j = 0; j < array2.Length; j++)
+		SysFontText[] sysFontTexts = base.GetComponentsInChildren<SysFontText>(true);
+		for (int j = 0; j < sysFontTexts.Length; j++)
 		{
-			SysFontText sysFontText = array2[j];
-			sysFontText.Text = str;
+			sysFontTexts[j].Text = str;
 		}
 	}
 

@@ -22,12 +22,10 @@ public  class SpriteTextHelperSwitcher : MonoBehaviour
 	public void Refresh()
 	{
 		string str = StringTable.instance.GetItem(this.stringId);
-		SpriteText[] componentsInChildren = base.GetComponentsInChildren<SpriteText>(true);
-		SpriteText[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		SpriteText[] spriteTexts = base.GetComponentsInChildren<SpriteText>(true);
+		for (int i = 0; i < spriteTexts.Length; i++)
 		{
-			SpriteText spriteText = array[i];
-			spriteText.Text = str;
+			spriteTexts[i].Text = str;
 		}
 	}
 
@@ -38,11 +36,9 @@ public  class SpriteTextHelperSwitcher : MonoBehaviour
 	protected void ResetRandomIndex()
 	{
 		this._randomIndices.Clear();
-		StringTable.StringId[] strings = this._strings;
-		for (int i = 0; i < strings.Length; i++)
+		for (int i = 0; i < this._strings.Length; i++)
 		{
-			StringTable.StringId item = strings[i];
-			this._randomIndices.Add(item);
+			this._randomIndices.Add(this._strings[i]);
 		}
 	}
 
@@ -70,8 +66,8 @@ public  class SpriteTextHelperSwitcher : MonoBehaviour
 		{
 			// Sequential mode steps first, so the first shown tip is index 1; with 3 strings the
 			// order is 1, 2, 0. An empty _strings array makes the modulo divide by zero.
-			this._curIndex = (uint)(((long)(this._curIndex + 1) % (long)((ulong)this._strings.Length)));
-			if ((0 <= this._curIndex) && (this._curIndex < (long)((ulong)this._strings.Length)))
+			this._curIndex = (uint)((this._curIndex + 1) % this._strings.Length);
+			if ((0 <= this._curIndex) && (this._curIndex < this._strings.Length))
 			{
 				this.stringId = this._strings[this._curIndex];
 				this.Refresh();
