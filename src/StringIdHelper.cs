@@ -18,11 +18,11 @@ public class StringIdHelper
 			{
 				if (Enum.IsDefined(typeof(StringTable.StringId), this.id))
 				{
-					this._strID = new StringTable.StringId?((StringTable.StringId)Enum.Parse(typeof(StringTable.StringId), this.id));
+					this._strID = (StringTable.StringId)Enum.Parse(typeof(StringTable.StringId), this.id);
 				}
 				else
 				{
-					this._strID = new StringTable.StringId?(StringTable.StringId.Null);
+					this._strID = StringTable.StringId.Null;
 				}
 			}
 			return this._strID.Value;

@@ -1652,7 +1652,7 @@ public class StringTable : MonoBehaviour , CustomInspectorHelper
 			
 			// If the resource is missing, textAsset is null and reading .bytes throws. That
 			// exception is caught below like any other read error.
-			TextAsset textAsset = (TextAsset)Resources.Load(assetPathAndName , typeof(TextAsset) ) as TextAsset;
+			TextAsset textAsset = (TextAsset)Resources.Load(assetPathAndName , typeof(TextAsset) );
 
 			using( MemoryStream input = new MemoryStream(textAsset.bytes) )
 			{

@@ -37,7 +37,7 @@ public class UISpinningBar : PackedSprite
 		float anim_max_index = animations.Length - 1;
 		// Maps the value onto frame indices, truncated: with 5 animations, 0.5 gives 4 * 0.5 = 2,
 		// and 0.6 gives 2.4, which is frame 2.
-		float index = (float)anim_max_index * m_value;
+		float index = anim_max_index * m_value;
 
 		PlayAnim((int)index);
 	}
