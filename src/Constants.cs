@@ -224,10 +224,10 @@ public class Constants : MonoBehaviour
 
         if( null != _AttackAttributePrefab )
         {
-            GameObject temp = CommonAction.CreateGameObject( _AttackAttributePrefab );
-            if( null != temp )
+            GameObject attackAttributes = CommonAction.CreateGameObject( _AttackAttributePrefab );
+            if( null != attackAttributes )
             {
-                _Attacks = temp.GetComponent< AttackAttributeTable >();
+                _Attacks = attackAttributes.GetComponent< AttackAttributeTable >();
             }
         }
     }

@@ -152,11 +152,11 @@ public class UIMainMenuPanel : UIPanel
 			}
 			else
 			{
-				string temp = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Career_Desc);
+				string format = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Career_Desc);
 				int curRound = leagueManager.curRound;
 				int numRound = leagueManager.numRound;
 				// The format string receives current then total rounds, e.g. round 3 of 8.
-				str += string.Format(temp, curRound, numRound);
+				str += string.Format(format, curRound, numRound);
 			}
 		}
 		else
@@ -187,8 +187,8 @@ public class UIMainMenuPanel : UIPanel
 			// cleared.
 			int boxerCount = GameManager.theAssociation.boxerCount - GameManager.theAssociation.customBoxerCount;
 			int clearCount = GameManager.theAssociation.clearCount;
-			string temp = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Play_Exhibition_Desc);
-			str += string.Format(temp, clearCount, boxerCount);
+			string format = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Play_Exhibition_Desc);
+			str += string.Format(format, clearCount, boxerCount);
 		}
 
 		foreach( SpriteText text in textArcadeMenu )
@@ -216,10 +216,10 @@ public class UIMainMenuPanel : UIPanel
 			}
 			else
 			{
-				string temp = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Career_Desc);
+				string format = StringTable.instance.GetItem(StringTable.StringId.Menu_Main_Career_Desc);
 				int curRound = GameManager.leagueManager.curRound;
 				int numRound = GameManager.leagueManager.numRound;
-				str += string.Format(temp, curRound, numRound);
+				str += string.Format(format, curRound, numRound);
 			}
 		}
 

@@ -38,9 +38,9 @@ public class UISpriteTextStateToggleBtn : UIStateToggleBtn
 
 			Color c = Colors[s];
 
-			foreach(SpriteText _s in sprites)
+			foreach(SpriteText sprite in sprites)
 			{
-				_s.SetColor(c);
+				sprite.SetColor(c);
 			}
 		}
 	}
