@@ -12,8 +12,8 @@ public class SaveData
 	/// </summary>
 	public static void CheckUnique()
 	{
-		string text = PlayerPrefsX.GetString("DeviceID");
-		if (text.Equals(HSPHelper.Instance.getDeviceId(), StringComparison.OrdinalIgnoreCase))
+		string savedDeviceId = PlayerPrefsX.GetString("DeviceID");
+		if (savedDeviceId.Equals(HSPHelper.Instance.getDeviceId(), StringComparison.OrdinalIgnoreCase))
 		{
 			return;
 		}
@@ -80,7 +80,7 @@ public class SaveData
 	/// </summary>
 	public static int GetCoin()
 	{
-		if (SaveData.sCurGold < -0)
+		if (SaveData.sCurGold < 0)
 		{
 			SaveData.sCurGold = PlayerPrefsX.GetInt("GameMoney", 0);
 		}
@@ -98,7 +98,7 @@ public class SaveData
 
 	public static int GetCoco()
 	{
-		if (SaveData.sCurCash < -0)
+		if (SaveData.sCurCash < 0)
 		{
 			SaveData.sCurCash = PlayerPrefsX.GetInt("Cash", 0);
 		}
@@ -131,8 +131,7 @@ public class SaveData
 
 	public static bool IsShowTutorial()
 	{
-		bool boolValue = true;
-		return PlayerPrefsX.GetBool("ShowTutorial", boolValue);
+		return PlayerPrefsX.GetBool("ShowTutorial", true);
 	}
 
 	public static void SetShowTutorial(bool show)
@@ -207,12 +206,12 @@ public class SaveData
 
 	public static string GetPlayerCountry()
 	{
-		string stringValue = Setting.instance.GetStringValue("/setting/game/country");
-		if (stringValue == null || stringValue.Length == 0)
+		string defaultCountry = Setting.instance.GetStringValue("/setting/game/country");
+		if (defaultCountry == null || defaultCountry.Length == 0)
 		{
-			stringValue = "wd";
+			defaultCountry = "wd";
 		}
-		return PlayerPrefsX.GetString("Country", stringValue);
+		return PlayerPrefsX.GetString("Country", defaultCountry);
 	}
 
 	public static void SetPlayerCountry(string country)
@@ -274,12 +273,12 @@ public class SaveData
 	public static int[] GetWearingItems()
 	{
 		int equipPosCount = ShopItemInfo.EquipPosCount;
-		int[] array = new int[equipPosCount];
+		int[] items = new int[equipPosCount];
 		for (int i = 0; i < equipPosCount; i++)
 		{
-			array[i] = SaveData.GetWearedItemID(i);
+			items[i] = SaveData.GetWearedItemID(i);
 		}
-		return array;
+		return items;
 	}
 
 	public static bool IsWearedItem(int itemID)
@@ -315,8 +314,7 @@ public class SaveData
 		{
 			return false;
 		}
-		bool flag = PlayerPrefsX.GetInt(key, 0) != 0;
-		return flag;
+		return PlayerPrefsX.GetInt(key, 0) != 0;
 	}
 
 	public static void SetNewItems(int[] items)
@@ -431,13 +429,13 @@ public class SaveData
 	/// </summary>
 	public static void RestoreMegaPunchSkill()
 	{
-		string text = "Skills/MegaPunch_BAK";
-		if (!PlayerPrefsX.HasKey(text))
+		string key = "Skills/MegaPunch_BAK";
+		if (!PlayerPrefsX.HasKey(key))
 		{
 			return;
 		}
-		SaveData.SetMegaPunchSkill(PlayerPrefsX.GetInt(text));
-		PlayerPrefsX.DeleteKey(text);
+		SaveData.SetMegaPunchSkill(PlayerPrefsX.GetInt(key));
+		PlayerPrefsX.DeleteKey(key);
 	}
 
 	public static void BackupMegaPunchSkill()
@@ -496,8 +494,8 @@ public class SaveData
 	public static void AddEventCount(string name, int add)
 	{
 		string key = string.Format("EventCount/{0}", name);
-		int num = PlayerPrefsX.GetInt(key, 0) + add;
-		PlayerPrefsX.SetInt(key, num);
+		int count = PlayerPrefsX.GetInt(key, 0) + add;
+		PlayerPrefsX.SetInt(key, count);
 	}
 
 	public static int GetEventCount(string name)
@@ -519,8 +517,8 @@ public class SaveData
 		}
 		else
 		{
-			ShowHideNewIcon[] array = UnityEngine.Object.FindObjectsOfType(typeof(ShowHideNewIcon)) as ShowHideNewIcon[];
-			foreach (ShowHideNewIcon showHideNewIcon in array)
+			ShowHideNewIcon[] icons = UnityEngine.Object.FindObjectsOfType(typeof(ShowHideNewIcon)) as ShowHideNewIcon[];
+			foreach (ShowHideNewIcon showHideNewIcon in icons)
 			{
 				if (showHideNewIcon._EventName == name)
 				{
@@ -674,14 +672,14 @@ public class SaveData
 		{
 			return;
 		}
-		string text = "UnlockedLeague/" + name;
-		bool flag = true;
-		if (PlayerPrefsX.HasKey(text) && SaveData.GetLeagueUnlocked(name))
+		string key = "UnlockedLeague/" + name;
+		bool setNewest = true;
+		if (PlayerPrefsX.HasKey(key) && SaveData.GetLeagueUnlocked(name))
 		{
-			flag = false;
+			setNewest = false;
 		}
-		PlayerPrefsX.SetBool(text, unlocked);
-		if (flag)
+		PlayerPrefsX.SetBool(key, unlocked);
+		if (setNewest)
 		{
 			SaveData.SetNewestLeague(name);
 		}
@@ -699,8 +697,8 @@ public class SaveData
 	public static void SetLeagueLevel(string name, int level)
 	{
 		string key = "LeagueLevel/" + name;
-		int @int = PlayerPrefsX.GetInt(key);
-		PlayerPrefsX.SetInt(key, Mathf.Max(level, @int));
+		int savedLevel = PlayerPrefsX.GetInt(key);
+		PlayerPrefsX.SetInt(key, Mathf.Max(level, savedLevel));
 	}
 
 	public static int GetLeagueLevel(string name)
@@ -886,7 +884,7 @@ public class SaveData
 
 	public static int GetGravesBestScore()
 	{
-		if (SaveData.sZombieBestScore < -0)
+		if (SaveData.sZombieBestScore < 0)
 		{
 			SaveData.sZombieBestScore = SaveData.GetRecord("Graves", "BestScore");
 		}
@@ -949,26 +947,26 @@ public class SaveData
 
 	public static void SetHitCount(string type, int count)
 	{
-		string type2 = string.Format("Hit/{0}", type);
-		SaveData.SetRecord(type2, count);
+		string recordType = string.Format("Hit/{0}", type);
+		SaveData.SetRecord(recordType, count);
 	}
 
 	public static void SetSuccessPercent(string type, float percent)
 	{
-		string type2 = string.Format("Hit/{0}", type);
-		SaveData.SetRecord(type2, percent);
+		string recordType = string.Format("Hit/{0}", type);
+		SaveData.SetRecord(recordType, percent);
 	}
 
 	public static float GetSuccessPercent(string type)
 	{
-		string type2 = string.Format("Hit/{0}", type);
-		return SaveData.GetFloatRecord(type2);
+		string recordType = string.Format("Hit/{0}", type);
+		return SaveData.GetFloatRecord(recordType);
 	}
 
 	public static int GetHitCount(string type)
 	{
-		string type2 = string.Format("Hit/{0}", type);
-		return SaveData.GetRecord(type2);
+		string recordType = string.Format("Hit/{0}", type);
+		return SaveData.GetRecord(recordType);
 	}
 
 	public static int[] GetWinRound(string mode)
@@ -994,13 +992,13 @@ public class SaveData
 		{
 			return 0;
 		}
-		int num = 0;
-		int num2 = Mathf.Min(4, matchResults.Length);
-		for (int i = 0; i < num2; i++)
+		int count = 0;
+		int slotCount = Mathf.Min(4, matchResults.Length);
+		for (int i = 0; i < slotCount; i++)
 		{
-			num += matchResults[i];
+			count += matchResults[i];
 		}
-		return num;
+		return count;
 	}
 
 	public static int GetArcadeMatchCount(string opponentName)
@@ -1086,24 +1084,24 @@ public class SaveData
 		{
 			matchResults = new int[6];
 		}
-		int num = 0;
+		int slot = 0;
 		if (ko)
 		{
 			// A KO goes to slot 0 for a win or slot 1 for a loss, and any other finish goes to
 			// slot 2 or 3. For example a TKO loss lands in slot 3 (TKO_LOSE).
-			num = ((!win) ? 1 : 0);
+			slot = ((!win) ? 1 : 0);
 		}
 		else
 		{
-			num = ((!win) ? 3 : 2);
+			slot = ((!win) ? 3 : 2);
 		}
-		matchResults[num]++;
+		matchResults[slot]++;
 		// A perfect result is counted on top of the KO or TKO slot, so one match can raise two
 		// slots, and the total of slots 0-5 can exceed the match count.
 		if (perfect)
 		{
-			num = ((!win) ? 5 : 4);
-			matchResults[num]++;
+			slot = ((!win) ? 5 : 4);
+			matchResults[slot]++;
 		}
 		SaveData.SetMatchResults(mode, matchResults);
 		int[] winRound = SaveData.GetWinRound(mode);
@@ -1137,10 +1135,10 @@ public class SaveData
 	public static int GetMatchResult(string mode, SaveData.eMatchResultSave type)
 	{
 		int[] matchResults = SaveData.GetMatchResults(mode);
-		int num = (int)type;
-		if (matchResults != null && matchResults.Length > num)
+		int index = (int)type;
+		if (matchResults != null && matchResults.Length > index)
 		{
-			return matchResults[num];
+			return matchResults[index];
 		}
 		return 0;
 	}
@@ -1157,9 +1155,9 @@ public class SaveData
 
 	public static int GetLoseCount(string mode)
 	{
-		int num = 0;
-		num += SaveData.GetMatchResult(mode, SaveData.eMatchResultSave.KO_LOSE);
-		return num + SaveData.GetMatchResult(mode, SaveData.eMatchResultSave.TKO_LOSE);
+		int count = 0;
+		count += SaveData.GetMatchResult(mode, SaveData.eMatchResultSave.KO_LOSE);
+		return count + SaveData.GetMatchResult(mode, SaveData.eMatchResultSave.TKO_LOSE);
 	}
 
 	public static int GetPerfectCount(string mode)
@@ -1187,8 +1185,8 @@ public class SaveData
 			leagueResult = new int[4];
 		}
 		// Rankings outside 0 to 3 are folded into the end slots, so a ranking of 7 counts as 3.
-		int num = Mathf.Clamp(ranking, 0, 3);
-		leagueResult[num]++;
+		int slot = Mathf.Clamp(ranking, 0, 3);
+		leagueResult[slot]++;
 		SaveData.SetLeagueResult(league, leagueResult);
 	}
 
@@ -1279,12 +1277,12 @@ public class SaveData
 	/// </summary>
 	public static void PushGiftItem(int itemIndex, int itemAmount)
 	{
-		List<int> list = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
-		List<int> list2 = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
-		list.Add(itemIndex);
-		list2.Add(itemAmount);
-		PlayerPrefsX.SetIntArray("GiftItemIndexes", list.ToArray());
-		PlayerPrefsX.SetIntArray("GiftItemAmounts", list2.ToArray());
+		List<int> indexes = new List<int>(PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
+		List<int> amounts = new List<int>(PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
+		indexes.Add(itemIndex);
+		amounts.Add(itemAmount);
+		PlayerPrefsX.SetIntArray("GiftItemIndexes", indexes.ToArray());
+		PlayerPrefsX.SetIntArray("GiftItemAmounts", amounts.ToArray());
 	}
 
 	/// <summary>
@@ -1293,35 +1291,35 @@ public class SaveData
 	/// </summary>
 	public static void PopGiftItem(ref int itemIndex, ref int itemAmount)
 	{
-		List<int> list = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
-		List<int> list2 = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
-		if (list.Count < 1)
+		List<int> indexes = new List<int>(PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
+		List<int> amounts = new List<int>(PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
+		if (indexes.Count < 1)
 		{
 			itemIndex = -1;
 			itemAmount = -1;
 			return;
 		}
-		itemIndex = list[0];
-		itemAmount = list2[0];
-		list.RemoveAt(0);
-		list2.RemoveAt(0);
-		PlayerPrefsX.SetIntArray("GiftItemIndexes", list.ToArray());
-		PlayerPrefsX.SetIntArray("GiftItemAmounts", list2.ToArray());
+		itemIndex = indexes[0];
+		itemAmount = amounts[0];
+		indexes.RemoveAt(0);
+		amounts.RemoveAt(0);
+		PlayerPrefsX.SetIntArray("GiftItemIndexes", indexes.ToArray());
+		PlayerPrefsX.SetIntArray("GiftItemAmounts", amounts.ToArray());
 	}
 
 	public static int GetGiftItemCount()
 	{
-		List<int> list = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
-		List<int> list2 = new List<int>((int[])PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
+		List<int> indexes = new List<int>(PlayerPrefsX.GetIntArray("GiftItemIndexes", 0, 0));
+		List<int> amounts = new List<int>(PlayerPrefsX.GetIntArray("GiftItemAmounts", 0, 0));
 		// When the two arrays have drifted to different lengths the whole queue is cleared and
 		// nothing is left to count.
-		if (list.Count != list2.Count)
+		if (indexes.Count != amounts.Count)
 		{
 			PlayerPrefsX.SetIntArray("GiftItemIndexes", new int[0]);
 			PlayerPrefsX.SetIntArray("GiftItemAmounts", new int[0]);
 			return 0;
 		}
-		return list.Count;
+		return indexes.Count;
 	}
 
 	public static void SaveCurrentFriendPower()
@@ -1371,11 +1369,11 @@ public class SaveData
 		{
 			return;
 		}
-		PubMode.eMedalType eMedalType = (PubMode.eMedalType)rank;
-		string key = string.Format("ZombieAward/{0}", eMedalType.ToString());
-		int num = PlayerPrefsX.GetInt(key, 0);
-		PlayerPrefsX.SetInt(key, ++num);
-		Debug.Log(eMedalType + " : " + PlayerPrefsX.GetInt(key, 0));
+		PubMode.eMedalType medal = (PubMode.eMedalType)rank;
+		string key = string.Format("ZombieAward/{0}", medal.ToString());
+		int count = PlayerPrefsX.GetInt(key, 0);
+		PlayerPrefsX.SetInt(key, ++count);
+		Debug.Log(medal + " : " + PlayerPrefsX.GetInt(key, 0));
 	}
 
 	public static int GetZombieAward(PubMode.eMedalType medal)
@@ -1398,29 +1396,29 @@ public class SaveData
 
 	public static void SaveInviteFriend(string mid)
 	{
-		string text = "InviteFriend/";
-		PlayerPrefsX.SetBool(text + mid, true);
+		string prefix = "InviteFriend/";
+		PlayerPrefsX.SetBool(prefix + mid, true);
 	}
 
 	public static bool GetInvitedFriend(string mid)
 	{
-		string text = "InviteFriend/";
-		return PlayerPrefsX.GetBool(text + mid, false);
+		string prefix = "InviteFriend/";
+		return PlayerPrefsX.GetBool(prefix + mid, false);
 	}
 
 	public static string Path_InitialPay(bool isCoco)
 	{
-		string text = "InitialPay/";
-		string str = string.Empty;
+		string prefix = "InitialPay/";
+		string currency = string.Empty;
 		if (isCoco)
 		{
-			str = "cash";
+			currency = "cash";
 		}
 		else
 		{
-			str = "money";
+			currency = "money";
 		}
-		return text + str;
+		return prefix + currency;
 	}
 
 	/// <summary>
@@ -1429,18 +1427,18 @@ public class SaveData
 	/// </summary>
 	public static int GetInitialPay(bool isCoco)
 	{
-		int num = 0;
+		int pay = 0;
 		if (isCoco)
 		{
-			num = Setting.instance.GetIntValue("/setting/game/cash");
+			pay = Setting.instance.GetIntValue("/setting/game/cash");
 		}
 		else
 		{
-			num = Setting.instance.GetIntValue("/setting/game/money");
+			pay = Setting.instance.GetIntValue("/setting/game/money");
 		}
-		num = PlayerPrefsX.GetInt(SaveData.Path_InitialPay(isCoco), num);
+		pay = PlayerPrefsX.GetInt(SaveData.Path_InitialPay(isCoco), pay);
 		PlayerPrefsX.SetInt(SaveData.Path_InitialPay(isCoco), 0);
-		return num;
+		return pay;
 	}
 
 	public static int maxMoney
