@@ -156,10 +156,10 @@ public class AwardMode : GameMode
         // A player in the top three takes one slot, so only the enemy plus one extra fill the
         // other two; otherwise all three podium slots need other boxers, e.g. rankingIndex 5 gives
         // the enemy plus two extras.
-        int             num     = manager.player.rankingIndex < AWARD_RANKING ? 1 : ENCOURAGE_RANKING;
+        int             count   = manager.player.rankingIndex < AWARD_RANKING ? 1 : ENCOURAGE_RANKING;
         GameObject      prefab  = GameManager.instance._enemyPrefab;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             GameObject newInstance  = Instantiate(prefab) as GameObject;
             extraInstance[i]        = newInstance.GetComponent(typeof(Athlete)) as Athlete;
@@ -233,7 +233,7 @@ public class AwardMode : GameMode
                 BoxerData   data            = GameManager.theAssociation.GetBoxer(entry.name);
                 // The first non-player boxer reuses the match enemy; later ones take
                 // extraInstance[0], [1] in order.
-                Athlete     target          = (0 == usedInstance ? GameManager.instance.enemy : extraInstance[usedInstance - 1]) as Athlete;
+                Athlete     target          = (0 == usedInstance ? GameManager.instance.enemy : extraInstance[usedInstance - 1]);
                 target.name                 = entry.name;
 
                 items                       = (null != data ? data.items : null);

@@ -195,8 +195,8 @@ public class BoxerAssociation
 		if (boxer.custom)
 			return boxer.name;
 
-		string text = StringTable.instance.GetItem(Athlete.EnemyNameToStringId(boxer.name));
-		return (string.IsNullOrEmpty(text) || StringTable.errorString == text) ? boxer.name : text;
+		string displayName = StringTable.instance.GetItem(Athlete.EnemyNameToStringId(boxer.name));
+		return (string.IsNullOrEmpty(displayName) || StringTable.errorString == displayName) ? boxer.name : displayName;
 	}
 
 	public string GetDisplayName(string name)

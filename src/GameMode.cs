@@ -498,7 +498,7 @@ public class GameMode : MonoBehaviour
 	{
         // Walks the boost types from INVALID up to but not including value 3; a boost in use with
         // a stored count of zero is queued for the run-out popup.
-        for (eBoosterType type = eBoosterType.INVALID; (int)type < 3; ++type)
+        for (eBoosterType type = eBoosterType.INVALID; type < eBoosterType.BoostTypeCount; ++type)
         {
 			if( false == IsBoosted(type) )
 				continue;

@@ -756,7 +756,7 @@ public class PubMode : GameMode
 
         // The gauge drains from 1 to 0 over the window. A zero gauge also hides the bar through
         // its scale.
-        float value = 1f - Mathf.Clamp01(_processTime / (float)_bonusTime);
+        float value = 1f - Mathf.Clamp01(_processTime / _bonusTime);
         SetTimeBonusGauge(value);
     }
 
@@ -838,7 +838,7 @@ public class PubMode : GameMode
         // Counts up toward totalReward by a fixed amount per frame and never overshoots it. The
         // sound stops once the integer part reaches the total.
         curReward = (ev_float)Mathf.Min(curReward + Time.fixedDeltaTime * _RewardTextAnimSpeed, totalReward);
-        SetRewardText(((int)Mathf.FloorToInt(curReward)).ToString());
+        SetRewardText(Mathf.FloorToInt(curReward).ToString());
 
         if ((int)curReward >= totalReward)
         {
@@ -1135,10 +1135,10 @@ public class PubMode : GameMode
 
     private void ProcRewardGold(string param)
     {
-        GameManager GM = GameManager.instance;
+        GameManager gm = GameManager.instance;
         // Gold scales with round time since the last gold reward, and never goes negative. The cap
         // is rewardGoldMax.
-        float deltaRoundTime = Mathf.Max(GM.elapsedRoundTime - lastGoldRewardRoundTime, 0f);
+        float deltaRoundTime = Mathf.Max(gm.elapsedRoundTime - lastGoldRewardRoundTime, 0f);
         int addGold = GameEventHandler.CalcRewardGoldValue(deltaRoundTime, _RewardGoldPerSec, 1, rewardGoldMax);
         totalReward += addGold;
 
@@ -1149,7 +1149,7 @@ public class PubMode : GameMode
                 text.Text = goldText;
         }
 
-        lastGoldRewardRoundTime = GM.elapsedRoundTime;
+        lastGoldRewardRoundTime = gm.elapsedRoundTime;
     }
 
     private void ProcRewardRecovery(string param)

@@ -205,7 +205,7 @@ public class QuickMatchMode : GameMode {
 		string tipMsg = string.Empty;
 		
 		if (Enum.IsDefined(typeof(StringTable.StringId), tipId)) {
-			StringTable.StringId strID = (StringTable.StringId)(int)System.Enum.Parse(
+			StringTable.StringId strID = (StringTable.StringId)System.Enum.Parse(
 					typeof(StringTable.StringId), tipId);
 			tipMsg = StringTable.instance.GetItem(strID);
 		}
@@ -338,10 +338,10 @@ public class QuickMatchMode : GameMode {
 					    GameManager.theAssociation.isClearAll) {
 						RewardClearAll();
 					} else {
-						int unlockIndex = GameManager.theAssociation.UnlockBoxer(enemyName);
+						int unlockCount = GameManager.theAssociation.UnlockBoxer(enemyName);
 						// A positive index means a boxer was newly unlocked;
 						// CheckPopupNoticeUnlock shows the notice and clears the flag.
-						_unlocked = unlockIndex > 0 ? true : false;
+						_unlocked = unlockCount > 0 ? true : false;
 					}
 				}
 			} else {

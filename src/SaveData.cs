@@ -1060,12 +1060,12 @@ public class SaveData
 	public static void SetFastestKO(string name, float time)
 	{
 		float fastestKO = SaveData.GetFastestKO();
-		float fastestKO2 = SaveData.GetFastestKO(name);
+		float opponentFastestKO = SaveData.GetFastestKO(name);
 		if (time < fastestKO)
 		{
 			SaveData.SetFastestKO(time);
 		}
-		if (time < fastestKO2)
+		if (time < opponentFastestKO)
 		{
 			string key = string.Format("Records/FastestKO/{0}", name);
 			PlayerPrefsX.SetFloat(key, time);

@@ -269,9 +269,9 @@ public class ShopData : MonoBehaviour, CustomInspectorHelper
             }
         }
 
-        foreach(ArrayList list2 in _category) {
+        foreach(ArrayList categoryItems in _category) {
             // 우선순위에 따라서 소팅한다.
-            list2.Sort(new ShopItemPriorityComparer());
+            categoryItems.Sort(new ShopItemPriorityComparer());
         }
 
         // 구입 가능한 아이템이 아니면 기본 장착 아이템에 추가하여

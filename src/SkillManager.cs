@@ -192,8 +192,8 @@ public class SkillManager : MonoBehaviour, CustomInspectorHelper
     {
         string[] infos = new string[2];
 
-        int current = Mathf.RoundToInt((float)GameEventHandler.CalcExtraAttackChance(skill.extraChance, level));
-        int next = Mathf.RoundToInt((float)GameEventHandler.CalcExtraAttackChance(skill.extraChance, level + 1));
+        int current = Mathf.RoundToInt(GameEventHandler.CalcExtraAttackChance(skill.extraChance, level));
+        int next = Mathf.RoundToInt(GameEventHandler.CalcExtraAttackChance(skill.extraChance, level + 1));
 
         infos[0] = string.Format(skill.upgradeDesc, current);
         infos[1] = string.Format(skill.upgradeDesc, next);

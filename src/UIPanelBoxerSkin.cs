@@ -62,21 +62,21 @@ public class UIPanelBoxerSkin : UIShopItemPanel
 	{
 		if( null == _desc )  return;
 		
-		string str = StringTable.instance.GetItem( StringTable.StringId.Menu_Main_NewBoxer_Fee );
+		string fee = StringTable.instance.GetItem( StringTable.StringId.Menu_Main_NewBoxer_Fee );
 
 		int amount = GameManager.theAssociation.registrationFee;
   
         // A fee of 0 shows the free text in place of an amount.
         if( 0 == amount )
         { 
-            string str2 = StringTable.instance.GetItem(     
+            string forFree = StringTable.instance.GetItem(     
                                 StringTable.StringId.Menu_Main_NewBoxer_ForFree );
 
-             _desc.Refresh( str, str2, false, false, string.Empty);
+             _desc.Refresh( fee, forFree, false, false, string.Empty);
         }
         else
         {
-             _desc.Refresh( str, amount.ToString(), true, true, string.Empty );
+             _desc.Refresh( fee, amount.ToString(), true, true, string.Empty );
         }
 	}
 	#endregion

@@ -52,14 +52,14 @@ public class UIPopupHospital : UIPanel
         {
             // The same text goes to every label in the array, so several labels can show one
             // value.
-            foreach (SpriteText Label in _DescTextFee)
-                Label.Text = strDescFee;
+            foreach (SpriteText label in _DescTextFee)
+                label.Text = strDescFee;
         }
 
         if(_DescTextEffect != null)
         {
-            foreach (SpriteText Label in _DescTextEffect)
-                Label.Text = strDescEffect;
+            foreach (SpriteText label in _DescTextEffect)
+                label.Text = strDescEffect;
         }
     }
 

@@ -57,9 +57,9 @@ public class UIResult_Level : MonoBehaviour {
 		if ( _txtLevel == null )
 			return;
 
-		foreach ( SpriteText _txt in _txtLevel )
+		foreach ( SpriteText text in _txtLevel )
 		{
-			_txt.Text = str;
+			text.Text = str;
 		}
 	}
 }

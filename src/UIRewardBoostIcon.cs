@@ -35,9 +35,9 @@ public class UIRewardBoostIcon : PackedSprite
 		if( null != GameManager.instance )
 		{
 			// Hidden unless the current game mode is boosted for this type.
-			bool Boosted = GameManager.instance.curGameMode.IsBoosted(boostType);
+			bool boosted = GameManager.instance.curGameMode.IsBoosted(boostType);
             
-            this.Hide(!Boosted);
+            this.Hide(!boosted);
 		}
 	}
     #endregion

@@ -18,9 +18,9 @@ public class UIRewardGradeIcon : PackedSprite
 		
 		if( null != GameManager.instance )
 		{
-			int Grade = GameManager.instance.curGameMode.GetRewardGrade(rewardType);
+			int grade = GameManager.instance.curGameMode.GetRewardGrade(rewardType);
 		    // The reward grade selects the animation index.
-		    PlayAnim(Grade);		    
+		    PlayAnim(grade);		    
 		}
 		
 	}

@@ -40,9 +40,9 @@ public class UIShopRotateButton : UIButton
 	//! 회전한다
 	private void Rotate(float delta)
 	{
-		float controlSound = delta * _RotateSpeed;
-		GameManager.instance.player.TM.Rotate(0, controlSound, 0);
-		_deltaAngle += controlSound;
+		float angle = delta * _RotateSpeed;
+		GameManager.instance.player.TM.Rotate(0, angle, 0);
+		_deltaAngle += angle;
 	}
 
 	//! 처음 자리로.

@@ -44,10 +44,10 @@ public class UIStatusButton : UIButton
 	{
 		Vector3 scale = orgScale;
 		
-		int slp = GameEventHandler.GetLeftStatusPoint();		
+		int leftPoints = GameEventHandler.GetLeftStatusPoint();		
 		// Hidden by zero scale when no points remain, the status limit is hit, or a stat type
 		// below TOTAL_COUNT reached its maximum.
-		if( 0 == slp || GameManager.instance.isStatusLimit)
+		if( 0 == leftPoints || GameManager.instance.isStatusLimit)
 		{
 			scale = Vector3.zero;
 		}
