@@ -247,9 +247,9 @@ public class CareerMode : GameMode
         {
             GameManager.instance.SelectMode(GameModeID.CAREER_MANAGE);
 
-            UIPanel NextScreen = GUIEventHandler.instance.fightResultNext.worldSeries;
-            UIPanelManager.instance.BringIn(NextScreen);
-            ((UIRankingPanel)NextScreen).UpdateRanking();
+            UIPanel nextScreen = GUIEventHandler.instance.fightResultNext.worldSeries;
+            UIPanelManager.instance.BringIn(nextScreen);
+            ((UIRankingPanel)nextScreen).UpdateRanking();
         }
     }
 

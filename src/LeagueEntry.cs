@@ -107,7 +107,7 @@ public class LeagueEntry {
 		_PrizeMoney			= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryMoney);
 		_RankingIndex		= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryRanking);
 		// The ranking status defaults to 2 when none was stored.
-		_RankingStatus		= (RankingStatus)PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryRankingStatus, 2);
+		_RankingStatus		= (RankingStatus)PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryRankingStatus, (int)RankingStatus.STAY);
 		_KO					= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryKO);
 		_TKO				= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryTKO);
 		_Lose				= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryLose);
@@ -130,19 +130,19 @@ public class LeagueEntry {
 		points = GameEventHandler.CalcRankingPoints(ko, tko, lose);
 	}
 	
-	public void UpdateRanking(int r) {
+	public void UpdateRanking(int ranking) {
 		// A lower index is a better rank, so moving to a smaller index counts as UP.
-		if (_RankingIndex > r) {
+		if (_RankingIndex > ranking) {
 			_RankingStatus = RankingStatus.UP;
 		}
-		else if (_RankingIndex < r) {
+		else if (_RankingIndex < ranking) {
 			_RankingStatus = RankingStatus.DOWN;
 		}
 		else {
 			_RankingStatus = RankingStatus.STAY;
 		}
 		
-		_RankingIndex = r;
+		_RankingIndex = ranking;
 	}
 	
 	public void OnGameOver(bool isWin, bool isKO) {

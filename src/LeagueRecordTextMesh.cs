@@ -185,21 +185,21 @@ public class LeagueRecordTextMesh : MonoBehaviour {
 		enabled = false;
 	}
 
-    string GetValueString(int v)
+    string GetValueString(int value)
     {
 		switch(_type)
 		{
 		case eRecordType.TOTAL_EARNED_MONEY:
-            return string.Format("{0} PTS", v);
+            return string.Format("{0} PTS", value);
 		case eRecordType.CAREER_PRIZE_MONEY:
-            return string.Format("{0} Gold",v );
+            return string.Format("{0} Gold",value );
         case eRecordType.OFFENSE_MONEY:
 		case eRecordType.DEFENSE_MONEY:
 		case eRecordType.BONUS_MONEY:
 		case eRecordType.MISSION_MONEY:
-            return string.Format("{0} Gold", v );
+            return string.Format("{0} Gold", value );
         default:
-            return string.Format("{0}", v);
+            return string.Format("{0}", value);
 		}
     }
 

@@ -96,15 +96,15 @@ public class MultipartUtil : MonoBehaviour {
 			Debug.Log("There is no Obj(" + _headObjPath + ")");
 		}
 		
-		Renderer rr = texTM.renderer;
-		if (rr == null) {
+		Renderer texRenderer = texTM.renderer;
+		if (texRenderer == null) {
 			Debug.Log("There is no Renderer in " + _texObjPath);
 			return;
 		}
 		
 		// The atlas is painted in place on the material's texture. It must be readable, and every
 		// character sharing this texture changes together.
-		Texture2D mainTex = (Texture2D)rr.material.mainTexture;
+		Texture2D mainTex = (Texture2D)texRenderer.material.mainTexture;
 		
 		BuildCharacter(mainTex,
 					   GetRandomTex(_skinTexFiles),
@@ -261,13 +261,13 @@ public class MultipartUtil : MonoBehaviour {
 		Transform targetTM = targetChar.transform;
 		Transform texTM = targetTM.Find(_texObjPath);
 		
-		Renderer rr = texTM.renderer;
-		if (rr == null) {
+		Renderer texRenderer = texTM.renderer;
+		if (texRenderer == null) {
 			Debug.Log("There is no Renderer in " + _texObjPath);
 			return;
 		}
 		
-		Texture2D mainTex = (Texture2D)rr.material.mainTexture;
+		Texture2D mainTex = (Texture2D)texRenderer.material.mainTexture;
 		Texture2D skinTex = TextureUtil.Load(resourceName);
 		
 		if (skinTex == null) {

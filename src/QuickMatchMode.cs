@@ -16,14 +16,14 @@ public class QuickMatchMode : GameMode {
 	protected bool _clearAll;
 	protected bool _isMatchPlay;
 	/// <summary>
-	/// Indexed by (int)eRewardType; the size of 6 must cover every reward type used as an index.
+	/// Indexed by (int)eRewardType.
 	/// </summary>
-	protected int[] _rewardValues = new int[6];
-	protected int[] _rewardGrade = new int[6];
+	protected int[] _rewardValues = new int[(int)eRewardType.RewardTypeCount];
+	protected int[] _rewardGrade = new int[(int)eRewardType.RewardTypeCount];
 	/// <summary>
 	/// Holds the values after boosters are applied; IsBoosted compares it against _rewardValues.
 	/// </summary>
-	protected int[] _boostedValues = new int[6];
+	protected int[] _boostedValues = new int[(int)eRewardType.RewardTypeCount];
 	protected RankData _quickMatchRanking;
 	protected int _curRoundXp;
 

@@ -1082,7 +1082,7 @@ public class SaveData
 		int[] matchResults = SaveData.GetMatchResults(mode);
 		if (matchResults == null || matchResults.Length == 0)
 		{
-			matchResults = new int[6];
+			matchResults = new int[(int)SaveData.eMatchResultSave.MATCH_RESULT_SAVE_COUNT];
 		}
 		int slot = 0;
 		if (ko)

@@ -69,7 +69,7 @@ public class ItemEffect
         }
 
         // Negative effects skip both caps, but the stat is floored at 0.
-        upgrades.SetValue(type, Mathf.Max(0, (int)(value + current)));
+        upgrades.SetValue(type, Mathf.Max(0, value + current));
     }
 }
 
@@ -562,7 +562,7 @@ public class SkillAttribute : IComparable
 
         // This checks the first five stat types, starting at HEALTH. It assumes HEALTH is first
         // and that there are at least five types.
-        for(StatUpgradeInfo.Type t = StatUpgradeInfo.Type.HEALTH; (int)t < 5; ++t)
+        for(StatUpgradeInfo.Type t = StatUpgradeInfo.Type.HEALTH; t < StatUpgradeInfo.Type.TOTAL_COUNT; ++t)
         {
             int targetStat = stats.GetValue(t);      // 현재 상태 정보.
             if(targetStat < require.GetValue(t))

@@ -69,13 +69,13 @@ public class UIPopupSkillSelect : UIPanel
 		int				curIndex		= -1;
 		foreach (SkillAttribute skill in GameManager.instance.skillManager.megapunches)
 		{
-			GameObject	obj	= skill.GetIconPrefab();
-			if (null == obj)
+			GameObject	prefab	= skill.GetIconPrefab();
+			if (null == prefab)
 			{
 				continue;
 			}
 
-			UIListItem	item	= listItems.CreateItem(obj);
+			UIListItem	item	= listItems.CreateItem(prefab);
 			if (null != item)
 			{
 				item.data	= skill;

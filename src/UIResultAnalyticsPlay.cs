@@ -178,11 +178,11 @@ public class UIResultAnalyticsPlay : MonoBehaviour {
         return listItem;
     }
     
-    private string isComplete(bool _iscomplete)
+    private string isComplete(bool complete)
     {
-        StringTable.StringId _boolname = _iscomplete ? StringTable.StringId.Menu_BtnName_Yes
+        StringTable.StringId nameId = complete ? StringTable.StringId.Menu_BtnName_Yes
                                                                           : StringTable.StringId.Menu_BtnName_No;
-        return StringTable.instance.GetItem(_boolname);
+        return StringTable.instance.GetItem(nameId);
     }
     
     private string rawToGameString(float percent, int success, int total)

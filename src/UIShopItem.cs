@@ -23,8 +23,8 @@ public class UIShopItem : UIListItem
 	
 	public virtual int itemID {
 		get { 
-			ShopItemInfo iteInfo = data as ShopItemInfo; 
-			return iteInfo == null ? -1 : iteInfo.itemID;
+			ShopItemInfo info = data as ShopItemInfo; 
+			return info == null ? -1 : info.itemID;
 		}
 	}
 

@@ -170,11 +170,11 @@ public class UIShopItemPanel : UIPanel
 			StatUpgradeInfo status = SaveData.GetLevelStatus();
 			StatUpgradeInfo upgrade = SaveData.GetUpgrade();
 			StatUpgradeInfo friendPower = SaveData.GetFriendPower();
-            // The base value is upgrades plus level stats plus friend power; temp is a copy with
+            // The base value is upgrades plus level stats plus friend power; applied is a copy with
             // the worn items added, so the display can show base, upgrade and total apart.
             upgrade.Add(status);
             upgrade.Add(friendPower);//友達レベルの計算
-			StatUpgradeInfo temp = upgrade.Clone();
+			StatUpgradeInfo applied = upgrade.Clone();
 
 			int[] wearings = null;
 
@@ -192,11 +192,11 @@ public class UIShopItemPanel : UIPanel
 
 			if ( null != wearings ) 
 			{
-				ShopData.ApplyItemEffect( temp, wearings );
+				ShopData.ApplyItemEffect( applied, wearings );
 			}
 
 			_status.Reset();
-			_status.Refresh( status, upgrade, temp );
+			_status.Refresh( status, upgrade, applied );
 		}
 		
 		// With nothing selected, select the first entry and call the select handler directly,

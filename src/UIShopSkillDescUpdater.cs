@@ -175,7 +175,7 @@ public class UIShopSkillDescUpdater : UIShopItemDescUpdater
 		{
 			text = string.Format( "Required : None" );
 		}
-		else if ( 5 == requires ) 
+		else if ( (int)StatUpgradeInfo.Type.TOTAL_COUNT == requires ) 
 		{
 			text = string.Format( "Required : All{0}", value );
 		}

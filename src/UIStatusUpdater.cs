@@ -28,10 +28,10 @@ public class UIStatusUpdater : MonoBehaviour
         /// <summary>
         /// Jumps the bar to s at once and then animates to d.
         /// </summary>
-        public void Start(float s, float d, float duration)
+        public void Start(float from, float to, float duration)
         {
-            _from = s;
-            _to = d;
+            _from = from;
+            _to = to;
             _beginTime = Time.time;
             _duration = duration;
             
@@ -41,10 +41,10 @@ public class UIStatusUpdater : MonoBehaviour
         /// <summary>
         /// Animates from wherever the bar is now, with no jump.
         /// </summary>
-        public void Start(float d, float duration)
+        public void Start(float to, float duration)
         {
             _from = _bar.Value;
-            _to = d;
+            _to = to;
             _beginTime = Time.time;
             _duration = duration;
         }
