@@ -16,14 +16,14 @@ public class QuickMatchMode : GameMode {
 	protected bool _clearAll;
 	protected bool _isMatchPlay;
 	/// <summary>
-	/// Indexed by (int)eRewardType; the size of 6 must cover every reward type used as an index.
+	/// Indexed by (int)eRewardType.
 	/// </summary>
-	protected int[] _rewardValues = new int[6];
-	protected int[] _rewardGrade = new int[6];
+	protected int[] _rewardValues = new int[(int)eRewardType.RewardTypeCount];
+	protected int[] _rewardGrade = new int[(int)eRewardType.RewardTypeCount];
 	/// <summary>
 	/// Holds the values after boosters are applied; IsBoosted compares it against _rewardValues.
 	/// </summary>
-	protected int[] _boostedValues = new int[6];
+	protected int[] _boostedValues = new int[(int)eRewardType.RewardTypeCount];
 	protected RankData _quickMatchRanking;
 	protected int _curRoundXp;
 
@@ -205,7 +205,7 @@ public class QuickMatchMode : GameMode {
 		string tipMsg = string.Empty;
 		
 		if (Enum.IsDefined(typeof(StringTable.StringId), tipId)) {
-			StringTable.StringId strID = (StringTable.StringId)(int)System.Enum.Parse(
+			StringTable.StringId strID = (StringTable.StringId)System.Enum.Parse(
 					typeof(StringTable.StringId), tipId);
 			tipMsg = StringTable.instance.GetItem(strID);
 		}
@@ -338,10 +338,10 @@ public class QuickMatchMode : GameMode {
 					    GameManager.theAssociation.isClearAll) {
 						RewardClearAll();
 					} else {
-						int unlockIndex = GameManager.theAssociation.UnlockBoxer(enemyName);
+						int unlockCount = GameManager.theAssociation.UnlockBoxer(enemyName);
 						// A positive index means a boxer was newly unlocked;
 						// CheckPopupNoticeUnlock shows the notice and clears the flag.
-						_unlocked = unlockIndex > 0 ? true : false;
+						_unlocked = unlockCount > 0 ? true : false;
 					}
 				}
 			} else {
