@@ -49,8 +49,8 @@ public partial class GameScene
 		constants._DownSystem._HealthCurve = AnimationCurve.Linear(0.0f, 1.0f, 1.0f, 0.0f);
 		// Chance to get up by the HP share: [0] the player's and the easier boxers', [1] a tough one's.
 		constants._recoveryProbabilities = new RecoveryProbabilityCurve[] { MatchCurve(0.0f), MatchCurve(0.4f) };
-		constants._EffectInGame = new EffectPrefabs1();
-		constants._EventTimeScale = new EventTimeScale1();
+		constants._EffectInGame = new InGameEffectPrefabs();
+		constants._EventTimeScale = new EventTimeScale();
 		constants._regenParams = new RegenParameter();
 		constants._MegaPunchStartEffects = new MegaPunchStartEffect();
 		constants._HealthDamage = new AttackTypeStat();

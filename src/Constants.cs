@@ -77,8 +77,8 @@ public class Constants : MonoBehaviour
     public EnemyAttribute[] _enemyAttributeTable;
     public AttackAIStats[] _simulateAI;
 
-    public EffectPrefabs1 _EffectInGame;
-    public EffectPrefabs2[] _EffectByMode;
+    public InGameEffectPrefabs _EffectInGame;
+    public EffectByMode[] _EffectByMode;
     public EffectByState[] _EffectByState;
     public EventPrefabUpgrade _EffectTrain;
     public EventPrefabUpgrade _TextEffectTrain;
@@ -94,7 +94,7 @@ public class Constants : MonoBehaviour
     public GameObject _EffectComboHitExtra = null;
     public GameObject _AdOnAppStart = null;
     
-    public EventTimeScale1 _EventTimeScale;
+    public EventTimeScale _EventTimeScale;
     public ExhaustStep[] _ExhaustAnimation;
     public ExhaustStep[] _ExhaustExpression;
     
@@ -172,7 +172,7 @@ public class Constants : MonoBehaviour
     public int enemyCount { get { return _enemyAttributeTable.Length; } }
     public AttackAIStats[] simulateAI { get { return _simulateAI; } }
 
-    public EffectPrefabs1 effectsInGame { get { return _EffectInGame; } }
+    public InGameEffectPrefabs effectsInGame { get { return _EffectInGame; } }
     public EventPrefabUpgrade effectsTraining { get { return _EffectTrain; } }
     public EventPrefabUpgrade textEffectsTraining { get { return _TextEffectTrain; } }
 
@@ -250,7 +250,7 @@ public class Constants : MonoBehaviour
     }
     void InitSearchEffectByMode()
     {
-        foreach( EffectPrefabs2 effect in _EffectByMode )
+        foreach( EffectByMode effect in _EffectByMode )
         {
             _SearchEffectByMode[ effect.mode ] = effect;
         }
@@ -273,11 +273,11 @@ public class Constants : MonoBehaviour
         }
     }
 
-    public EffectPrefabs2 GetEffectByMode( GameMode mode )
+    public EffectByMode GetEffectByMode( GameMode mode )
     {
         if( _SearchEffectByMode.ContainsKey( mode ) )
         {
-            return (EffectPrefabs2)_SearchEffectByMode[ mode ];
+            return (EffectByMode)_SearchEffectByMode[ mode ];
         }
         return null;
     }

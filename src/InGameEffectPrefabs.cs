@@ -4,7 +4,7 @@ using UnityEngine;
 /// Serialized in-game effect prefabs (Constants._EffectInGame).
 /// </summary>
 [System.Serializable]
-public class EffectPrefabs1
+public class InGameEffectPrefabs
 {
 	public GameObject _CountDown;	// the count number shown over a downed boxer
 }

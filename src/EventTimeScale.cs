@@ -4,7 +4,7 @@ using UnityEngine;
 /// Serialized time scales of fight events (Constants._EventTimeScale).
 /// </summary>
 [System.Serializable]
-public class EventTimeScale1
+public class EventTimeScale
 {
 	public float _PerfectDodge = 0.3f;	// slow motion for the rest of a punch the player dodged
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Serialized effects of one game mode (Constants._EffectByMode), looked up by the mode.
 /// </summary>
 [System.Serializable]
-public class EffectPrefabs2
+public class EffectByMode
 {
 	public GameMode mode;
 }
