@@ -80,7 +80,7 @@ public class SetProgressBarValue : Scheduler.IPeriodOperation
         // A sound index below zero means silent; the loop is started only once, on the first tick.
         if (!_bSoundPlaying && _soundIndex >= 0)
         {
-            SoundManager.instance.PlaySound1(_soundChannel, _soundIndex, true);
+            SoundManager.instance.PlaySound(_soundChannel, _soundIndex, true);
             _bSoundPlaying = true;
         }
     }
@@ -122,7 +122,7 @@ public class SetTextMeshValue : Scheduler.IPeriodOperation
             _textMesh.text = (_startValue + (int)(_deltaValue * _t)).ToString();
             if (!_bSoundPlaying && _soundIndex >= 0)
             {
-                SoundManager.instance.PlaySound1(_soundChannel, _soundIndex, true);
+                SoundManager.instance.PlaySound(_soundChannel, _soundIndex, true);
                 _bSoundPlaying = true;
             }
             _lastApplyTime = Time.time;

@@ -73,7 +73,7 @@ public class EventSoundPlay
             // Volume is set before playing so the new sound starts at this entry's level on that
             // audio channel.
             soundManager.SetAudioVolume(audioIndex, info._Volume);
-            soundManager.PlaySound1(audioIndex,info._SoundIndex[0], info._Loop);
+            soundManager.PlaySound(audioIndex,info._SoundIndex[0], info._Loop);
         }
     }
 
@@ -100,7 +100,7 @@ public class EventSoundPlay
             int randomIndex = CommonAction.RandomValue(info._SoundIndex[0], info._SoundIndex[1]);
 
             soundManager.SetAudioVolume(audioIndex, info._Volume);
-            soundManager.PlaySound1(audioIndex, randomIndex, info._Loop);
+            soundManager.PlaySound(audioIndex, randomIndex, info._Loop);
         }
     }
 

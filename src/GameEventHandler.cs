@@ -248,7 +248,7 @@ public class GameEventHandler
 			index = CommonAction.RandomValue(info._SoundIndex[0], info._SoundIndex[1]);
 
 		SoundManager.instance.SetAudioVolume(info._AudioIndex, info._Volume);
-		SoundManager.instance.PlaySound1(info._AudioIndex, index, info._Loop);
+		SoundManager.instance.PlaySound(info._AudioIndex, index, info._Loop);
 	}
 
 	/// <summary>

@@ -168,7 +168,7 @@ public class LeagueRecordTextMesh : MonoBehaviour {
 	{
 		if(_soundIndex != -1 && _deltaValue != 0)
 		{
-		    SoundManager.instance.PlaySound1(_soundChannel, _soundIndex, _soundLoop);
+		    SoundManager.instance.PlaySound(_soundChannel, _soundIndex, _soundLoop);
 		}
 		_started = true;
 	}

@@ -68,7 +68,7 @@ public class SoundManager : MonoBehaviour
 	/// <summary>
 	/// Plays sound number index on the channel; a looping one stays on the channel until stopped.
 	/// </summary>
-	public void PlaySound1(int channel, int index, bool loop)
+	public void PlaySound(int channel, int index, bool loop)
 	{
 		if (!Option.instance.soundON)
 			return;
