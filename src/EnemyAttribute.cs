@@ -72,7 +72,7 @@ public class FoulAttribute : AttackStats {
 
 public class MatchRecord
 {
-	private static readonly int NUM_ATTACK_TYPE = 3;
+	private static readonly int NUM_ATTACK_TYPE = (int)AttackAttribute.eCategory.NUM_CATEGORY;
 	private static readonly int NUM_ATTACK_RESULT_TYPE = (int)NewAttackResult.eResult.NUM_RESULT;
 	private static readonly int NUM_ACTION_TYPE = (int)Athlete.NewActionID.NUM_ACTION;
 

@@ -1304,7 +1304,7 @@ public class GameManager : MonoBehaviour
 		if (null == downer || null == Constants.instance)
 			return;
 		// The count is read on a ten scale: count 5 samples the curve at 0.5.
-		float death = count / (float)10;
+		float death = count / 10.0f;
 		
 		AnimationCurve HPcurve = Constants.instance._DownSystem._HealthCurve;
 		// HP is rebuilt from startHP each call, not reduced step by step. A curve below zero is
@@ -1500,7 +1500,7 @@ public class GameManager : MonoBehaviour
 		float[] suffereds = opp.damages;
 		
 		float total = 0.0f;
-		float lookMyHPOnly = suffereds[0];
+		float defaultDamage = suffereds[(int)DamageType.DEFAULT_DAMAGE];
 		foreach (float suffer in suffereds)
 		{
 			total += suffer;
@@ -1508,7 +1508,7 @@ public class GameManager : MonoBehaviour
 		
 		// Share of the opponent's damage that did not land in the first damages slot. Example:
 		// damages {40, 60} gives (100 - 40) / 100 = 0.6. An opponent with no damage gives 0.
-		float delta = (0.0f < total) ? (total - lookMyHPOnly) / total : 0.0f;
+		float delta = (0.0f < total) ? (total - defaultDamage) / total : 0.0f;
 		// Scales the share by how hard the fight was: 0.3 plus total/maxHP, capped at 1. With
 		// total 100 and maxHP 200, 0.6 * 0.8 = 0.48.
 		delta *= Mathf.Clamp01(0.3f + total / opp.maxHP);

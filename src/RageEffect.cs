@@ -109,7 +109,7 @@ public class RageEffect : MonoBehaviour
 	
 	    // Every type other than PLAYER stops the 2P bars here, while OnRageStart only acts for
 	    // ENEMY.
-	    if ((int)sender._type == (int)Athlete.Type.PLAYER)
+	    if (sender._type == Athlete.Type.PLAYER)
 		{
 			StopAnimation( GUIEventHandler.instance._InGameVS.hpBar1p );
 			StopAnimation( GUIEventHandler.instance._InGameVS.rage1P.RageBar );

@@ -43,10 +43,9 @@ public class SeqUnitTargetSelect : SeqUnit
                 // bundle keeps its previous target.
                 if (GameManager.instance.CheckGameMode(GameModeID.AWARD))
                 {
-                    AwardMode nMode = (AwardMode)GameManager.instance.curGameMode;
-                    // AWARD_1ST has value 3, so subtracting 3 gives indices 0 to 3 for first place
-                    // through extra.
-                    target = nMode.GetTarget((int)(_targetType - 3));
+                    AwardMode awardMode = (AwardMode)GameManager.instance.curGameMode;
+                    // Subtracting AWARD_1ST gives indices 0 to 3 for first place through extra.
+                    target = awardMode.GetTarget(_targetType - TargetType.AWARD_1ST);
                 }
                 break;
         }
