@@ -480,8 +480,8 @@ public class StatUpgradeInfo
 		return new StatUpgradeInfo(health, stamina, jab, hook, uppercut);
 	}
 	
-	public int GetValue(StatUpgradeInfo.Type t) {
-		switch ( t ) {
+	public int GetValue(StatUpgradeInfo.Type type) {
+		switch ( type ) {
 		case Type.HEALTH:   return health;
 		case Type.MENTAL:   return stamina;
 		case Type.JAB:      return jab;
@@ -501,13 +501,13 @@ public class StatUpgradeInfo
 		return 0;
 	}
 
-	public void SetValue(StatUpgradeInfo.Type t, int v) {
-		switch ( t ) {
-		case Type.HEALTH:   health   = v; break;
-		case Type.MENTAL:   stamina  = v; break;
-		case Type.JAB:      jab      = v; break;
-		case Type.HOOK:     hook     = v; break;
-		case Type.UPPERCUT: uppercut = v; break;
+	public void SetValue(StatUpgradeInfo.Type type, int value) {
+		switch ( type ) {
+		case Type.HEALTH:   health   = value; break;
+		case Type.MENTAL:   stamina  = value; break;
+		case Type.JAB:      jab      = value; break;
+		case Type.HOOK:     hook     = value; break;
+		case Type.UPPERCUT: uppercut = value; break;
 		}
 	}
 	
@@ -527,12 +527,12 @@ public class StatUpgradeInfo
 		// Array order follows Type: health, mental, jab, hook, uppercut. Load reads the same order
 		// back.
 		int intSize = (int)Type.TOTAL_COUNT;
-		int[] s = new int[intSize];
+		int[] values = new int[intSize];
 
 		for ( int i = 0; i < intSize; i++ ) {
-			s[i] = GetValue((Type)i);
+			values[i] = GetValue((Type)i);
 		}
-		return s;
+		return values;
 	}
 
 	public void Save(string keyRoot) 
@@ -617,9 +617,9 @@ public class StatUpgradeInfo
 	
 	static public StatUpgradeInfo operator+(StatUpgradeInfo c1, StatUpgradeInfo c2) {
 		// Clones c1 first so neither operand is changed.
-		StatUpgradeInfo temp = c1.Clone();
-		temp.Add(c2);
-		return temp;
+		StatUpgradeInfo sum = c1.Clone();
+		sum.Add(c2);
+		return sum;
 	}
 }
 
@@ -1089,9 +1089,9 @@ public class AudienceManager : MonoBehaviour
 			List<DeployInfo> deployInfoList, int count, float startX, float incrementX, 
 			float startZ, float incrementZ, float yPos, float yAngle
 	) {
-		float pos = startX;
-		// Holds the Z coordinate despite its name, stepped by incrementZ for the side stands.
-		float angle = startZ;
+		float x = startX;
+		// Stepped by incrementZ for the side stands.
+		float z = startZ;
 
 		for ( int n = 0; n < count; n++ )
         {
@@ -1099,11 +1099,11 @@ public class AudienceManager : MonoBehaviour
 			deployInfoList.Add(deployInfo);
 
 			deployInfo._prefabIndex = UnityEngine.Random.Range(0, _audiencePrefabs.Length);
-			deployInfo._vPos = new Vector3(pos, yPos, angle);
+			deployInfo._vPos = new Vector3(x, yPos, z);
 			deployInfo._angles = new Vector3(0, yAngle, 0); // CCW
 			
-			pos += incrementX;
-			angle += incrementZ;
+			x += incrementX;
+			z += incrementZ;
 		}
 	}
 	

@@ -91,8 +91,8 @@ public class InputManager : MonoBehaviour {
 
 	protected bool _inputEnabledWeeving = true;
 	protected ArrayList	_ignoreKeyList = new ArrayList();
-	public void AddIgnoreKey(string k) {
-		_ignoreKeyList.Add(k);
+	public void AddIgnoreKey(string key) {
+		_ignoreKeyList.Add(key);
 	}
 	
 	public void ClearIgnoreKey() {

@@ -71,16 +71,16 @@ public class UIRingGirlTip : SpriteTextHelper
 		if (listStringId.Count == 0)
 			return;
 		
-		List<StringTable.StringId> temp = new List<StringTable.StringId>();
-		temp.AddRange(listStringId);
+		List<StringTable.StringId> remaining = new List<StringTable.StringId>();
+		remaining.AddRange(listStringId);
 		
 		qTips.Clear();
 		
-		while ( 0 < temp.Count )
+		while ( 0 < remaining.Count )
 		{
-			int i = UnityEngine.Random.Range(0, temp.Count);
-			qTips.Enqueue(temp[i]);
-			temp.RemoveAt(i);
+			int i = UnityEngine.Random.Range(0, remaining.Count);
+			qTips.Enqueue(remaining[i]);
+			remaining.RemoveAt(i);
 		}
 	}
 }
