@@ -141,19 +141,17 @@ public class BruiseEffect : MonoBehaviour
         {
             return;
         }
-        BruiseSet selected = _bruises[ index ];
-        _selected = selected;
+        _selected = _bruises[ index ];
         _selected.Ready();
     }
     public void Select( string name )
     {
-        string n = name.ToLower();
-        if( ! _search.ContainsKey( n ) )
+        string key = name.ToLower();
+        if( ! _search.ContainsKey( key ) )
         {
             return;
         }
-        BruiseSet selected = _search[ n ];
-        _selected = selected;
+        _selected = _search[ key ];
         _selected.Ready();
     }
 }

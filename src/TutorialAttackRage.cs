@@ -19,8 +19,6 @@ public class TutorialAttackRage : TutorialStateBase
 
     public override void Update()
     {
-        AthleteState state = GameManager.instance.player.stateMachine.CurState as AthleteState;
-        Athlete.NewActionID curAction = GameManager.instance.player.curAction;
         AthleteState eState = GameManager.instance.enemy.stateMachine.CurState as AthleteState;
 
         // State 레벨을 체크해서 반드시 Idle인 경우에만 증가하도록 함.

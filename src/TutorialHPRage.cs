@@ -45,9 +45,6 @@ public class TutorialHPRage : TutorialStateBase
     public override void Update()
     {
         AthleteState state = GameManager.instance.player.stateMachine.CurState as AthleteState;
-        Athlete.NewActionID curAction = GameManager.instance.player.curAction;
-
-        AthleteState eState = GameManager.instance.enemy.stateMachine.CurState as AthleteState;
 
         // 순식간에 게이지가 증가하지 못하도록 딜레이를 줌.
         _processTime += Time.deltaTime;

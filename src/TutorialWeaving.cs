@@ -122,8 +122,7 @@ public class TutorialWeavingAdvance : TutorialWeaving
     private new void DoEnemyAttack()
     {
         Athlete enemy = GameManager.instance.enemy;
-        Athlete.NewActionID attackId = Athlete.NewActionID.UPPER_R;        
-        enemy.Attack(attackId);
+        enemy.Attack(Athlete.NewActionID.UPPER_R);
         
         updateTime = Time.time + enemy.GetLeftTime() * 0.3f;
 
