@@ -31,7 +31,7 @@ public class RankingComparer : IComparer<LeagueEntry> {
 /// <summary>
 /// Sorts by stored ranking index, lowest first.
 /// </summary>
-public class RankingComparer2 : IComparer<LeagueEntry> {
+public class RankingIndexComparer : IComparer<LeagueEntry> {
 	public int Compare(LeagueEntry a, LeagueEntry b) {
 		if (a.rankingIndex < b.rankingIndex) {
 			return -1;
