@@ -294,9 +294,9 @@ public class RankData : MonoBehaviour
 			
 			if(nextData != null && myData._rankData.GetGrade() < myRankingCache[_rankingFactor])
 			{
-				var _panel = GUIEventHandler.instance.GetRuntimePanel("Panel_Popup_Rankup") as UIPopupRankup;
+				var popup = GUIEventHandler.instance.GetRuntimePanel("Panel_Popup_Rankup") as UIPopupRankup;
 				
-				_panel.Begin(myData, nextData);
+				popup.Begin(myData, nextData);
 			}
 			myRankingCache[_rankingFactor] = myData._rankData.GetGrade();
 		} catch (Exception){}

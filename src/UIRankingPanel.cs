@@ -54,7 +54,7 @@ public class UIRankingPanel : UIPanel {
 			}
 			// Points are derived from KO, TKO and loss counts each time and are not read from the
 			// entry.
-			int ranking = GameEventHandler.CalcRankingPoints(leagueEntry.ko, leagueEntry.tko, leagueEntry.lose);
+			int points = GameEventHandler.CalcRankingPoints(leagueEntry.ko, leagueEntry.tko, leagueEntry.lose);
 			string boxerName = leagueEntry.name;
 			// Falls back to the raw entry name when the association has no boxer of that name.
 			BoxerData boxer = GameManager.theAssociation.GetBoxer(leagueEntry.name);
@@ -66,7 +66,7 @@ public class UIRankingPanel : UIPanel {
 			SetTextMeshesText(lastTr, "KO", leagueEntry.ko.ToString());
 			SetTextMeshesText(lastTr, "TKO", leagueEntry.tko.ToString());
 			SetTextMeshesText(lastTr, "Lose", leagueEntry.lose.ToString());
-			SetTextMeshesText(lastTr, "PTS", ranking.ToString());
+			SetTextMeshesText(lastTr, "PTS", points.ToString());
 			SetCountry(lastTr, leagueEntry.country);
 			SetRankingStatus(lastTr, leagueEntry.rankingStatus);
 		}
@@ -80,9 +80,9 @@ public class UIRankingPanel : UIPanel {
 	protected void SetSelected( Transform parent) {
 		// Moves the shared stats bar onto the chosen row when it exists; the row is remembered
 		// either way.
-		Transform _ = GUIEventHandler.instance.rankingUI.myStatsBar;
-		if( _ ){
-			_.position = parent.position;
+		Transform statsBar = GUIEventHandler.instance.rankingUI.myStatsBar;
+		if( statsBar ){
+			statsBar.position = parent.position;
 		}
 		_LastSelected = parent;
 	}
@@ -178,8 +178,8 @@ public class UIRankingPanel : UIPanel {
 	protected void SetTextName(Transform parent, string name) {
 		string shortName = GUIEventHandler.AdjustTextMaxLength(name,nameMaxLength);
 		// Sets every SysFontText under the row, inactive ones too, to the shortened name.
-		foreach(SysFontText sprite in parent.GetComponentsInChildren<SysFontText>(true)){
-			sprite.Text = shortName;
+		foreach(SysFontText label in parent.GetComponentsInChildren<SysFontText>(true)){
+			label.Text = shortName;
 		}
 	}
 	

@@ -31,8 +31,7 @@ public class UIRankingTab : UIPopupTabMenu
 		UIPopupTabMenu.TabMenu[] tabPages = this._tabPages;
 		for (int i = 0; i < tabPages.Length; i++)
 		{
-			UIPopupTabMenu.TabMenu tabMenu = tabPages[i];
-			((UIRankListPanel)tabMenu._tabPanel).ClearRanking();
+			((UIRankListPanel)tabPages[i]._tabPanel).ClearRanking();
 		}
 	}
 }
