@@ -84,36 +84,36 @@ public class LineMessage
         }
 
         _textForm.Clear();
-        foreach (eFormType _ft in formtypes)
+        foreach (eFormType formType in formtypes)
         {
             try
             {
-                string enumStr = baseStr + _ft.ToString();
+                string enumStr = baseStr + formType.ToString();
                 // Enum.Parse throws for names StringId does not define. The catch then stores
                 // StringId.Null for that form.
-                StringTable.StringId thisStringSTR = (StringTable.StringId)System.Enum.Parse(typeof(StringTable.StringId), enumStr);
+                StringTable.StringId stringId = (StringTable.StringId)System.Enum.Parse(typeof(StringTable.StringId), enumStr);
                 
                 // sendString is only set for these three AppLink texts and stays null for the
                 // other types. For rank-up, {0} is the player's name. For league, {0} is the
                 // league name and {1} is the player's name.
-                switch (thisStringSTR)
+                switch (stringId)
                 {
                     case StringTable.StringId.LineMessage_SendInvite_AppLink_Text:
-                        sendString = StringTable.instance.GetItem(thisStringSTR);
+                        sendString = StringTable.instance.GetItem(stringId);
                         break;
                     case StringTable.StringId.LineMessage_RankupMessage_AppLink_Text:
-                        sendString = string.Format(StringTable.instance.GetItem(thisStringSTR), _me._displayName);
+                        sendString = string.Format(StringTable.instance.GetItem(stringId), _me._displayName);
                         break;
                     case StringTable.StringId.LineMessage_ParticipateLeague_AppLink_Text:
-                        sendString = string.Format(StringTable.instance.GetItem(thisStringSTR),
+                        sendString = string.Format(StringTable.instance.GetItem(stringId),
                             GameManager.leagueManager.leagueInfo.displayName,
                             _me._displayName);
                         break;
                 }
                 // _textForm was cleared above, so each form is added exactly once.
-                _textForm.Add(_ft, thisStringSTR);
+                _textForm.Add(formType, stringId);
             }
-            catch (System.Exception) { _textForm.Add(_ft, StringTable.StringId.Null); }
+            catch (System.Exception) { _textForm.Add(formType, StringTable.StringId.Null); }
         }
     }
 }
