@@ -28,8 +28,7 @@ public class UIDailyItemInfoButton : UIButton
                     // The invoke target must carry a WeekEventManager; without one the call fails.
                     if (scriptWithMethodToInvoke)
                     {
-                        WeekEventManager obj = scriptWithMethodToInvoke.GetComponent<WeekEventManager>();
-                        obj.RewardItemInfo(_key);
+                        scriptWithMethodToInvoke.GetComponent<WeekEventManager>().RewardItemInfo(_key);
                     }
                     break;
             case POINTER_INFO.INPUT_EVENT.RELEASE:

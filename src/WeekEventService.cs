@@ -434,10 +434,10 @@ public class WeekEventService : MonoBehaviour
 			
 			if(jsonObject.ContainsKey("Available"))
 			{
-				string _bull = jsonObject["Available"].ToString();
-				if(string.IsNullOrEmpty(_bull) == false)
+				string availableText = jsonObject["Available"].ToString();
+				if(string.IsNullOrEmpty(availableText) == false)
 				{
-					_available = bool.Parse(_bull);
+					_available = bool.Parse(availableText);
 				}
 				else
 				{
@@ -511,9 +511,9 @@ public class WeekEventService : MonoBehaviour
 			
 			if(jsonObject.ContainsKey("isZeroStamp"))
 			{
-				string _bool = jsonObject["isZeroStamp"].ToString();
-				if(string.IsNullOrEmpty(_bool) == false)
-					_isZeroStamp = bool.Parse(_bool);
+				string zeroStampText = jsonObject["isZeroStamp"].ToString();
+				if(string.IsNullOrEmpty(zeroStampText) == false)
+					_isZeroStamp = bool.Parse(zeroStampText);
 				else
 					_isZeroStamp = false;
 			}
@@ -628,11 +628,11 @@ public class WeekEventService : MonoBehaviour
 					if(listTable.ContainsKey("slotIndex") == false || listTable.ContainsKey("itemCode") == false)
 						continue;
 					
-					int _bull;
-					int.TryParse(listTable["slotIndex"].ToString(), out _bull);
+					int slotIndex;
+					int.TryParse(listTable["slotIndex"].ToString(), out slotIndex);
 					
-					string _data = listTable["itemCode"].ToString();
-					_itemList.Add(_bull , _data);
+					string itemCode = listTable["itemCode"].ToString();
+					_itemList.Add(slotIndex , itemCode);
 				}
 			}
 			
