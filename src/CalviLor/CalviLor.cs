@@ -255,18 +255,18 @@ namespace CalviLor
         /// </summary>
         public static System.Collections.Generic.List<string> Print(object data)
         {
-            var spaceList       = new System.Collections.Generic.List<string>();
-            var printedLineList = new System.Collections.Generic.List<string>();
+            var compositionLine = new System.Collections.Generic.List<string>();
+            var completedLine   = new System.Collections.Generic.List<string>();
 
-            Print(data, printedLineList, spaceList);
+            Print(data, completedLine, compositionLine);
             // dump composition to completedLine.
-            if (0 < spaceList.Count)
+            if (0 < compositionLine.Count)
             {
-                printedLineList.Add(string.Join(", ", spaceList.ToArray()));
-                spaceList.Clear();
+                completedLine.Add(string.Join(", ", compositionLine.ToArray()));
+                compositionLine.Clear();
             }
 
-            return printedLineList;
+            return completedLine;
         }
 
         public static object RawDeserializeEx(byte[] rawdatas, Type anytype)
@@ -455,8 +455,8 @@ public class PHUserData
         try {
             string query = url.Split('?')[1];
             string[] data = query.Split('&');
-            foreach (string var in data) {
-                string[] parameter = var.Split('=');
+            foreach (string pair in data) {
+                string[] parameter = pair.Split('=');
                 if (parameter[0].Equals("r")) {
                     return parameter[1];
                 }
@@ -544,10 +544,10 @@ public class GameMoneyTextHelper : SpriteTextHelper {
             string text = StringTable.instance.GetItem(stringId);
 
             SpriteText[] components = gameObject.GetComponentsInChildren<SpriteText>(true);
-            foreach(var C in components) {
+            foreach(var component in components) {
                 // The string-table entry gets the currency name as {0}; isCoco picks the cash name
                 // over the money name.
-                C.Text = string.Format(text, GetMoneyText());
+                component.Text = string.Format(text, GetMoneyText());
             }
         }
         catch(System.Exception e) {
