@@ -42,9 +42,9 @@ public class CocoaBinding
 		if(Application.platform != RuntimePlatform.Android)
 			return ;
 
-		AndroidJavaClass tempClass = new AndroidJavaClass("com.bridedex.util.ImagePicker") ;
+		AndroidJavaClass imagePicker = new AndroidJavaClass("com.bridedex.util.ImagePicker") ;
 		// The object and method names are passed on to the Java side. Nothing is returned here.
-		tempClass.CallStatic("Pick", new object[] {currentActivity, gameObjName, methodName, maxSize}) ;
+		imagePicker.CallStatic("Pick", new object[] {currentActivity, gameObjName, methodName, maxSize}) ;
 	}
 	
 	public static bool SafeSave(string fileName, byte[] data)
@@ -52,11 +52,11 @@ public class CocoaBinding
 		if(Application.platform != RuntimePlatform.Android)
 			return false ;
 
-		AndroidJavaClass tempClass = new AndroidJavaClass("com.bridedex.util.SafeFileWriter") ;
+		AndroidJavaClass fileWriter = new AndroidJavaClass("com.bridedex.util.SafeFileWriter") ;
 		
 		// True only when the Java side reports that it wrote exactly data.Length bytes. It is
 		// always false on other platforms.
-		return tempClass.CallStatic<int>("Save", new object[] {currentActivity, fileName, data}) == data.Length ;
+		return fileWriter.CallStatic<int>("Save", new object[] {currentActivity, fileName, data}) == data.Length ;
 	}
 
 	public class SKT
