@@ -56,8 +56,7 @@ public class UIPopupFriendPower : UIPanel
 			return;
 		}
 
-		string text = String.Format( StringTable.instance.GetItem(StringTable.StringId.UIText_FriendPower_Use_Text), useResult[0], useResult[1] );
-		_descText.Text = text;
+		_descText.Text = String.Format( StringTable.instance.GetItem(StringTable.StringId.UIText_FriendPower_Use_Text), useResult[0], useResult[1] );
 		_popupTitle.setText(StringTable.instance.GetItem(StringTable.StringId.UIText_FriendPower_Use_Title));
 		
 		SoundManager.instance.PlaySound(SoundManager.SoundType.FX1, (int) SoundManagerFX1.Sound.SFX_RIZIN_UNLOCK);
