@@ -496,7 +496,7 @@ public class GameMode : MonoBehaviour
 
 	protected void CheckBoostRunOut()
 	{
-        // Walks the boost types from INVALID up to but not including value 3; a boost in use with
+        // Walks the boost types from INVALID up to but not including BoostTypeCount; a boost in use with
         // a stored count of zero is queued for the run-out popup.
         for (eBoosterType type = eBoosterType.INVALID; type < eBoosterType.BoostTypeCount; ++type)
         {

@@ -106,7 +106,7 @@ public class LeagueEntry {
 		_Name				= PlayerPrefsX.GetString(keyHeader + LeagueEntry.keyEntryName);
 		_PrizeMoney			= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryMoney);
 		_RankingIndex		= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryRanking);
-		// The ranking status defaults to 2 when none was stored.
+		// The ranking status defaults to STAY when none was stored.
 		_RankingStatus		= (RankingStatus)PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryRankingStatus, (int)RankingStatus.STAY);
 		_KO					= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryKO);
 		_TKO				= PlayerPrefsX.GetInt(keyHeader + LeagueEntry.keyEntryTKO);

@@ -339,7 +339,7 @@ public class QuickMatchMode : GameMode {
 						RewardClearAll();
 					} else {
 						int unlockCount = GameManager.theAssociation.UnlockBoxer(enemyName);
-						// A positive index means a boxer was newly unlocked;
+						// A positive count means a boxer was newly unlocked;
 						// CheckPopupNoticeUnlock shows the notice and clears the flag.
 						_unlocked = unlockCount > 0 ? true : false;
 					}

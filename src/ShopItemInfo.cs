@@ -560,8 +560,7 @@ public class SkillAttribute : IComparable
         if(require == null)
             return false;
 
-        // This checks the first five stat types, starting at HEALTH. It assumes HEALTH is first
-        // and that there are at least five types.
+        // This checks every stat type, from HEALTH up to TOTAL_COUNT.
         for(StatUpgradeInfo.Type t = StatUpgradeInfo.Type.HEALTH; t < StatUpgradeInfo.Type.TOTAL_COUNT; ++t)
         {
             int targetStat = stats.GetValue(t);      // 현재 상태 정보.

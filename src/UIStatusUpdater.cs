@@ -26,7 +26,7 @@ public class UIStatusUpdater : MonoBehaviour
 		}
         
         /// <summary>
-        /// Jumps the bar to s at once and then animates to d.
+        /// Jumps the bar to from at once and then animates to to.
         /// </summary>
         public void Start(float from, float to, float duration)
         {
