@@ -1,5 +1,5 @@
 using UnityEngine;
-using Generic;
+using System.Collections.Generic;
 
 public class Certificate : MonoBehaviour {
 	

@@ -1,5 +1,5 @@
 // Stand-ins for namespaces the game names only in `using` lines (Maldives.Networks, Smart.Service, SimpleJSON,
-// of, Generic): nothing in them is called; each type below only makes its namespace exist.
+// of): nothing in them is called; each type below only makes its namespace exist.
 namespace Maldives.Networks
 {
 	public static class NetworksNamespace { }
@@ -18,9 +18,4 @@ namespace SimpleJSON
 namespace of
 {
 	public static class OfNamespace { }
-}
-
-namespace Generic
-{
-	public static class GenericNamespace { }
 }
